@@ -1,0 +1,4 @@
+/// <summary>
+/// Called once with the finished value object of type T.
+/// </summary>
+public delegate void CompleteCallBack<T>(T vo);

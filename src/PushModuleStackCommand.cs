@@ -1,0 +1,30 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+
+public class PushModuleStackCommand : SimpleCommand
+{
+	public PushModuleStackCommand()
+	{
+	}
+
+	public override void Execute(INotification notification)
+	{
+		// The body must be a string array of at least three items: module name, use-bottom flag,
+		// then the flag passed to PushModuleWithBottom. bool.Parse accepts only "True" or "False",
+		// in any case.
+		string[] body = notification.Body as string[];
+		string text = body[0];
+		bool flag = bool.Parse(body[1]);
+		bool flag1 = bool.Parse(body[2]);
+		HDebug.Log("bbbbbbbbbbbbbbbbb module name:" + text, new object[0]);
+		ModuleStackProxy moduleStackProxy = Facade.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
+		if (!flag)
+		{
+			moduleStackProxy.PushModule(text);
+		}
+		else
+		{
+			moduleStackProxy.PushModuleWithBottom(text, flag1);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+
+public class SortCardsCommand : SimpleCommand
+{
+	public SortCardsCommand()
+	{
+	}
+
+	public override void Execute(INotification notification)
+	{
+		// Toggles every SortSelector under MainContainer, including inactive ones excluded by
+		// default.
+		SortSelector[] componentsInChildren = MainContainer._instance.GetComponentsInChildren<SortSelector>();
+		SortSelector[] sortSelectorArray = componentsInChildren;
+		for (int i = 0; i < (int)sortSelectorArray.Length; i++)
+		{
+			SortSelector sortSelector = sortSelectorArray[i];
+			sortSelector.Toggle();
+		}
+	}
+}

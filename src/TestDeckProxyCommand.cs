@@ -1,0 +1,125 @@
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using System.Collections.Generic;
+
+/// <summary>
+/// Debug check that logs client-calculated combos next to the server's debugCombo data, for the
+/// whole deck and for each team.
+/// </summary>
+public class TestDeckProxyCommand : SimpleCommand
+{
+	private GetCardsVO data;
+
+	private List<DeckItemVO> deck = new List<DeckItemVO>();
+
+	private List<DeckItemVO>[] teams = new List<DeckItemVO>[] { new List<DeckItemVO>(), new List<DeckItemVO>(), new List<DeckItemVO>() };
+
+	/// <summary>
+	/// Keyed by card id. A duplicate id keeps the last card.
+	/// </summary>
+	private Dictionary<int, DeckItemVO> cardMap = new Dictionary<int, DeckItemVO>(0);
+
+	public TestDeckProxyCommand()
+	{
+	}
+
+	public override void Execute(INotification notification)
+	{
+		GetCardsVO body = notification.Body as GetCardsVO;
+		this.SetData(body);
+		this.TestGlobal();
+		this.TestTeam();
+	}
+
+	/// <summary>
+	/// Logs each combo as "[id,id,]", with a trailing comma left in.
+	/// </summary>
+	private void DumpClientCombos(List<ComboItemVO> comboList)
+	{
+		HDebug.Log("================= client =====================\n", new object[0]);
+		foreach (ComboItemVO current in comboList)
+		{
+			string str = "[";
+			foreach (int num in current.cards)
+			{
+				object obj = str;
+				str = string.Concat(obj, num.ToString(), ",");
+			}
+			str = string.Concat(str, "]");
+			HDebug.Log(string.Concat(new object[] { "client caculate:     skill id = ", current.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
+		}
+	}
+
+	private void DumpServerCombos(DebugComboItemVO[] serverCombos)
+	{
+		HDebug.Log("================= server =====================\n", new object[0]);
+		DebugComboItemVO[] debugComboItemVOArray = serverCombos;
+		for (int i = 0; i < (int)debugComboItemVOArray.Length; i++)
+		{
+			DebugComboItemVO debugComboItemVO = debugComboItemVOArray[i];
+			string str = "[";
+			int[] numArray = debugComboItemVO.cards;
+			for (int j = 0; j < (int)numArray.Length; j++)
+			{
+				int num = numArray[j];
+				object obj = str;
+				str = string.Concat(obj, num.ToString(), ",");
+			}
+			str = string.Concat(str, "]");
+			HDebug.Log(string.Concat(new object[] { "server response:   skill id = ", debugComboItemVO.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
+		}
+	}
+
+	private void SetData(GetCardsVO vo)
+	{
+		this.data = vo;
+		int length = vo.cards.Length;
+		for (int i = 0; i < length; i++)
+		{
+			DeckItemVO deckItemVO = vo.cards[i];
+			// The indexer overwrites rather than throws, so duplicate ids are tolerated.
+			this.cardMap[deckItemVO.id] = deckItemVO;
+		}
+		int num = vo.deck.Length;
+		for (int j = 0; j < num; j++)
+		{
+			int num1 = vo.deck[j];
+			DeckItemVO deckItemVO1 = null;
+			// An unknown deck id adds null. The list still keeps the slot so team positions stay
+			// aligned.
+			this.cardMap.TryGetValue(num1, out deckItemVO1);
+			this.deck.Add(deckItemVO1);
+			// The first 12 deck slots form three teams of 4. For example, slot 5 goes to team 1
+			// (5/4). Slots from 12 onward count only toward the global deck.
+			if (j < 12)
+			{
+				this.teams[j / 4].Add(deckItemVO1);
+			}
+		}
+	}
+
+	private void TestGlobal()
+	{
+		HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test GLOBAL below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n", new object[0]);
+		DeckProxy deckProxy = Facade.RetrieveProxy("DeckProxy") as DeckProxy;
+		List<ComboItemVO> comboItemVOs = deckProxy.CaculateCombos(this.deck);
+		this.DumpClientCombos(comboItemVOs);
+		this.DumpServerCombos(this.data.globalCombo);
+	}
+
+	private void TestTeam()
+	{
+		DeckProxy deckProxy = Facade.RetrieveProxy("DeckProxy") as DeckProxy;
+		for (int i = 0; i < 3; i++)
+		{
+			HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test TEAM below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n", new object[0]);
+			List<ComboItemVO> comboItemVOs = deckProxy.CaculateCombos(this.teams[i]);
+			this.DumpClientCombos(comboItemVOs);
+			// The server may send fewer team combo arrays than there are teams, or none at all.
+			if (this.data.teamCombo != null && i < (int)this.data.teamCombo.Length)
+			{
+				this.DumpServerCombos(this.data.teamCombo[i]);
+			}
+		}
+	}
+}
