@@ -1,4 +1,3 @@
-using Holoville.HOTween;
 using PrivetorUtilities;
 using UnityEngine;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FTETool;
 using PureMVC.Interfaces;
 using UnityEngine;
-using Net.RichardLord.Ash.Tick;
 using PrivetorLab.Core;
 using PrivetorUtilities;
 

@@ -1,6 +1,5 @@
 using PrivetorUtilities;
 using System.Collections;
-using Holoville.HOTween;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,102 @@
+// UI kit stand-in (NGUI): the camera that turns touches into the messages NGUI sends (OnSelect, OnPress, OnClick, OnInput).
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public GameObject current;
+    }
+
+    static GameObject mSelected;
+
+    public static UICamera current;
+    public static Camera currentCamera;
+    public static MouseOrTouch currentTouch;
+    public static int currentTouchID = -1;
+    public static RaycastHit lastHit;
+
+    public Camera cachedCamera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+
+    /// <summary>The object that has the keyboard focus; changing it sends OnSelect(false) to the old one and OnSelect(true) to the new one.</summary>
+    public static GameObject selectedObject
+    {
+        get { return mSelected; }
+        set
+        {
+            if (mSelected == value) return;
+            GameObject old = mSelected;
+            mSelected = value;
+            Notify(old, "OnSelect", false);
+            Notify(value, "OnSelect", true);
+        }
+    }
+
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Drops a touch in progress; a tap's touch ends within Tap, so none is left to drop.</summary>
+    public static void RemoveTouch(int id)
+    {
+    }
+
+    /// <summary>
+    /// A tap on go, as this camera sends it for a touch that goes down and up on the object: it becomes
+    /// the selected object, then gets OnPress(true), OnPress(false) and OnClick. Refused (false) when go
+    /// is not active, when its collider is disabled, or when UI cameras exist and none is enabled.
+    /// </summary>
+    public static bool Tap(GameObject go)
+    {
+        if (!Touch(go)) return false;
+        selectedObject = go;
+        Notify(go, "OnPress", true);
+        Notify(go, "OnPress", false);
+        Notify(go, "OnClick", null);
+        return true;
+    }
+
+    /// <summary>Taps an input field, then types text into it as the keyboard does (OnInput; "\n" submits).</summary>
+    public static bool Type(GameObject go, string text)
+    {
+        if (!Tap(go)) return false;
+        Notify(go, "OnInput", text);
+        return true;
+    }
+
+    static bool Touch(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy) return false;
+        Collider col = go.collider;
+        if (col != null && !col.enabled) return false;
+        UICamera cam = null;
+        Object[] cams = FindObjectsOfType(typeof(UICamera));
+        foreach (UICamera c in cams)
+        {
+            if (c.enabled)
+            {
+                cam = c;
+                break;
+            }
+        }
+        if (cams.Length > 0 && cam == null) return false;
+        current = cam;
+        currentCamera = cam != null ? cam.cachedCamera : Camera.main;
+        Vector3 world = go.transform.position;
+        currentTouchID = 0;
+        currentTouch = new MouseOrTouch();
+        currentTouch.pos = currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(world) : Vector2.zero;
+        currentTouch.current = go;
+        RaycastHit hit = new RaycastHit();
+        hit.point = world;
+        hit.transform = go.transform;
+        lastHit = hit;
+        return true;
+    }
+}

@@ -1,0 +1,37 @@
+// PureMVC stand-in: a named go-between for a view component and the notifications it lists.
+using System.Collections.Generic;
+using PureMVC.Interfaces;
+
+namespace PureMVC.Patterns
+{
+	public class Mediator : Notifier, IMediator
+	{
+		public const string NAME = "Mediator";
+
+		public Mediator(string mediatorName = null, object viewComponent = null)
+		{
+			MediatorName = mediatorName ?? NAME;
+			ViewComponent = viewComponent;
+		}
+
+		public string MediatorName { get; protected set; }
+		public object ViewComponent { get; set; }
+
+		public virtual IList<string> ListNotificationInterests()
+		{
+			return new List<string>();
+		}
+
+		public virtual void HandleNotification(INotification notification)
+		{
+		}
+
+		public virtual void OnRegister()
+		{
+		}
+
+		public virtual void OnRemove()
+		{
+		}
+	}
+}
