@@ -21,6 +21,7 @@ public class ApplicationVO
 	public static string naid = string.Empty;	
     public static string loginToken;
     public static Dictionary<string, string> serverDict = new Dictionary<string, string>{
+        {"Dev", Versions.devServerUrl},
         {"DevA", "http://10.80.128.64/cardserver/public/"},
         {"GH", "http://10.80.129.254/cardserver/public/"},
         {"Alpha(w2)", "http://w2.cardserver.example/cardserver/public/"},

@@ -203,7 +203,7 @@ public class Army : MonoBehaviour {
 	public void MoveSoldier(int id, bool quickMove = true) {
 		Soldier ldr = GetSoldierById(id);
 		if (ldr != null) {
-			ldr.HighLight();
+			ldr.HighLight(true);
 			ldr.Move(manager.GetActor(), quickMove);
 		}
 	}

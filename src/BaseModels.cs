@@ -16,6 +16,7 @@ public class GcInfo
 /// </summary>
 public class BaseVO
 {
+	public const int ERR_CODE_2002 = 2002;
 	public string action;
 	public PlayerInfo playerInfo;
 	public ChatInfoVO chatInfo;

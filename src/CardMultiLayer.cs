@@ -194,7 +194,7 @@ public class CardMultiLayer : MonoBehaviour
 		string url = GetCardMultiLayerURL(cardImgID_, cardSize_);
 		// The cached copy is reused only when its version matches this one. Otherwise the bundle
 		// is downloaded again.
-		int version = GDSProxy.Instance.GetOTAResVersion(cardImgID_);
+		int version = GDSProxy.Instance.GetOTAResVersion(cardImgID_, "0");
 		
 		currDownloadingTime = TimeoutForOneFile;
 		www = WWW.LoadFromCacheOrDownload(url, version);

@@ -18,7 +18,7 @@ public class CardSimple : MonoBehaviour
         
 		// Always requests the 640x960 art, pooled under CARD_640, at the version held for this
 		// image id.
-		int ver = GDSProxy.Instance.GetOTAResVersion(data.imgID.ToString());
+		int ver = GDSProxy.Instance.GetOTAResVersion(data.imgID.ToString(), "0");
 		image.SetCardRes(data.imgID.ToString(), Card.CardSizeT.SIZE_640_960, ver, AssetPoolId.CARD_640);
 		
 		switch(data.clan)

@@ -1,4 +1,2 @@
-/// <summary>
-/// Receives true when the user confirms, false when they decline.
-/// </summary>
-public delegate void ConfirmCallback(bool yes);
+// The confirm callback (true when the user confirms, false when they decline) is one type with ConfirmationVO.ConfirmCallback.
+global using ConfirmCallback = ConfirmationVO.ConfirmCallback;

@@ -65,6 +65,7 @@ public class ConfirmationVO
     public const int BUTTON_NONE = 0;
     public const int BUTTON_OK = 1;
     public const int BUTTON_CANCEL = 2;
+    public const int CANCEL = BUTTON_CANCEL;
     public const int BUTTON_OK_CANCEL = 3;
     public string title;
     public string description;
@@ -94,11 +95,9 @@ public class ConfirmationVO
     }
 
     /// <summary>
-    /// Has the same leading parameters as the other constructor. A call whose third argument is an
-    /// int binds here only when that argument is passed by name, so calls must be written with
-    /// care.
+    /// Takes the bottom tip as its third argument, so the title and the tip are both required.
     /// </summary>
-    public ConfirmationVO(string description, string title="", string bottomtips = "",int buttonFlag = BUTTON_OK_CANCEL, ConfirmCallback callBack = null, bool ignoreMask = false)
+    public ConfirmationVO(string description, string title, string bottomtips,int buttonFlag = BUTTON_OK_CANCEL, ConfirmCallback callBack = null, bool ignoreMask = false)
     {
 		this.bottomtips = bottomtips;
         this.title = title;

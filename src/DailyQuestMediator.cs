@@ -14,6 +14,7 @@ public class DailyQuestMediator : GameModuleMediator
     public const string NAME = "DailyQuestMediator";
     private DailyQuestView dailyQuestView;
     private DailyQuestVO dailyQuestVO;
+    private DailyQuestProxy dailyQuestProxy { get { return Facade.RetrieveProxy(DailyQuestProxy.NAME) as DailyQuestProxy; } }
     /// <summary>
     /// Set by the module notification or a need-show request, cleared on close. Together with
     /// canShow it gates the info request.

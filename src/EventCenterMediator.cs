@@ -186,7 +186,7 @@ public class EventCenterMediator : GameModuleMediator
 	{
 		if (eventCenterPanel.ActiveItem != null)
 		{
-			EventCenterProxy.focusPosId = eventCenterPanel.ActiveItem.posId;
+			EventCenterProxy.focusPosId = eventCenterPanel.ActiveItem.posID;
 		}
 	}
 	

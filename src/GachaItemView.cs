@@ -496,13 +496,13 @@ public class GachaItemView : MonoBehaviour
                     int itemId = int.Parse(currentPayType.Split(new char[] { ':' })[1]);
                     ItemProxy ip = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
                     string itemName = DataStr.getString("item.name." + itemId);
-                    ConfirmationVO cvo = new ConfirmationVO(DataStr.getString("error.10152", itemName), string.Empty);
+                    ConfirmationVO cvo = new ConfirmationVO(DataStr.getString("error.10152", itemName), string.Empty, ConfirmationVO.BUTTON_OK_CANCEL);
                     ApplicationFacade.Instance.SendNotification("showConfirmation", cvo);
                 }
             }
             else if (currentPayType == "friendpoint")
             {
-                ConfirmationVO cvo = new ConfirmationVO(DataStr.getString("playerInfo.friendPoint.confirmation"), string.Empty);
+                ConfirmationVO cvo = new ConfirmationVO(DataStr.getString("playerInfo.friendPoint.confirmation"), string.Empty, ConfirmationVO.BUTTON_OK_CANCEL);
                 ApplicationFacade.Instance.SendNotification("showConfirmation", cvo);
             }
         }

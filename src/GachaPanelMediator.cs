@@ -269,7 +269,7 @@ public class GachaPanelMediator : ModuleMediator
                 // the last summon tap.
                 if (gachaResult.gachaRetryCount <= 0)
                 {
-                    ConfirmationVO confirmVO = new ConfirmationVO(DataStr.getString("vip.gacha.text.errorText"), null);
+                    ConfirmationVO confirmVO = new ConfirmationVO(DataStr.getString("vip.gacha.text.errorText"), null, ConfirmationVO.BUTTON_OK_CANCEL);
                     SendNotification("showConfirmation", confirmVO);
                 }
                 else

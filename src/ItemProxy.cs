@@ -424,6 +424,7 @@ public class ItemProxy : Proxy
 					mItemList = tempList.ToArray();
 				}
 			}
+			ApplicationFacade.Instance.SendNotification("item_list_updated");
 		}
 	}
 	
@@ -476,6 +477,7 @@ public class ItemProxy : Proxy
 						}
 					}
 				}
+				ApplicationFacade.Instance.SendNotification("item_list_updated");
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PrivetorUtilities;
 
 public class MailHeader : MonoBehaviour {
 

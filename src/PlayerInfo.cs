@@ -62,7 +62,7 @@ public class PlayerInfo
     public Dictionary<string, int> achievments;
     public Dictionary<string, int> leaderboard;
     public DeckItemVO leaderCard;
-    public S_PlyaerInfoFix fixData = null;
+    public S_PlyaerInfoFix fixData;
     public UnlockDataVO[] unlockData;
     public int pvp;
 

@@ -134,7 +134,7 @@ public class StoreKitListener : MonoBehaviour, IKPayObserver
 	
 	public void purchaseFailed(KPayTransaction transaction)
 	{
-        HDebug.Log("productListRequestFailed: " + transaction.ToString());
+        HDebug.Log("purchaseFailed: " + transaction.ToString());
         MainContainer.ShowConnecting(false);
         ServerProxy.ReportClientError(transaction.ToString(), (3000 + transaction.error_code).ToString(), false);
 	}

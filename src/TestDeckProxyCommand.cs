@@ -15,7 +15,7 @@ public class TestDeckProxyCommand : SimpleCommand
 	private List<DeckItemVO>[] teams = new List<DeckItemVO>[] { new List<DeckItemVO>(), new List<DeckItemVO>(), new List<DeckItemVO>() };
 
 	/// <summary>
-	/// Keyed by card id. A duplicate id keeps the last card.
+	/// Keyed by card gid, as the deck lists gids.
 	/// </summary>
 	private Dictionary<int, DeckItemVO> cardMap = new Dictionary<int, DeckItemVO>(0);
 
@@ -78,7 +78,7 @@ public class TestDeckProxyCommand : SimpleCommand
 		{
 			DeckItemVO deckItemVO = vo.cards[i];
 			// The indexer overwrites rather than throws, so duplicate ids are tolerated.
-			this.cardMap[deckItemVO.id] = deckItemVO;
+			this.cardMap[deckItemVO.gid] = deckItemVO;
 		}
 		int num = vo.deck.Length;
 		for (int j = 0; j < num; j++)

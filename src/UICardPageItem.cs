@@ -324,3 +324,189 @@ public class UIClicker : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// One card slot of a UICardPage: its card, its party mark and its mark (the UICheckbox on it, live
+/// while the mark button shows). With click and drag on, a tap asks the page's clickHandler, a
+/// sideways drag asks its dragStartHandler and then dropHandler, and an upright drag scrolls the
+/// pages; the answers are acted on.
+/// </summary>
+[RequireComponent(typeof(BoxCollider))]
+[RequireComponent(typeof(UICheckbox))]
+public class UICardPageItem : UIClicker
+{
+    public static float minLocalPosY;
+    public static float maxLocalPosY;
+
+    public Card card;
+    public GameObject markButton;
+    public GameObject partySymbol;
+
+    public Action<UICardPageItemVO, UICheckbox> listenerMarkHandler;
+
+    private UICardPageItemVO data;
+    private int pageIndex;
+    private bool marked;
+    private bool syncing;
+    private bool showPartySymbol = true;
+    private bool dragStarted;
+    private bool dragX;
+    private float dragStartY;
+    private UICardPage page;
+
+    private UICheckbox checkbox
+    {
+        get { return GetComponent<UICheckbox>(); }
+    }
+
+    private UICardPage Page
+    {
+        get
+        {
+            if (page == null) page = NGUITools.FindInParents<UICardPage>(gameObject);
+            return page;
+        }
+    }
+
+    void Awake()
+    {
+        checkbox.onStateChange = OnCheckboxChange;
+    }
+
+    public bool IsMarked
+    {
+        get { return marked; }
+        set
+        {
+            marked = value;
+            if (data != null) data.isMarked = value;
+            syncing = true;
+            checkbox.isChecked = value;
+            syncing = false;
+        }
+    }
+
+    /// <summary>
+    /// Tells listenerMarkHandler, and the page's markCardNatification when the item marked itself.
+    /// </summary>
+    public void Mark(bool bMarked, bool bTriggeredByItself)
+    {
+        IsMarked = bMarked;
+        if (listenerMarkHandler != null) listenerMarkHandler(data, checkbox);
+        if (bTriggeredByItself && Page.markCardNatification != null) Page.markCardNatification(this, bMarked);
+    }
+
+    public void SetContent(UICardPageItemVO vo, bool visible)
+    {
+        data = vo;
+        IsMarked = vo.isMarked;
+        checkbox.enabled = markButton.activeSelf;
+        if (visible)
+        {
+            card.SetContent(vo.data);
+            setEnablePartySymbol(showPartySymbol);
+        }
+    }
+
+    public UICardPageItemVO GetData()
+    {
+        return data;
+    }
+
+    public DeckItemVO GetInnerData()
+    {
+        return data == null ? null : data.data;
+    }
+
+    public void SetPageIndex(int index)
+    {
+        pageIndex = index;
+    }
+
+    public int GetPageIndex()
+    {
+        return pageIndex;
+    }
+
+    public void setEnablePartySymbol(bool bEnable)
+    {
+        showPartySymbol = bEnable;
+        partySymbol.SetActive(bEnable && GetInnerData() != null && GetInnerData().IsParted);
+    }
+
+    public void initClickEventListener()
+    {
+        singleClickHandler += OnItemClick;
+        draggingHandler += OnItemDragging;
+        dragOverHandler += OnItemDragOver;
+    }
+
+    void OnCheckboxChange(bool state)
+    {
+        if (syncing) return;
+        if (Page.markCardHandler != null)
+        {
+            PageEventHandlerResult result = Page.markCardHandler(this, state);
+            if (result.errorId != PageEventHandlerResultId.MARK)
+            {
+                IsMarked = !state;
+                Act(result);
+                return;
+            }
+        }
+        Mark(state, true);
+    }
+
+    void OnItemClick(object sender, SimpleEventArgs args)
+    {
+        if (Page.clickHandler != null) Act(Page.clickHandler(this));
+    }
+
+    void OnItemDragging(object sender, SimpleEventArgs args)
+    {
+        Vector2 offset = (Vector2)args.data;
+        if (!dragStarted)
+        {
+            dragStarted = true;
+            dragX = Page.CanDragX() && Mathf.Abs(offset.x) > Mathf.Abs(offset.y);
+            dragStartY = Page.parentScrollPanel.localPosition.y - offset.y;
+            if (dragX && Page.dragStartHandler != null) Act(Page.dragStartHandler(this));
+        }
+        if (!dragX && Page.canDragY)
+        {
+            Vector3 pos = Page.parentScrollPanel.localPosition;
+            pos.y = Mathf.Clamp(dragStartY + offset.y, minLocalPosY, maxLocalPosY);
+            Page.parentScrollPanel.localPosition = pos;
+        }
+    }
+
+    void OnItemDragOver(object sender, SimpleEventArgs args)
+    {
+        dragStarted = false;
+        if (dragX)
+        {
+            if (Page.dropHandler != null) Act(Page.dropHandler(this));
+        }
+        else if (Page.canDragY)
+        {
+            Page.AdjustPage();
+        }
+    }
+
+    private void Act(PageEventHandlerResult result)
+    {
+        switch (result.errorId)
+        {
+            case PageEventHandlerResultId.MARK:
+                Mark(result.arguments == null || (bool)result.arguments.data, true);
+                break;
+            case PageEventHandlerResultId.SHOWINFO:
+                ApplicationFacade.Instance.SendNotification("showCardBrowser", GetInnerData());
+                break;
+            case PageEventHandlerResultId.ERROR:
+                string text = UICardPage.GetErrorStr((ECardPageErrorType)result.arguments.data);
+                ApplicationFacade.Instance.SendNotification("showConfirmation", new ConfirmationVO(text, string.Empty, ConfirmationVO.BUTTON_OK));
+                break;
+        }
+    }
+}

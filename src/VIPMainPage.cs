@@ -192,22 +192,23 @@ public class VIPMainPage : MonoBehaviour
 		vipExpSliderTargetValue = this.EXPProgress.sliderValue;
 		this.EXPProgress.sliderValue = vipExpSliderLastValue;
 		// Duration scales with the distance: going from 0.2 to 0.7 takes 0.5 × 0.8 = 0.4 s.
-		float fulltime = (vipExpSliderTargetValue - vipExpSliderLastValue) * fAnimTime;
+		float distance = vipExpSliderTargetValue - vipExpSliderLastValue;
+		float fulltime = distance * fAnimTime;
 		this.vipExpSliderLastValue = vipExpSliderTargetValue;
 		yield return new WaitForSeconds(0.3f);
 		// If the target is below the start, the loop is skipped and the bar jumps straight to the
 		// target.
 		while (this.EXPProgress.sliderValue < vipExpSliderTargetValue) 
 		{
-			// Each frame's step is scaled by the target, and the last step is clamped so the bar
+			// Each frame's step is scaled by the distance, and the last step is clamped so the bar
 			// never goes past it.
-			if(this.EXPProgress.sliderValue + Time.deltaTime / fulltime * vipExpSliderTargetValue >= vipExpSliderTargetValue)
+			if(this.EXPProgress.sliderValue + Time.deltaTime / fulltime * distance >= vipExpSliderTargetValue)
 			{
 				this.EXPProgress.sliderValue = vipExpSliderTargetValue;
 			}
 			else
 			{
-				this.EXPProgress.sliderValue += Time.deltaTime / fulltime * vipExpSliderTargetValue ;
+				this.EXPProgress.sliderValue += Time.deltaTime / fulltime * distance ;
 			}
 			yield return 1;
 		}

@@ -95,7 +95,7 @@ public class VersusAnimMediator : ModuleMediator
                 bIProxy.battleSource = proxy.LastPopedModule();
 
                 this.Push(false, true);
-                PrivetorUtilities.MainContainer.HideSideBar(true);
+                MainContainer.HideSideBar(true);
 				
 				// data_ is only set by this notification; the enter and retreat notifications read
 				// it and throw if it has not arrived yet.
@@ -105,18 +105,18 @@ public class VersusAnimMediator : ModuleMediator
 				
 				if (data_.rivalGuild != null)
                 {
-					PrivetorUtilities.MainContainer.SetOTABackground("duel_bg", true);
+					MainContainer.SetOTABackground("duel_bg", true);
                 }
 
                 // A castle NPC or garrison background replaces the guild background set just
                 // above, because it is applied later.
                 if (data_.rivalCastleNpc != null)
                 {
-					PrivetorUtilities.MainContainer.SetOTABackground("bg_castle_enter_battle_npc", true);
+					MainContainer.SetOTABackground("bg_castle_enter_battle_npc", true);
                 }
                 else if (data_.rivalCastleGarrisons != null)
                 {
-					PrivetorUtilities.MainContainer.SetOTABackground("bg_castle_enter_battle_guard", true);
+					MainContainer.SetOTABackground("bg_castle_enter_battle_guard", true);
                 }
 
                 SendNotification("fte_command_msg", "fte_command_boss_show");
@@ -304,7 +304,7 @@ public class VersusAnimMediator : ModuleMediator
     private void StartBattleAni()
     {
         HDebug.Log(" ####################################### \n");
-        PrivetorUtilities.MainContainer.HideSideBar(true);
+        MainContainer.HideSideBar(true);
         versusAnimView.BeginBattle();
     }
 
@@ -368,7 +368,7 @@ public class VersusAnimMediator : ModuleMediator
                 break;
 				
             case "EndAnimation":
-                PrivetorUtilities.MainContainer.MoveUpSideBar("versus");
+                MainContainer.MoveUpSideBar("versus");
                 break;
 				
             case "PopView":

@@ -44,6 +44,12 @@ namespace UnityEngine
             get { return owner.renderer; }
         }
 
+        public bool active
+        {
+            get { return owner.activeInHierarchy; }
+            set { owner.SetActive(value); }
+        }
+
         public Animation animation
         {
             get { return owner.animation; }

@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -33,6 +34,13 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         static int suspended;
+        internal static int requestsInFlight;
+
+        /// <summary>How many WWW requests are on their way; a test waits for them so that its frames are repeatable.</summary>
+        public static int RequestsInFlight
+        {
+            get { return Volatile.Read(ref requestsInFlight); }
+        }
         internal static bool buildingAsset;
 
         /// <summary>Called with each scene's root object once it is built, before its Awake.</summary>

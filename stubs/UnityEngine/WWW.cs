@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -33,6 +34,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             requestUrl = url;
+            Interlocked.Increment(ref EngineHost.requestsInFlight);
             Task.Run(() => Fetch(url, postData, headers));
         }
 
@@ -70,6 +72,7 @@ namespace UnityEngine
             finally
             {
                 finished = true;
+                Interlocked.Decrement(ref EngineHost.requestsInFlight);
             }
         }
 

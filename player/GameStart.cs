@@ -1,0 +1,33 @@
+// The start: what the Unity player does before the game's code runs. It registers the two scenes,
+// fills what a scene file would hold beyond its serialized fields, points the development build's
+// "Dev" server at its setting, and loads the first scene.
+using System.IO;
+using UnityEngine;
+
+public static class GameStart
+{
+    public static void Boot(string serverUrl, string dataPath)
+    {
+        Directory.CreateDirectory(dataPath);
+        Application.persistentDataPath = dataPath;
+        Versions.devServerUrl = serverUrl;
+        EngineHost.RegisterScene("LoadingScene", typeof(LoadingScene));
+        EngineHost.RegisterScene("MainScene", typeof(MainContainer));
+        EngineHost.SceneBuilt = Fill;
+        Application.LoadLevel("LoadingScene");
+    }
+
+    static void Fill(string scene, GameObject root)
+    {
+        if (scene != "MainScene") return;
+        MainContainer main = root.GetComponent<MainContainer>();
+        main.hintMsg = new UILabel[5];
+        for (int i = 0; i < main.hintMsg.Length; i++)
+        {
+            GameObject go = new GameObject("hintMsg" + i);
+            go.transform.parent = main.RootPanel.transform;
+            main.hintMsg[i] = go.AddComponent<UILabel>();
+            go.SetActive(false);
+        }
+    }
+}

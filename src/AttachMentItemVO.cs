@@ -1,0 +1,4 @@
+public class AttachMentItemVO
+{
+	public MailItemVO mail;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A download of binary data, read into T.
+/// </summary>
+public class BinaryWebRequest<T>
+{
+}

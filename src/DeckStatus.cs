@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's card count against the deck capacity, and the VIP mark while VIP time is running.
+/// </summary>
+public class DeckStatus : MonoBehaviour
+{
+	public UILabel cardNum;
+	public GameObject vipIcon;
+
+	public void UpdateCardNum()
+	{
+		PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
+		cardNum.text = info.curCard + "/" + info.maxCard;
+	}
+
+	public void UpdataVIPIcon()
+	{
+		vipIcon.SetActive(ApplicationVO.IsFeatureOn(105) && PlayerInfoProxy.GetPlayerInfo().VIPLeftSecs > 0);
+	}
+}

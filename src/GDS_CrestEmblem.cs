@@ -1,0 +1,6 @@
+/// <summary>
+/// A guild crest emblem from the game data.
+/// </summary>
+public class GDS_CrestEmblem
+{
+}

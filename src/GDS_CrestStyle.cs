@@ -1,0 +1,6 @@
+/// <summary>
+/// A guild crest style from the game data.
+/// </summary>
+public class GDS_CrestStyle
+{
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class GetBlackListVO : BaseVO
+{
+	public List<BlackListItemVO> blackList;
+}

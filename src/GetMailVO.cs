@@ -1,0 +1,4 @@
+public class GetMailVO : BaseVO
+{
+	public string body;
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class GetNotificatonVO : BaseVO
+{
+	public List<NotificationItemVO> notifiactions;
+}

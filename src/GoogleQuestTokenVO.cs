@@ -1,0 +1,4 @@
+public class GoogleQuestTokenVO : BaseVO
+{
+	public string token;
+}

@@ -1,0 +1,5 @@
+public class GuildBossResultGroup
+{
+	public int groupId;
+	public GuildBossResultMember[] members;
+}

@@ -1,0 +1,4 @@
+public class GuildBossVO
+{
+	public int bossId;
+}

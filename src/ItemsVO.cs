@@ -1,0 +1,7 @@
+/// <summary>
+/// Reply of ItemService.getItems and getItemConfig: the items listed.
+/// </summary>
+public class ItemsVO : BaseVO
+{
+	public ItemVO[] items;
+}

@@ -1,0 +1,4 @@
+public class NewLoginRewardVO : BaseVO
+{
+	public RewardInterVO newLoginReward;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Images the server asks the client to preload.
+/// </summary>
+public class OTAPreLoadVO
+{
+}

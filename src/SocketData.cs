@@ -1,0 +1,6 @@
+/// <summary>
+/// One packet read from a socket.
+/// </summary>
+public class SocketData
+{
+}

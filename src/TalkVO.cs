@@ -1,0 +1,6 @@
+/// <summary>
+/// A talk shown with a drop.
+/// </summary>
+public class TalkVO
+{
+}

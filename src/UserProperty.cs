@@ -1,0 +1,11 @@
+/// <summary>
+/// The player's properties; AssetType names the items that restore them.
+/// </summary>
+public static class UserProperty
+{
+	public static class AssetType
+	{
+		public const int STAT_AP = 1;
+		public const int STAT_BP = 2;
+	}
+}
