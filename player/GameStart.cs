@@ -21,6 +21,18 @@ public static class GameStart
     {
         if (scene != "MainScene") return;
         MainContainer main = root.GetComponent<MainContainer>();
+        FillHints(main);
+        FillNavigation(main);
+        FillGacha(main);
+        FillEnhance(main);
+        FillBattle(main);
+        FillMail(main);
+        FillQuests(main);
+        FillPayment(main);
+    }
+
+    static void FillHints(MainContainer main)
+    {
         main.hintMsg = new UILabel[5];
         for (int i = 0; i < main.hintMsg.Length; i++)
         {
@@ -29,5 +41,33 @@ public static class GameStart
             main.hintMsg[i] = go.AddComponent<UILabel>();
             go.SetActive(false);
         }
+    }
+
+    static void FillNavigation(MainContainer main)
+    {
+    }
+
+    static void FillGacha(MainContainer main)
+    {
+    }
+
+    static void FillEnhance(MainContainer main)
+    {
+    }
+
+    static void FillBattle(MainContainer main)
+    {
+    }
+
+    static void FillMail(MainContainer main)
+    {
+    }
+
+    static void FillQuests(MainContainer main)
+    {
+    }
+
+    static void FillPayment(MainContainer main)
+    {
     }
 }

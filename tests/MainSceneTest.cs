@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -13,52 +10,21 @@ public class MainSceneTest
 	[Fact]
 	public void MainSceneBuildsTheScreensAndAsksForTheServerURL()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add(url);
-		server.Start();
-		string request = null;
-		server.BeginGetContext(ar =>
-		{
-			HttpListenerContext ctx = server.EndGetContext(ar);
-			request = ctx.Request.Url.AbsolutePath + "?" + new StreamReader(ctx.Request.InputStream).ReadToEnd();
-			ctx.Response.StatusCode = 503;
-			ctx.Response.Close();
-		}, null);
+		GameSession game = new GameSession();
+		Assert.True(game.Type("LoadingScene/input", "player1"));
+		Assert.True(game.Send("LoadingScene", "onEnter"));
+		Assert.True(game.RunUntil(() => ApplicationFacade.Instance.RetrieveMediator(MainMediator.NAME) != null));
 
-		Versions.devServerUrl = url;
-		ApplicationVO.serverDict["Dev"] = url;
-		ApplicationVO.serverSelected = "Dev";
-		DServerConnection.connectionEnabled = true;
-		EngineHost.Reset();
-		EngineHost.RegisterScene("MainScene", typeof(MainContainer));
-		Application.LoadLevel("MainScene");
-		for (int i = 0; i < 300 && ApplicationFacade.Instance.RetrieveMediator(MainMediator.NAME) == null; i++)
-		{
-			EngineHost.Frame(0.02f);
-		}
-		for (int i = 0; i < 500 && (request == null || EngineHost.RequestsInFlight > 0); i++)
-		{
-			EngineHost.Frame(0.02f);
-			System.Threading.Thread.Sleep(10);
-		}
-		server.Stop();
-
-		Assert.NotNull(ApplicationFacade.Instance.RetrieveMediator(MainMediator.NAME));
 		Dictionary<string, GameObject> panels = (Dictionary<string, GameObject>)typeof(MainContainer)
 			.GetField("panelMap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainContainer._instance);
-		string[] screens = Screens.Split(' ');
 		Assert.Equal(85, panels.Count);
-		foreach (string screen in screens)
+		foreach (string screen in Screens.Split(' '))
 		{
 			string[] pair = screen.Split(':');
 			Assert.True(panels.ContainsKey(pair[0]), pair[0]);
 			Assert.NotNull(panels[pair[0]].GetComponent(pair[1]));
 		}
-		Assert.StartsWith("/gateway.php?", request);
-		Assert.Contains("action=GameService.getURL", request);
+		game.Frames(1);
+		Assert.Equal("GameService.getURL", GameSession.Server.Posted[0]["action"]);
 	}
 }

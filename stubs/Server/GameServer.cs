@@ -28,6 +28,23 @@ namespace Server
             this.dataFile = dataFile;
             Reset();
             GameService.Register(this);
+            GachaService.Register(this);
+            CardService.Register(this);
+            MergeService.Register(this);
+            ItemService.Register(this);
+            GuildService.Register(this);
+            BattleService.Register(this);
+            MailService.Register(this);
+            AchieveService.Register(this);
+            DailyQuestService.Register(this);
+            EventCenterService.Register(this);
+            MessageService.Register(this);
+            GiftBoxService.Register(this);
+            ThirdPartService.Register(this);
+            MiniGameService.Register(this);
+            LoginRewardService.Register(this);
+            PayService.Register(this);
+            VIPService.Register(this);
         }
 
         /// <summary>Loads the player's state from the data file again.</summary>
@@ -36,7 +53,7 @@ namespace Server
             lock (gate)
             {
                 State = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
-                Posted.Clear();
+                lock (Posted) Posted.Clear();
             }
         }
 
@@ -88,7 +105,7 @@ namespace Server
             JsonObject reply;
             lock (gate)
             {
-                Posted.Add(form);
+                lock (Posted) Posted.Add(form);
                 reply = Handle(form);
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
@@ -135,6 +152,16 @@ namespace Server
         public static JsonObject Fail(int code, string message)
         {
             return new JsonObject { ["success"] = false, ["code"] = code, ["message"] = message };
+        }
+
+        /// <summary>Whether a JSON array holds the value.</summary>
+        public static bool Lists(JsonNode array, string value)
+        {
+            foreach (JsonNode item in array.AsArray())
+            {
+                if (item != null && item.ToString() == value) return true;
+            }
+            return false;
         }
 
         public static long Now()

@@ -43,7 +43,7 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             EngineHost.LogException(exception);
-            Write(LogType.Exception, exception);
+            Write(LogType.Exception, exception.ToString());
         }
 
         static void Write(LogType type, object message)

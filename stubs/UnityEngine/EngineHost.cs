@@ -31,6 +31,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<PendingLoad> loads = new List<PendingLoad>();
         static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
+        static readonly Dictionary<string, Type> prefabs = new Dictionary<string, Type>();
         static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         static int suspended;
@@ -52,6 +53,18 @@ namespace UnityEngine
         public static void RegisterScene(string name, Type rootComponent)
         {
             scenes[name] = rootComponent;
+        }
+
+        /// <summary>A prefab that Resources.Load gives for a path: built from its root component type as a prefab asset.</summary>
+        public static void RegisterPrefab(string path, Type rootComponent)
+        {
+            prefabs[path] = rootComponent;
+        }
+
+        internal static GameObject LoadPrefab(string path)
+        {
+            Type type;
+            return prefabs.TryGetValue(path, out type) ? SceneBuilder.Build(type, System.IO.Path.GetFileName(path), true) : null;
         }
 
         /// <summary>Destroys every object and starts time again from zero; the registered scenes stay.</summary>

@@ -48,6 +48,8 @@ namespace UnityEngine
 
         static Object Placeholder(string path, Type type)
         {
+            GameObject prefab = type.IsAssignableFrom(typeof(GameObject)) ? EngineHost.LoadPrefab(path) : null;
+            if (prefab != null) return prefab;
             if (type == typeof(GameObject))
             {
                 EngineHost.buildingAsset = true;

@@ -12,12 +12,15 @@ namespace UnityEngine
 {
     static class SceneBuilder
     {
-        internal static GameObject Build(Type rootType, string name)
+        internal static GameObject Build(Type rootType, string name, bool asset = false)
         {
             EngineHost.Suspend();
+            bool wasAsset = EngineHost.buildingAsset;
+            EngineHost.buildingAsset = asset;
             GameObject go = new GameObject(name);
             Component root = go.AddComponent(rootType);
             Fill(root, new List<Type> { rootType });
+            EngineHost.buildingAsset = wasAsset;
             EngineHost.ResumeAndActivate(null);
             return go;
         }

@@ -1,0 +1,12 @@
+// Game server stand-in: the login reward.
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public static class LoginRewardService
+    {
+        public static void Register(GameServer s)
+        {
+        }
+    }
+}

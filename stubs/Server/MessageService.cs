@@ -1,0 +1,12 @@
+// Game server stand-in: the system messages.
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public static class MessageService
+    {
+        public static void Register(GameServer s)
+        {
+        }
+    }
+}
