@@ -45,6 +45,12 @@ public static class GameStart
 
     static void FillNavigation(MainContainer main)
     {
+        main.toolBarPanel.grid.arrangement = UIGrid.Arrangement.Vertical;
+        main.toolBarPanel.grid.cellHeight = 80f;
+        UIButtonMessage maskTap = main.screenMask.gameObject.AddComponent<UIButtonMessage>();
+        maskTap.target = main.gameObject;
+        maskTap.functionName = "OnScreenMaskTap";
+        new GameObject("EscapeResponse").AddComponent<EscapeResponseManager>().transform.parent = main.transform;
     }
 
     static void FillGacha(MainContainer main)

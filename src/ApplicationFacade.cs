@@ -32,6 +32,7 @@ public class ApplicationFacade : Facade
 	{
 		RegisterMediator(new HomePanelMediator(c.homePanel));
 		RegisterMediator(new ConfirmDialogMediator(c.confirmDialogPanel));
+		RegisterMediator(new ToolBarPanelMediator(c.toolBarPanel));
 		RegisterMediator(new FTEMediator(c.ftePanel));
 		RegisterMediator(new EvolveHomeMediator(c.evolveHomeView));
 		if (!SellCardMediator.useOldSellCard)
