@@ -69,5 +69,34 @@ public static class GameStart
 
     static void FillPayment(MainContainer main)
     {
+        EmptyChild(main.transform, "StoreKitListener").AddComponent<StoreKitListener>();
+        PaymentPanelView store = main.paymentPrefab;
+        store.go_buy_highlight = EmptyChild(store.transform, "go_buy_highlight");
+        store.go_cardRoot = EmptyChild(store.transform, "go_cardRoot");
+        store.VIPInfo = EmptyChild(store.transform, "VIPInfo");
+        store.itemPrefab.special.gameObject.SetActive(false);
+        store.itemPrefab.specialbg.gameObject.SetActive(false);
+        EngineHost.RegisterPrefab("Payment/CouponReward", typeof(CouponReward));
+        EngineHost.RegisterPrefab("Prefabs/CommonReward", typeof(CommonReward));
+        store.couponRewardPrefab = Resources.Load<GameObject>("Payment/CouponReward");
+        store.couponRewardPrefab.GetComponent<CouponReward>().rewardPrefab = Resources.Load<GameObject>("Prefabs/CommonReward");
+
+        VIPMonthlyGift monthly = main.vipPrefab.TabsContainer.GiftTab.MonthlyGiftView;
+        monthly.ItemPrefab = store.cardPrefab.gameObject;
+        monthly.SelectedMark = EmptyChild(monthly.transform, "SelectedMark");
+        monthly.MonthCardFadeEffect = EmptyChild(monthly.transform, "MonthCardFadeEffect");
+        monthly.MonthCardFadeEffect.AddComponent<Animator>();
+        EmptyChild(monthly.MonthCardFadeEffect.transform, "Effect");
+        main.vipLevelupPrefab.LeftWingPivot.AddComponent<Animation>();
+        main.vipLevelupPrefab.RightWingPivot.AddComponent<Animation>();
+
+        EmptyChild(main.homePanelPrefab.transform, "btn_setting").AddComponent<SettingButtonResponsor>();
+    }
+
+    static GameObject EmptyChild(Transform parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        return go;
     }
 }

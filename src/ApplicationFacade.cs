@@ -72,6 +72,7 @@ public class ApplicationFacade : Facade
 		RegisterMediator(new VIPMediator(c.vipObj));
 		RegisterMediator(new VIPLevelUpAnimMediator(c.vipLevelupObj));
 		RegisterMediator(new AppIRaterMediator(c.appIRaterView));
+		RegisterMediator(new SettingMediator(c.settingView));
 
 		RegisterMediator(new MainMediator(c));
 	}

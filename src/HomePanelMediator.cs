@@ -61,5 +61,6 @@ public class HomePanelMediator : ModuleMediator
 		{
 			homePanelView.SetContent(info);
 		}
+		PlayerInfoProxy.Instance().VIPLevelUpEventProcess();
 	}
 }
