@@ -69,11 +69,14 @@ public static class GameStart
 
     static void FillPayment(MainContainer main)
     {
+        // The store's listener is in the scene from the start, so the first payout list finds it.
         EmptyChild(main.transform, "StoreKitListener").AddComponent<StoreKitListener>();
         PaymentPanelView store = main.paymentPrefab;
         store.go_buy_highlight = EmptyChild(store.transform, "go_buy_highlight");
         store.go_cardRoot = EmptyChild(store.transform, "go_cardRoot");
         store.VIPInfo = EmptyChild(store.transform, "VIPInfo");
+        foreach (Component part in new Component[] { store.VIPLV, store.VIPExp, store.VIPLVIcon, store.VIPExpProgress, store.vipPopup }) part.transform.parent = store.VIPInfo.transform;
+        // A row's badge is hidden until a package with a special note shows it.
         store.itemPrefab.special.gameObject.SetActive(false);
         store.itemPrefab.specialbg.gameObject.SetActive(false);
         EngineHost.RegisterPrefab("Payment/CouponReward", typeof(CouponReward));
@@ -90,6 +93,7 @@ public static class GameStart
         main.vipLevelupPrefab.LeftWingPivot.AddComponent<Animation>();
         main.vipLevelupPrefab.RightWingPivot.AddComponent<Animation>();
 
+        // The hall bar's settings button, on the home screen.
         EmptyChild(main.homePanelPrefab.transform, "btn_setting").AddComponent<SettingButtonResponsor>();
     }
 

@@ -74,8 +74,8 @@ public class PaymentTests
 		Assert.False(Shown(Row + "/light"));
 		Assert.Equal("10 bonus gems", Label(Store + "midTip"));
 		Assert.Equal("100", Label(Store + "lb_userGems"));
-		Assert.Equal("VIP 0", Label(Store + "VIPLV"));
-		Assert.Equal("0%", Label(Store + "VIPExp"));
+		Assert.Equal("VIP 0", Label(Store + "VIPInfo/VIPLV"));
+		Assert.Equal("0%", Label(Store + "VIPInfo/VIPExp"));
 	}
 
 	[Fact]
