@@ -11,6 +11,7 @@ public static class GameStart
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         Versions.devServerUrl = serverUrl;
+        ApplicationVO.serverDict["Dev"] = Versions.devServerUrl;
         EngineHost.RegisterScene("LoadingScene", typeof(LoadingScene));
         EngineHost.RegisterScene("MainScene", typeof(MainContainer));
         EngineHost.SceneBuilt = Fill;
@@ -33,6 +34,7 @@ public static class GameStart
 
     static void FillHints(MainContainer main)
     {
+        main.connectingObj.AddComponent<UISprite>().spriteName = "connecting";
         main.hintMsg = new UILabel[5];
         for (int i = 0; i < main.hintMsg.Length; i++)
         {

@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The string tables: the server's (loaded with the game data) and the client's own
-/// (Resources/Strings/local). "{0}", "{1}"... in a text take the arguments in order; a missing
-/// key shows the key. While bUpdateKeyList is set, the keys read are collected for the server.
+/// (Resources/Strings/local), which getString falls back on for texts shown before the server's
+/// arrive. "{0}", "{1}"... in a text take the arguments in order; a missing key shows the key.
+/// While bUpdateKeyList is set, the keys read are collected for the server.
 /// </summary>
 public static class DataStr
 {
@@ -39,7 +40,7 @@ public static class DataStr
 		string text;
 		if (key == null || !strings.TryGetValue(key, out text))
 		{
-			return key;
+			return key == null ? key : getLocalString(key, args);
 		}
 		return Fill(text, args);
 	}

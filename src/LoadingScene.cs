@@ -449,7 +449,7 @@ public class LoadingScene : MonoBehaviour
         {
             // load.progress runs 0 to 1, so the scene phase fills the bar from 0 to 50 percent; at
             // progress 0.9 it shows 45.
-            curPercent = load.progress * 50.0f / 100;
+            curPercent = load.progress * 50.0f;
             if(load.isDone)
             {
                 this.sceneLoaded = true;

@@ -33,13 +33,13 @@ public sealed class GameSession
         }
     }
 
-    /// <summary>A fresh game on the loading screen, against the server's state as its data file holds it.</summary>
-    public GameSession()
+    /// <summary>A fresh game on the loading screen, against the server's state as its data file holds it, or against another server's URL.</summary>
+    public GameSession(string serverUrl = null)
     {
         Server.Reset();
         EngineHost.Reset();
         string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        GameStart.Boot(Server.Url, data);
+        GameStart.Boot(serverUrl ?? Server.Url, data);
         Frames(2);
     }
 
