@@ -90,10 +90,12 @@ public class StartTests
 		Assert.Equal("5000", Text(game, "MainScene/RootPanel/homePanelPrefab(Clone)/lb_gold"));
 	}
 
+	/// <summary>As on a fresh start, the server's strings are not there yet: they come after the sign-in.</summary>
 	[Fact]
 	public void MaintenanceCountsDownEverySecondAndRestarts()
 	{
 		GameSession game = new GameSession();
+		DataStr.SetStrings(null);
 		Assert.True(game.Type("LoadingScene/input", "maintenance-player"));
 		Assert.True(game.Send("LoadingScene", "onEnter"));
 
@@ -126,8 +128,10 @@ public class StartTests
 		GameServer own = OwnServer(out port);
 		GameSession game = new GameSession(own.Url);
 		game.SignIn();
+		Assert.True(game.RunUntil(() => Count(own, "GameService.updateSeed") == 1, 32f));
 		own.Stop();
 
+		Assert.Null(game.Find("MainScene/connectingObj"));
 		Assert.True(game.RunUntil(() => game.Find("MainScene/connectingObj") != null, 32f));
 		float shown = Time.realtimeSinceStartup;
 		Assert.True(game.RunUntil(() => Text(game, Dialog + "lb_title") == "Error", 30f));
@@ -137,7 +141,7 @@ public class StartTests
 
 		own.Start(port);
 		Assert.True(game.Tap(Dialog + "btn_ok"));
-		Assert.True(game.RunUntil(() => Count(own, "GameService.updateSeed") == 1, 5f));
+		Assert.True(game.RunUntil(() => Count(own, "GameService.updateSeed") == 2, 5f));
 		Assert.Null(game.Find(Dialog + "lb_title"));
 		own.Stop();
 	}
