@@ -211,12 +211,13 @@ public class NavigationTests
 		Assert.Equal("gems_100", PaymentProxy.focusId);
 		Assert.NotNull(GameSession.Posted("PayService.getPayouts"));
 
+		string beneath = game.TopModule;
 		game.Notify("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_inbox", null));
 		Assert.Equal("module_inbox", game.TopModule);
 		Assert.True(Shown(Main.inboxPanelView));
 		// Any other key is a side bar click.
 		game.Notify("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_pop_stack", "x"));
-		Assert.Equal("module_home", game.TopModule);
+		Assert.Equal(beneath, game.TopModule);
 	}
 
 	[Fact]
