@@ -57,6 +57,47 @@ public static class GameStart
 
     static void FillBattle(MainContainer main)
     {
+        GuildBossResultGroupView group = BuildPrefab<GuildBossResultGroupView>("Battle/GuildBossResultGroup");
+        group.memberList.itemPrefab = BuildPrefab<GuildBossResultMemberView>("Battle/GuildBossResultMember");
+        main.guildBossResultPrefab.groupList.itemPrefab = group;
+        GuildBossView boss = main.guildBossPrefab;
+        boss.lb_bossName = Child<UILabel>(boss.go_boss, "lb_bossName");
+        boss.lb_bossHP = Child<UILabel>(boss.go_boss, "lb_bossHP");
+
+        VersusAnimView versus = main.versusAnimPrefab;
+        versus.leftTeam = new GameObject[3];
+        versus.rightTeam = new GameObject[3];
+        versus.leftCombo = new OTA_UITexture[12];
+        versus.rightCombo = new OTA_UITexture[12];
+        for (int i = 0; i < 3; i++)
+        {
+            versus.leftTeam[i] = ComboTeam(versus, "leftTeam" + i, versus.leftCombo, i);
+            versus.rightTeam[i] = ComboTeam(versus, "rightTeam" + i, versus.rightCombo, i);
+        }
+    }
+
+    static T BuildPrefab<T>(string path) where T : Component
+    {
+        EngineHost.RegisterPrefab(path, typeof(T));
+        return Resources.Load<GameObject>(path).GetComponent<T>();
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    static GameObject ComboTeam(Component view, string name, OTA_UITexture[] icons, int team)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = view.transform;
+        for (int j = 0; j < 4; j++)
+        {
+            icons[team * 4 + j] = Child<OTA_UITexture>(go, "combo" + j);
+        }
+        return go;
     }
 
     static void FillMail(MainContainer main)

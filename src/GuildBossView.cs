@@ -98,6 +98,8 @@ public class GuildBossView : BaseFighting
 		go_boss.SetActive(!battle);
 		go_win.SetActive(false);
 		go_defeat.SetActive(false);
+		btnSkip.SetActive(battle);
+		hurtMask.gameObject.SetActive(false);
 		armyForce.gameObject.SetActive(battle);
 		bossForce.gameObject.SetActive(battle);
 		if (battle)
