@@ -58,6 +58,8 @@ public class ApplicationFacade : Facade
 		RegisterMediator(new LevelUpAnimMediator(c.levelUpAnimPanel));
 		RegisterMediator(new UpgradeCardAnimMediator(c.upgradeCardAnimPanel));
 		RegisterMediator(new VersusAnimMediator(c.versusAnimPanel));
+		RegisterMediator(new FightingPanelMediator("module_boss_fighting", c.bossFightingPanel));
+		RegisterMediator(new FightingPanelMediator("module_pvp_fighting", c.playerFightingPanel));
 		RegisterMediator(new GuildBossMediator(c.guildBossView));
 		RegisterMediator(new GuildBossResultMediator(c.guildBossResultView));
 		RegisterMediator(new CastleEnterStateMediator(c.castleEnterStateView));
