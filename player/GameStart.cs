@@ -57,9 +57,11 @@ public static class GameStart
 
     static void FillBattle(MainContainer main)
     {
-        GuildBossResultGroupView group = BuildPrefab<GuildBossResultGroupView>("Battle/GuildBossResultGroup");
-        group.memberList.itemPrefab = BuildPrefab<GuildBossResultMemberView>("Battle/GuildBossResultMember");
+        GuildBossResultGroupView group = (GuildBossResultGroupView)Prefab(typeof(GuildBossResultGroupView));
+        group.memberList.itemPrefab = (GuildBossResultMemberView)Prefab(typeof(GuildBossResultMemberView));
         main.guildBossResultPrefab.groupList.itemPrefab = group;
+        Forces(main.bossFightingPrefab, typeof(BossForce));
+        Forces(main.playerFightingPrefab, typeof(EnemyForce));
         GuildBossView boss = main.guildBossPrefab;
         boss.lb_bossName = Child<UILabel>(boss.go_boss, "lb_bossName");
         boss.lb_bossHP = Child<UILabel>(boss.go_boss, "lb_bossHP");
@@ -76,10 +78,19 @@ public static class GameStart
         }
     }
 
-    static T BuildPrefab<T>(string path) where T : Component
+    static Component Prefab(System.Type type, string folder = "Battle/")
     {
-        EngineHost.RegisterPrefab(path, typeof(T));
-        return Resources.Load<GameObject>(path).GetComponent<T>();
+        EngineHost.RegisterPrefab(folder + type.Name, type);
+        return Resources.Load<GameObject>(folder + type.Name).GetComponent(type);
+    }
+
+    /// <summary>A battle screen's own army (host) and opponent (guest), held inside the screen.</summary>
+    static void Forces(BaseFighting view, System.Type guest)
+    {
+        view.host = (BaseForce)Prefab(typeof(ArmyForce), "Battle/" + view.GetType().Name + "/");
+        view.guest = (BaseForce)Prefab(guest);
+        view.host.transform.parent = view.transform;
+        view.guest.transform.parent = view.transform;
     }
 
     static T Child<T>(GameObject parent, string name) where T : Component

@@ -1,15 +1,7 @@
 /// <summary>
-/// The boss battle screen: the playback of a fight of the own army (host) against a boss (guest).
+/// The boss battle screen: the playback of a fight of the own army (host, an ArmyForce) against a
+/// boss (guest, a BossForce).
 /// </summary>
 public class BossFightingPanelView : BaseFighting
 {
-	public ArmyForce armyForce;
-	public BossForce bossForce;
-
-	public override void Awake()
-	{
-		host = armyForce;
-		guest = bossForce;
-		base.Awake();
-	}
 }

@@ -1,16 +1,7 @@
 /// <summary>
-/// The arena battle screen: the playback of a fight of the own army (host) against a rival's
-/// army (guest).
+/// The arena battle screen: the playback of a fight of the own army (host, an ArmyForce) against a
+/// rival's army (guest, an EnemyForce).
 /// </summary>
 public class PlayerFightingPanelView : BaseFighting
 {
-	public ArmyForce armyForce;
-	public EnemyForce enemyForce;
-
-	public override void Awake()
-	{
-		host = armyForce;
-		guest = enemyForce;
-		base.Awake();
-	}
 }

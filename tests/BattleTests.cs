@@ -115,17 +115,17 @@ public class BattleTests
 		Raids(game).ViewBoss(1);
 		game.Frames(3);
 
-		string groups = Result + "/groupList/table/GuildBossResultGroup(Clone)";
+		string groups = Result + "/groupList/table/GuildBossResultGroupView(Clone)";
 		Assert.Equal("guild.boss.rewardGroup_1", Text(game, groups + "/groupName"));
-		Assert.Equal("Lancelot", Text(game, groups + "/memberList/table/GuildBossResultMember(Clone)/name"));
-		Assert.Equal("57", Text(game, groups + "/memberList/table/GuildBossResultMember(Clone)/rollNum"));
-		string me = groups + "#2/memberList/table/GuildBossResultMember(Clone)";
+		Assert.Equal("Lancelot", Text(game, groups + "/memberList/table/GuildBossResultMemberView(Clone)/name"));
+		Assert.Equal("57", Text(game, groups + "/memberList/table/GuildBossResultMemberView(Clone)/rollNum"));
+		string me = groups + "#2/memberList/table/GuildBossResultMemberView(Clone)";
 		Assert.Equal("Arthur", Text(game, me + "/name"));
 		Assert.Equal("800", Text(game, me + "/performance"));
 		Assert.Equal("2", Text(game, me + "/rank"));
 		Assert.NotNull(game.Find(me + "/rewardsList/table/itemPrefab(Clone)"));
-		Assert.Equal("Percival", Text(game, groups + "#3/memberList/table/GuildBossResultMember(Clone)/name"));
-		Assert.Equal("-1", Text(game, groups + "#3/memberList/table/GuildBossResultMember(Clone)/rank"));
+		Assert.Equal("Percival", Text(game, groups + "#3/memberList/table/GuildBossResultMemberView(Clone)/name"));
+		Assert.Equal("-1", Text(game, groups + "#3/memberList/table/GuildBossResultMemberView(Clone)/rank"));
 		Assert.Equal("guild.boss.rewardGroup_2", Text(game, Result + "/myRewardGroup"));
 		Assert.Equal("Roll", Text(game, Result + "/buttonTxt"));
 		Assert.Null(game.Find(Result + "/rollNumObj"));
@@ -180,8 +180,8 @@ public class BattleTests
 		Assert.Equal("20001", GameSession.Posted("PVPService.battle")["uid"]);
 		Assert.Equal(4500, (int)State("player")["gold"]);
 		string fight = Root + "playerFightingPrefab(Clone)";
-		Assert.Equal("1727", Text(game, fight + "/armyForce/armyPrefab(Clone)/lb_hp"));
-		Assert.Equal("2850", Text(game, fight + "/enemyForce/armyPrefab(Clone)/lb_hp"));
+		Assert.Equal("1727", Text(game, fight + "/ArmyForce/armyPrefab(Clone)/lb_hp"));
+		Assert.Equal("2850", Text(game, fight + "/EnemyForce/armyPrefab(Clone)/lb_hp"));
 	}
 
 	[Fact]
@@ -222,7 +222,7 @@ public class BattleTests
 		Assert.True(game.RunUntil(() => game.TopModule == "module_boss_fighting", 5));
 		Assert.Equal("501", GameSession.Posted("BossService.battle")["battleId"]);
 		Assert.Equal(0, (int)State("player")["curBP"]);
-		Assert.Equal("900", Text(game, Root + "bossFightingPrefab(Clone)/bossForce/lb_bossHP"));
+		Assert.Equal("900", Text(game, Root + "bossFightingPrefab(Clone)/BossForce/lb_bossHP"));
 	}
 
 	[Fact]
@@ -344,7 +344,7 @@ public class BattleTests
 			Assert.Equal(scales[i], armies[i].GetComponent<TweenScale>().to.x, 3);
 		}
 
-		BossForce boss = MainContainer._instance.bossFightingPanel.bossForce;
+		BossForce boss = (BossForce)MainContainer._instance.bossFightingPanel.guest;
 		boss.maxHp = 900;
 		boss.lastHp = 100;
 		boss.UpdateHP(-250);
