@@ -197,6 +197,8 @@ public class BattleTests
 		Assert.Null(GameSession.Posted("PVPService.battle"));
 		Assert.Equal(100, (int)State("player")["gems"]);
 
+		game.Notify("popModuleStack");
+		Assert.Equal("module_versus_anim", game.TopModule);
 		game.Notify("module_versus_stack");
 		Assert.Equal("module_home", game.TopModule);
 		Assert.Null(game.Find(Versus));
