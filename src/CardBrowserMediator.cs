@@ -347,7 +347,8 @@ public class CardBrowserMediator : ModuleMediator
         {
             case "animEnd":
                 ModuleStackProxy stackProxy = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
-                stackProxy.ShowModule(false);
+                // Once the card has flown in, the screen it flew from is hidden beneath it.
+                stackProxy.ShowModule(false, 1);
                 break;
             case "comboCard":
                 // If active, pops the current browser and clears its data before reopening through

@@ -104,7 +104,7 @@ public class DeckProxy : Proxy
 
 	/// <summary>
 	/// The combos that the card of baseId is a member of, each with its members as the card table
-	/// defines them.
+	/// defines them before any evolving.
 	/// </summary>
 	public static List<ComboItemVO> GetComboListByCardID(int baseId)
 	{
@@ -113,10 +113,13 @@ public class DeckProxy : Proxy
 		{
 			foreach (int id in combo.cards)
 			{
-				DeckItemVO card = GDSProxy.Instance.gds_GetDeckItemVO(id);
-				if (card != null)
+				foreach (GDS_CardVO card in GDSProxy.Instance.gdsVO.card.Values)
 				{
-					combo.deckItems.Add(card);
+					if (card.baseId == id && card.evolveLevel == 0)
+					{
+						combo.deckItems.Add(card.ToDeckItemVO());
+						break;
+					}
 				}
 			}
 		}

@@ -11,11 +11,16 @@ public class DeckStatus : MonoBehaviour
 	public void UpdateCardNum()
 	{
 		PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
+		if (info == null)
+		{
+			return;
+		}
 		cardNum.text = info.curCard + "/" + info.maxCard;
 	}
 
 	public void UpdataVIPIcon()
 	{
-		vipIcon.SetActive(ApplicationVO.IsFeatureOn(105) && PlayerInfoProxy.GetPlayerInfo().VIPLeftSecs > 0);
+		PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
+		vipIcon.SetActive(ApplicationVO.IsFeatureOn(105) && info != null && info.VIPLeftSecs > 0);
 	}
 }

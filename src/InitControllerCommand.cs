@@ -25,5 +25,6 @@ public class InitControllerCommand : SimpleCommand
 		Facade.RegisterCommand("upgradeBack", typeof(UpgradeBackCommand));
 
 		// The feature areas' commands.
+		Facade.RegisterCommand("menu_option_sort_cards", typeof(SortCardsCommand));
 	}
 }

@@ -44,9 +44,17 @@ public class PlayerInfoProxy : Proxy
 		}
 	}
 
+	/// <summary>
+	/// A cost type's stock: an "item:&lt;itemId&gt;" counts the items held, any other name the PlayerInfo
+	/// field of that name in any case ("gems", "friendpoint").
+	/// </summary>
 	public int GetResourceByName(string name)
 	{
-		FieldInfo field = typeof(PlayerInfo).GetField(name);
+		if (name.StartsWith("item:"))
+		{
+			return (Facade.RetrieveProxy("ItemProxy") as ItemProxy).GetItemCount(int.Parse(name.Substring(5)));
+		}
+		FieldInfo field = typeof(PlayerInfo).GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 		return (_data != null && field != null && field.FieldType == typeof(int)) ? (int)field.GetValue(_data) : 0;
 	}
 
