@@ -65,19 +65,21 @@ public class GachaTests
 		game.Wait(2f);
 
 		Assert.Equal("Premium Summon", Text(game, Offers + "0005/name"));
-		Assert.Equal("30", Text(game, Offers + "0005/costAmount1"));
-		Assert.Equal(Color.white, game.Find(Offers + "0005/costAmount1").GetComponent<UILabel>().color);
+		Assert.Equal("30", Text(game, Offers + "0005/costAmount0"));
+		Assert.Equal(Color.white, game.Find(Offers + "0005/costAmount0").GetComponent<UILabel>().color);
 		Assert.True(Shown(game, Offers + "0005/star4"));
 		Assert.Equal("Friend Summon", Text(game, Offers + "0006/name"));
 		Assert.Equal("100", Text(game, Offers + "0006/costAmount0"));
 		Assert.False(Shown(game, Offers + "0006/star3"));
 		Assert.Equal("Up to 3 stars", Text(game, Offers + "0006/starDesc"));
-		Assert.Equal("75", Text(game, Offers + "0007/costAmount0"));
-		Assert.Equal("Tier 1/3", Text(game, Offers + "0008/tierLeft/tierLabel"));
-		Assert.StartsWith("23:59:5", Text(game, Offers + "0008/tierLeft/tierCountDown/label"));
-		Assert.Contains(Offers + "0008/tierRight/rewardsContainer/tierReward1/reward/cardItem/image  texture 104", game.Screen());
-		Assert.False(Shown(game, Offers + "0008/tierRight/rewardsContainer/tierReward2"));
-		Assert.Equal(Color.red, game.Find(Offers + "0008/costAmount0").GetComponent<UILabel>().color);
+		Assert.Contains(Offers + "0007/costIcon0  sprite common_icon_summon_stone", game.Screen());
+		Assert.Equal(Color.red, game.Find(Offers + "0007/costAmount0").GetComponent<UILabel>().color);
+		Assert.Equal("75", Text(game, Offers + "0008/costAmount0"));
+		Assert.Equal("Tier 1/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
+		Assert.StartsWith("23:59:5", Text(game, Offers + "0009/tierLeft/tierCountDown/label"));
+		Assert.Contains(Offers + "0009/tierRight/rewardsContainer/tierReward1/reward/cardItem/image  texture 104", game.Screen());
+		Assert.False(Shown(game, Offers + "0009/tierRight/rewardsContainer/tierReward2"));
+		Assert.Equal(Color.red, game.Find(Offers + "0009/costAmount0").GetComponent<UILabel>().color);
 		Assert.False(Shown(game, Offers + "0005/tierLeft"));
 		Assert.Equal("200", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/fpCount"));
 		Assert.Equal("0", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/ticketsCount"));
@@ -87,13 +89,6 @@ public class GachaTests
 	public void DrawOneCard()
 	{
 		GameSession game = OpenSummon();
-
-		Assert.True(game.Tap(Offers + "0008/button"));
-		game.Wait(1f);
-		Assert.Null(GameSession.Posted("GachaService.doGacha"));
-		Assert.NotNull(GameSession.Posted("PayService.getPayouts"));
-		Assert.Equal(100, (int)State["player"]["gems"]);
-
 		Open(game, "module_card_browser", Offers + "0005/button");
 		JsonNode card = LastCard();
 		Assert.Equal(70, (int)State["player"]["gems"]);
@@ -108,6 +103,14 @@ public class GachaTests
 		Assert.Equal(card["cost"].ToString(), Text(game, Browser + "lb_cost"));
 		Assert.True(Shown(game, Browser + "go_leftPanel/star" + ((int)card["star"] - 1)));
 		Assert.False(Shown(game, Browser + "go_leftPanel/star" + (int)card["star"]));
+
+		Open(game, "module_gacha", Browser + "closeButton");
+		Assert.True(game.Tap(Offers + "0007/button"));
+		Assert.True(game.Tap(Offers + "0009/button"));
+		game.Wait(1f);
+		lock (GameSession.Server.Posted) Assert.Single(GameSession.Server.Posted.FindAll(f => f["action"] == "GachaService.doGacha"));
+		Assert.NotNull(GameSession.Posted("PayService.getPayouts"));
+		Assert.Equal(70, (int)State["player"]["gems"]);
 	}
 
 	[Fact]
@@ -115,7 +118,7 @@ public class GachaTests
 	{
 		GameSession game = OpenSummon();
 
-		Open(game, "module_gacha_summary", Offers + "0007/button");
+		Open(game, "module_gacha_summary", Offers + "0008/button");
 		Assert.Equal(25, (int)State["player"]["gems"]);
 		JsonNode[] drawn = State["cards"].AsArray().Skip(6).ToArray();
 		Assert.Equal(3, drawn.Length);
@@ -276,10 +279,10 @@ public class GachaTests
 	public void AutoKeepSummonStopsAtWhatThePlayerCanPay()
 	{
 		GameSession game = OpenSummon(() => State["player"]["gems"] = 60);
-		Assert.Equal("50", Text(game, Offers + "0007/costAmount0"));
-		Assert.Equal(Color.white, game.Find(Offers + "0007/costAmount0").GetComponent<UILabel>().color);
+		Assert.Equal("50", Text(game, Offers + "0008/costAmount0"));
+		Assert.Equal(Color.white, game.Find(Offers + "0008/costAmount0").GetComponent<UILabel>().color);
 
-		Open(game, "module_gacha_summary", Offers + "0007/button");
+		Open(game, "module_gacha_summary", Offers + "0008/button");
 		Assert.Equal("2 cards summoned", Text(game, Summary + "topMsg"));
 		Assert.Equal(10, (int)State["player"]["gems"]);
 		Assert.Equal(8, State["cards"].AsArray().Count);

@@ -42,31 +42,25 @@ namespace Server
             return Gacha(r)["pools"][gachaId]?.AsArray() ?? new JsonArray();
         }
 
-        /// <summary>What the player holds of a cost type: "gems", "friendpoint" or "item:&lt;itemId&gt;" (the items owned).</summary>
+        /// <summary>What the player holds of a cost type: "gems", "friendpoint" or "item:&lt;itemId&gt;" (the items held).</summary>
         static int Have(Request r, string costType)
         {
             if (costType == "gems") return (int)r.Player["gems"];
             if (costType == "friendpoint") return (int)r.Player["friendPoint"];
-            JsonNode owned = r.State["items"]["owned"];
-            if (owned == null || !costType.StartsWith("item:")) return 0;
-            foreach (JsonNode item in owned.AsArray())
-            {
-                if ("item:" + item["itemId"] == costType) return (int)item["itemCount"];
-            }
-            return 0;
+            JsonNode item = Item(r, costType);
+            return item == null ? 0 : (int)item["itemCount"];
+        }
+
+        static JsonNode Item(Request r, string costType)
+        {
+            return costType.StartsWith("item:") ? r.State["items"][costType.Substring(5)] : null;
         }
 
         static void Take(Request r, string costType, int count)
         {
             if (costType == "gems") r.Player["gems"] = (int)r.Player["gems"] - count;
             else if (costType == "friendpoint") r.Player["friendPoint"] = (int)r.Player["friendPoint"] - count;
-            else
-            {
-                foreach (JsonNode item in r.State["items"]["owned"].AsArray())
-                {
-                    if ("item:" + item["itemId"] == costType) item["itemCount"] = (int)item["itemCount"] - count;
-                }
-            }
+            else Item(r, costType)["itemCount"] = Have(r, costType) - count;
         }
 
         /// <summary>
