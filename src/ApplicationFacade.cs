@@ -51,6 +51,9 @@ public class ApplicationFacade : Facade
 		RegisterMediator(new CardEnhancelMediator(c.EnhanceViewObj));
 		RegisterMediator(new CardMergeResultMediator(c.cardMergeResultPanel));
 		RegisterMediator(new CardEvolveMediator(c.CardEvolveView));
+		RegisterMediator(new EvolveResultMediator(c.evolveResultView));
+		RegisterMediator(new ShopMediator(c.shopPanel));
+		RegisterMediator(new PointDispatchPopUpMediator(c.pointDispatchPopUpPanel));
 		if (NewDeckEditPanelMediator.useOldDeckEdit)
 		{
 			RegisterMediator(new DeckEditPanelMediator(c.deckEditPanel));

@@ -6,7 +6,7 @@ public class NewDeckEditPanelMediator : ModuleMediator
 {
 	public new const string NAME = "NewDeckEditPanelMediator";
 
-	public static bool useOldDeckEdit = false;
+	public static bool useOldDeckEdit = true;
 
 	public NewDeckEditPanelMediator(NewDeckEditPanelView view)
 		: base(NAME, view)

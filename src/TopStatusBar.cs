@@ -56,6 +56,10 @@ public class TopStatusBar : MonoBehaviour
 			return;
 		}
 		PlayerInfo info = PlayerInfoProxy.GetPlayerInfo();
+		if (info == null)
+		{
+			return;
+		}
 		if (id == EStatusComponentID.ESC_Gold)
 		{
 			Utils.SetLabel(label, info.gold.ToString());

@@ -1,4 +1,4 @@
-// Game server stand-in: the item shop, buying and using items, and packs.
+// Game server stand-in: the item shop, buying and using items.
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -7,6 +7,55 @@ namespace Server
     {
         public static void Register(GameServer s)
         {
+            s.On("ItemService.getItems", GetItems);
+            s.On("ItemService.buyItem", Buy);
+            s.On("ItemService.useItem", Use);
+        }
+
+        /// <summary>Every item with the player's count, its name, description and cost ("resource:amount").</summary>
+        static JsonObject GetItems(Request r)
+        {
+            JsonArray items = new JsonArray();
+            foreach (var item in r.State["items"].AsObject())
+            {
+                JsonObject one = item.Value.DeepClone().AsObject();
+                one.Remove("use");
+                items.Add(one);
+            }
+            return new JsonObject { ["items"] = items };
+        }
+
+        /// <summary>Buys itemCount of the item for its cost in the player's gems or gold.</summary>
+        static JsonObject Buy(Request r)
+        {
+            JsonNode item = r.State["items"][r["itemId"] ?? string.Empty];
+            int count = r.Int("itemCount");
+            if (item == null || count <= 0) return GameServer.Fail(10150, "no such item");
+            string[] cost = item["normalCost"].ToString().Split(':');
+            int price = int.Parse(cost[1]) * count;
+            if ((int)r.Player[cost[0]] < price) return GameServer.Fail(10151, "not enough " + cost[0]);
+            r.Player[cost[0]] = (int)r.Player[cost[0]] - price;
+            return Counted(r, item, count);
+        }
+
+        /// <summary>Uses itemCount of the item the player holds: each adds its "use" amounts to the player's values.</summary>
+        static JsonObject Use(Request r)
+        {
+            JsonNode item = r.State["items"][r["itemId"] ?? string.Empty];
+            int count = r.Int("itemCount");
+            if (item == null || count <= 0 || (int)item["itemCount"] < count) return GameServer.Fail(10152, "not enough items");
+            if (item["use"] != null)
+            {
+                foreach (var use in item["use"].AsObject()) r.Player[use.Key] = (int)r.Player[use.Key] + (int)use.Value * count;
+            }
+            return Counted(r, item, -count);
+        }
+
+        static JsonObject Counted(Request r, JsonNode item, int change)
+        {
+            item["itemCount"] = (int)item["itemCount"] + change;
+            JsonArray userItems = new JsonArray { new JsonObject { ["itemId"] = item["itemId"].DeepClone(), ["itemCount"] = item["itemCount"].DeepClone() } };
+            return new JsonObject { ["userItems"] = userItems, ["playerInfo"] = r.Player.DeepClone() };
         }
     }
 }
