@@ -54,11 +54,11 @@ public static class GameStart
     static void FillEnhance(MainContainer main)
     {
         CardPage(main.EnhanceViewPrefab.CardPickerPrefab, false);
-        CardPage(main.CardEvolvePrefab.CardPickerPrefab, true);
         Numbers(main.EnhanceViewPrefab.NewCardInfo);
         Numbers(main.EnhanceViewPrefab.BaseCard.info);
         CardPage(main.deckEditPrefab.CardPickerPrefab, true);
         CardEvolveView evolve = main.CardEvolvePrefab;
+        CardPage(evolve.CardPickerPrefab, true);
         foreach (Component c in new Component[] { evolve.ConfirmContent, evolve.ContinueButton, evolve.CancelButton, evolve.ClanAvatar }) c.transform.parent = evolve.ConfirmDialog.transform;
         evolve.BaseCardAdditionContent.transform.parent = evolve.BaseCardAdditionInfo.transform;
         evolve.SacrificeCardAdditionContent.transform.parent = evolve.SacrificeCardAdditionInfo.transform;
@@ -78,8 +78,8 @@ public static class GameStart
 
     /// <summary>
     /// A card page as its prefab holds it: four cards by two a page, the templates of a card and a
-    /// page icon inside it, and the panel that clips its scrolling part; cards are dragged out of it
-    /// where the screen takes drops.
+    /// page icon inside it, the panel that clips its scrolling part and a sort menu of four fields;
+    /// cards are dragged out of it where the screen takes drops.
     /// </summary>
     static void CardPage(UICardPage page, bool drag)
     {

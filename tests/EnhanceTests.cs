@@ -51,13 +51,20 @@ public class EnhanceTests
 		return Program.FindPath(path).GetComponent<UILabel>().text;
 	}
 
-	[Fact]
-	public void EnhanceFeedsTwoCardsToTheLeaderAndShowsTheResult()
+	/// <summary>Signs in and taps the side bar's button of the module.</summary>
+	static GameSession Open(string module)
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
-		game.Notify("sideBarClick", "module_card_enhance");
+		game.Notify("sideBarClick", module);
 		game.Wait(1);
+		return game;
+	}
+
+	[Fact]
+	public void EnhanceFeedsTwoCardsToTheLeaderAndShowsTheResult()
+	{
+		GameSession game = Open("module_card_enhance");
 		Assert.Equal("module_card_enhance", game.TopModule);
 		EnhanceView view = MainContainer._instance.EnhanceViewObj;
 		Tap(game, PageCard(view, 5));
@@ -87,10 +94,7 @@ public class EnhanceTests
 	[Fact]
 	public void EvolveRefusesAPartyCardThenTurnsThePairIntoTheNextCard()
 	{
-		GameSession game = new GameSession();
-		game.SignIn();
-		game.Notify("sideBarClick", "module_evolve_evolve");
-		game.Wait(1);
+		GameSession game = Open("module_evolve_evolve");
 		CardEvolveView view = MainContainer._instance.CardEvolveView;
 		Flick(game, PageCard(view, 2), -100);
 		Flick(game, PageCard(view, 1), -100);
@@ -143,10 +147,7 @@ public class EnhanceTests
 	[Fact]
 	public void DeckEditorShowsASquadSwitchesSortsAndGoesBack()
 	{
-		GameSession game = new GameSession();
-		game.SignIn();
-		game.Notify("sideBarClick", "module_deck_manager");
-		game.Wait(1);
+		GameSession game = Open("module_deck_manager");
 		game.Notify("showDeckEditor", 0);
 		Assert.Equal("module_deck_editor", game.TopModule);
 		DeckEditPanelView view = MainContainer._instance.deckEditPanel;
@@ -169,10 +170,7 @@ public class EnhanceTests
 	[Fact]
 	public void ShopBuysAnItemAndUsingOneChangesTheCounts()
 	{
-		GameSession game = new GameSession();
-		game.SignIn();
-		game.Notify("sideBarClick", "module_shop");
-		game.Wait(1);
+		GameSession game = Open("module_shop");
 		Assert.Equal("module_shop", game.TopModule);
 		string row = "MainScene/RootPanel/shopPrefab(Clone)/grid/itemPrefab(Clone)#3/";
 		Assert.Equal("Summon ticket", Label(row + "nameLabel"));
@@ -192,18 +190,24 @@ public class EnhanceTests
 		Assert.Equal(30, (int)State["player"]["curAP"]);
 	}
 
-	static GDSProxy Gds()
+	/// <summary>A part of the server's data file, as the game reads it.</summary>
+	static T Seed<T>(string path)
 	{
 		JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json")));
+		foreach (string key in path.Split('/')) data = data[key];
+		return JsonReader.Deserialize<T>(data.ToJsonString());
+	}
+
+	static GDSProxy Gds()
+	{
 		GDSProxy gds = GDSProxy.Instance;
-		gds.gdsVO = JsonReader.Deserialize<GDSVO>(data["gds"]["context"].ToJsonString());
+		gds.gdsVO = Seed<GDSVO>("gds/context");
 		return gds;
 	}
 
 	static List<DeckItemVO> Cards(params int[] gids)
 	{
-		JsonNode data = JsonNode.Parse(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data.json")));
-		List<DeckItemVO> cards = new List<DeckItemVO>(JsonReader.Deserialize<DeckItemVO[]>(data["cards"].ToJsonString()));
+		List<DeckItemVO> cards = new List<DeckItemVO>(Seed<DeckItemVO[]>("cards"));
 		return gids.Length == 0 ? cards : cards.FindAll(c => System.Array.IndexOf(gids, c.gid) >= 0);
 	}
 
