@@ -7,7 +7,7 @@ namespace Server
     {
         public static void Register(GameServer s)
         {
-            s.On("CardService.getCards", r => new JsonObject { ["cards"] = r.State["cards"].DeepClone(), ["deck"] = r.State["deck"].DeepClone(), ["playerInfo"] = r.Player.DeepClone() });
+            s.On("CardService.getCards", GetCards);
             s.On("CardService.getCardDetail", r =>
             {
                 JsonObject card = Define(r.State, r.Int("cardId"));
@@ -20,6 +20,25 @@ namespace Server
                 card["lock_state"] = (int?)card["lock_state"] == 1 ? 0 : 1;
                 return new JsonObject { ["lockcard"] = card.DeepClone() };
             });
+        }
+
+        /// <summary>The cards, the deck and the squads (the deck profile: twelve gids a squad, -1 for an empty slot).</summary>
+        static JsonObject GetCards(Request r)
+        {
+            JsonArray options = new JsonArray();
+            foreach (JsonNode squad in r.State["squads"].AsArray())
+            {
+                JsonArray deck = new JsonArray();
+                for (int i = 0; i < 12; i++) deck.Add(i < squad.AsArray().Count ? (int)squad[i] : -1);
+                options.Add(new JsonObject { ["name"] = (options.Count + 1).ToString(), ["deck"] = deck });
+            }
+            return new JsonObject
+            {
+                ["cards"] = r.State["cards"].DeepClone(),
+                ["deck"] = r.State["deck"].DeepClone(),
+                ["profileObj"] = new JsonObject { ["profileStr"] = new JsonObject { ["options"] = options }.ToJsonString() },
+                ["playerInfo"] = r.Player.DeepClone()
+            };
         }
 
         public static JsonObject Owned(JsonObject state, int gid)
