@@ -62,7 +62,7 @@ public class BattleTests
 		game.Frames(3);
 
 		Assert.Equal("module_guild_boss", game.TopModule);
-		Assert.Equal("card.name.1051", Text(game, Boss + "/go_boss/lb_bossName"));
+		Assert.Equal((string)State("strings")["context"]["card.name.1051"], Text(game, Boss + "/go_boss/lb_bossName"));
 		Assert.Equal("1200/1200", Text(game, Boss + "/go_boss/lb_bossHP"));
 		Assert.Equal("13", Text(game, Boss + "/childTable/child0"));
 		Assert.Equal("5", Text(game, Boss + "/childTable/child1"));
@@ -169,7 +169,7 @@ public class BattleTests
 		Assert.Equal("module_versus_anim", game.TopModule);
 		Assert.Equal("Arthur", Text(game, Versus + "/LeftName"));
 		Assert.Equal("148", Text(game, Versus + "/leftATK"));
-		Assert.Equal("card.name.1041", Text(game, Versus + "/RightName"));
+		Assert.Equal((string)State("strings")["context"]["card.name.1041"], Text(game, Versus + "/RightName"));
 		Assert.Equal("300", Text(game, Versus + "/rightATK"));
 		Assert.Equal("900", Text(game, Versus + "/rightHP"));
 		Assert.NotNull(game.Find(Versus + "/leftTeam0/combo0"));

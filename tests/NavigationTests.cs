@@ -59,15 +59,15 @@ public class NavigationTests
 		Assert.Equal(HomeMenu, Bar());
 		Assert.Contains("toolBarPanel/grid/module_gacha/label  label \"Summon\"", game.Screen());
 
-		Push(game, "module_new_deck_editor");
-		Assert.True(Shown(Main.newDeckEditPanelView));
+		Push(game, "module_setting");
+		Assert.True(Shown(Main.settingView));
 		Assert.False(Shown(Main.homePanel));
 		Assert.Equal("module_pop_stack", Bar());
 		Assert.Contains("toolBarPanel/grid/module_pop_stack/label  label \"Back\"", game.Screen());
 		Assert.True(game.Tap(Button("module_pop_stack")));
 		Assert.Equal("module_home", game.TopModule);
 		Assert.True(Shown(Main.homePanel));
-		Assert.False(Shown(Main.newDeckEditPanelView));
+		Assert.False(Shown(Main.settingView));
 		Assert.Equal(HomeMenu, Bar());
 
 		Assert.True(game.Tap(Button("module_gacha")));
@@ -97,15 +97,15 @@ public class NavigationTests
 		Assert.True(Shown(Main.sellCardView));
 
 		// The upgrade screens' back pops past the upgrade screens beneath the top.
-		Push(game, "module_new_deck_editor");
+		Push(game, "module_setting");
 		Assert.False(Shown(Main.sellCardView));
 		Assert.True(game.Tap(Button("module_pop_stack")));
 		Assert.True(Shown(Main.sellCardView));
-		Push(game, "module_new_deck_editor");
+		Push(game, "module_setting");
 		game.Notify("sideBarClick", "upgradeBack");
 		Assert.Equal("module_home", game.TopModule);
 		Assert.True(Shown(Main.homePanel));
-		Assert.False(Shown(Main.newDeckEditPanelView));
+		Assert.False(Shown(Main.settingView));
 		Assert.Equal(HomeMenu, Bar());
 
 		// A pop that does not show the next leaves nothing shown; a clear empties the stack.
@@ -128,7 +128,7 @@ public class NavigationTests
 		game.Frames(1);
 		Assert.True(Shown(Main.confirmDialogPanel));
 		Assert.True(Shown(Main.sellCardView));
-		Push(game, "module_new_deck_editor");
+		Push(game, "module_setting");
 		Assert.False(Shown(Main.confirmDialogPanel));
 		game.Notify("popModuleStack");
 		Assert.Equal("module_evolve_sell_card", game.TopModule);
@@ -228,7 +228,7 @@ public class NavigationTests
 		Assert.Equal("module_confirm_dialog", game.TopModule);
 		Assert.True(game.Tap("MainScene/RootPanel/confirmDialogPrefab(Clone)/btn_cancel"));
 		Assert.Equal("module_home", game.TopModule);
-		Push(game, "module_new_deck_editor");
+		Push(game, "module_setting");
 		Back(game);
 		Assert.Equal("module_home", game.TopModule);
 		Assert.True(Shown(Main.homePanel));
@@ -253,14 +253,14 @@ public class NavigationTests
 	public void BackKeyGoesToTheResponseOfHighestPriorityAndNotWhileTouchIsLocked()
 	{
 		GameSession game = Home();
-		Push(game, "module_new_deck_editor");
+		Push(game, "module_setting");
 		int closed = 0;
 		GameObject popup = new GameObject("popup");
 		UIEventListener.Get(popup).onClick = go => closed++;
 		EscapeResponseManager.RegisterResponse(popup, "OnClick", 1);
 		Back(game);
 		Assert.Equal(1, closed);
-		Assert.Equal("module_new_deck_editor", game.TopModule);
+		Assert.Equal("module_setting", game.TopModule);
 
 		MainContainer.DisableTouch(true);
 		Back(game);
