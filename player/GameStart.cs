@@ -63,8 +63,37 @@ public static class GameStart
     {
     }
 
+    /// <summary>
+    /// The achievement screen's prefab; the daily quest screen's mission tabs (five and the help tab),
+    /// their sprites and its three reward slots; its buttons' colliders.
+    /// </summary>
     static void FillQuests(MainContainer main)
     {
+        EngineHost.RegisterPrefab("Prefabs/Achievement/AchievementView", typeof(AchievementView));
+        DailyQuestView daily = main.DailyQuestViewPrefab;
+        daily.tagCheckboxes = new UICheckbox[6];
+        daily.tagSprites = new UISprite[5];
+        for (int i = 0; i < daily.tagCheckboxes.Length; i++)
+        {
+            daily.tagCheckboxes[i] = QuestPart<UICheckbox>(daily, "tab" + i);
+            daily.tagCheckboxes[i].gameObject.AddComponent<DailyQuestCheckbox>().tabIndex = i;
+            daily.tagCheckboxes[i].gameObject.AddComponent<BoxCollider>();
+            if (i < daily.tagSprites.Length) daily.tagSprites[i] = QuestPart<UISprite>(daily.tagCheckboxes[i], "sprite");
+        }
+        daily.m_commonRewards = new CommonReward[3];
+        for (int i = 0; i < daily.m_commonRewards.Length; i++) daily.m_commonRewards[i] = QuestPart<CommonReward>(daily.m_missionView.transform, "reward" + i);
+        daily.m_claimButton.gameObject.AddComponent<BoxCollider>();
+        daily.m_refreshButton.gameObject.AddComponent<BoxCollider>();
+    }
+
+    /// <summary>A child of parent built as the scene builder builds a field of type T, its own fields filled.</summary>
+    static T QuestPart<T>(Component parent, string name) where T : Component
+    {
+        string path = "GameStart/Quests/" + parent.name + "/" + name;
+        EngineHost.RegisterPrefab(path, typeof(T));
+        GameObject go = (GameObject)Resources.Load(path, typeof(GameObject));
+        go.transform.parent = parent.transform;
+        return go.GetComponent<T>();
     }
 
     static void FillPayment(MainContainer main)

@@ -91,6 +91,7 @@ public class AchievementMediator: GameModuleMediator
 				if(view != null)
 				{
 					OnClose();
+					Pop(true);
 				}
 			}
 			break;

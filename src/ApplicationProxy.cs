@@ -206,6 +206,20 @@ public class ApplicationProxy : Proxy
 		DServerConnection.instance.Post<BaseVO>(GATEWAY, fields, delegate(BaseVO vo) {});
 	}
 
+	/// <summary>
+	/// The login reward run, shown when the server gave today's reward with this ask.
+	/// </summary>
+	public void getLoginReward()
+	{
+		DServerConnection.instance.Post<NewLoginRewardVO>(GATEWAY, Fields("UserService.getLoginReward"), delegate(NewLoginRewardVO vo)
+		{
+			if (vo.success)
+			{
+				SendNotification("show_login_rewards", vo.newLoginReward);
+			}
+		});
+	}
+
 	public void manualShowLoginRewards()
 	{
 		DServerConnection.instance.Post<NewLoginRewardVO>(GATEWAY, Fields("UserService.getLoginReward"), delegate(NewLoginRewardVO vo)

@@ -20,7 +20,7 @@ public class EventCenterMediator : GameModuleMediator
 
 	override public string GetModuleName()
 	{
-		return ("module_event_center");
+		return ("show_event_center");
 	}
 	
 	override public void OnRegister ()

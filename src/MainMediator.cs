@@ -143,6 +143,9 @@ public class MainMediator : GameModuleMediator, IActionHandler
 				}
 			}
 		break;	
+		case "loadInfoOk":
+			appProxy.getLoginReward();
+			break;
 		case "server_time_loaded"://basic info from server : curStaus
 			// Only the first server time moves out of PRE_INIT, so later time loads do not sign in
 			// again.

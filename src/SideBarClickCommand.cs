@@ -32,6 +32,10 @@ public class SideBarClickCommand : SimpleCommand
 				gachaProxy.resetPosition = true;
 				gachaProxy.GetGacha("-1");
 				break;
+			case "module_achievement":
+				AchievementProxy achievementProxy = Facade.RetrieveProxy(AchievementProxy.NAME) as AchievementProxy;
+				achievementProxy.GetAchievements();
+				break;
 			case "module_gacha_event":
 				GachaProxy gachaProxy1 = Facade.RetrieveProxy("GachaProxy") as GachaProxy;
 				gachaProxy1.GetGachaEvent();

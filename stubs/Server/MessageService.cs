@@ -7,6 +7,7 @@ namespace Server
     {
         public static void Register(GameServer s)
         {
+            s.On("MessageService.getMsg", r => new JsonObject { ["messages"] = AchieveService.Quests(r, "messages").DeepClone() });
         }
     }
 }
