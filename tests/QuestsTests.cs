@@ -198,7 +198,7 @@ public class QuestsTests
 		Assert.Equal("2 more days to win Lancelot", Text(Login + "/bottomLabel"));
 		Assert.Equal("Login reward: day 3", Text(Login + "/titleLabel"));
 
-		Assert.True(game.Send(Login, "OnCloseClick"));
+		Assert.True(game.Tap(Login + "/btn_close"));
 		game.Wait(0.5f);
 		Assert.Equal("module_home", game.TopModule);
 
@@ -213,14 +213,14 @@ public class QuestsTests
 	public void EventCenterFocusesCloseGoNowAndExpiry()
 	{
 		SignIn();
-		Quests("events")[0]["endTime"] = GameServer.Now() + 2;
+		Quests("events")[0]["endTime"] = GameServer.Now() + 3;
 		game.Notify("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_event_center", "Achievement_1"));
 		Assert.True(game.RunUntil(() => game.TopModule == "show_event_center" && Shows(Events)));
 		Assert.Equal("Achievement Week", Text(Events + "/nameLabel"));
 		Assert.Equal("Summon Festival", Text(Events + "/grid/iconPrefab(Clone)/eventName"));
 
 		// Once the festival ends, the next ticks ask for the list again and it drops out.
-		Thread.Sleep(2500);
+		Thread.Sleep(3500);
 		Assert.True(game.RunUntil(() => !Shows(Events + "/grid/iconPrefab(Clone)#2"), 5));
 		Assert.Equal("Achievement Week", Text(Events + "/grid/iconPrefab(Clone)/eventName"));
 		Assert.Equal(2, Posts("EventCenterService.getEventList"));

@@ -39,7 +39,9 @@ namespace Server
                 ["tomorrow"] = day < days.Count ? days[day].DeepClone() : null,
                 ["TimeInSecForVIP"] = login["TimeInSecForVIP"].DeepClone()
             };
-            return new JsonObject { ["newLoginReward"] = run, ["playerInfo"] = r.Player.DeepClone() };
+            JsonObject reply = new JsonObject { ["newLoginReward"] = run };
+            if (todayGot == 1) reply["playerInfo"] = r.Player.DeepClone();
+            return reply;
         }
     }
 }
