@@ -184,6 +184,7 @@ public class QuestsTests
 		GameSession.Server.State["quests"]["login"]["got"] = false;
 		game.SignIn();
 		Assert.True(game.RunUntil(() => game.TopModule == "module_login_reward"));
+		game.Wait(1.5f);
 		Assert.Equal(2, Owned(1021));
 		Assert.True((bool)Quests("login")["got"]);
 
@@ -197,6 +198,7 @@ public class QuestsTests
 		Assert.Equal("Lancelot", Text(Login + "/gachaParent/adCardPrefab(Clone)/cardName"));
 		Assert.Equal("2 more days to win Lancelot", Text(Login + "/bottomLabel"));
 		Assert.Equal("Login reward: day 3", Text(Login + "/titleLabel"));
+		Assert.Equal("4", Text(Login + "/detailScreen/tomorrowItem/curDayLabel"));
 
 		Assert.True(game.Tap(Login + "/btn_close"));
 		game.Wait(0.5f);
@@ -213,14 +215,15 @@ public class QuestsTests
 	public void EventCenterFocusesCloseGoNowAndExpiry()
 	{
 		SignIn();
-		Quests("events")[0]["endTime"] = GameServer.Now() + 3;
+		long end = GameServer.Now() + 2;
+		Quests("events")[0]["endTime"] = end;
 		game.Notify("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_event_center", "Achievement_1"));
 		Assert.True(game.RunUntil(() => game.TopModule == "show_event_center" && Shows(Events)));
 		Assert.Equal("Achievement Week", Text(Events + "/nameLabel"));
 		Assert.Equal("Summon Festival", Text(Events + "/grid/iconPrefab(Clone)/eventName"));
 
 		// Once the festival ends, the next ticks ask for the list again and it drops out.
-		Thread.Sleep(3500);
+		while (GameServer.Now() <= end) Thread.Sleep(100);
 		Assert.True(game.RunUntil(() => !Shows(Events + "/grid/iconPrefab(Clone)#2"), 5));
 		Assert.Equal("Achievement Week", Text(Events + "/grid/iconPrefab(Clone)/eventName"));
 		Assert.Equal(2, Posts("EventCenterService.getEventList"));
