@@ -1,4 +1,3 @@
-using xc;
 
 /// <summary>
 /// MAX counts the real states (five), so add new states before it.

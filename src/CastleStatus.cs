@@ -1,4 +1,3 @@
-using xc;
 
 // Copy from DataInterface (consts.py)
 public enum CastleStatus

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FTETool;
 using PureMVC.Interfaces;
 using UnityEngine;
 using PrivetorLab.Core;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PrivetorLab.Core;
 using PrivetorUtilities;
-using FTETool;
 
 /// <summary>
 /// Daily mission screen: tabs, mission detail, rewards, the help page, and the buttons that forward

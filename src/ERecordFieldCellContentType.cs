@@ -1,4 +1,3 @@
-using xc;
 
 public enum ERecordFieldCellContentType
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Privetor.Core;
 using System.Collections.Generic;
 using PrivetorUtilities;
 

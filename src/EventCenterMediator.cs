@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PrivetorUtilities;
-using Privetor.Core;
 using UnityEngine;
 
 public class EventCenterMediator : GameModuleMediator

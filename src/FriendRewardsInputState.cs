@@ -1,5 +1,4 @@
 using UnityEngine;
-using xc;
 
 // Copy from DataInterface (friendrewards.py).
 public enum FriendRewardsInputState

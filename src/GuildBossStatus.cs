@@ -1,4 +1,3 @@
-using xc;
 
 /// <summary>
 /// Declared without public, so it is internal to this assembly.

@@ -1,4 +1,3 @@
-using xc;
 
 /// <summary>
 /// Receives the id of the status component that was clicked.
