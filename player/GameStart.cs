@@ -243,6 +243,10 @@ public static class GameStart
             versus.leftTeam[i] = ComboTeam(versus, "leftTeam" + i, versus.leftCombo, i);
             versus.rightTeam[i] = ComboTeam(versus, "rightTeam" + i, versus.rightCombo, i);
         }
+
+        // The use-item prompt's buy button holds its label and the cost.
+        UseItemPromptView prompt = main.useItemPromptPrefab;
+        Under(prompt.btn_buy, prompt.lb_buy, prompt.lb_cost);
     }
 
     static Component Prefab(System.Type type, string folder = "Battle/")

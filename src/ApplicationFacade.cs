@@ -54,6 +54,8 @@ public class ApplicationFacade : Facade
 		RegisterMediator(new CardEvolveMediator(c.CardEvolveView));
 		RegisterMediator(new EvolveResultMediator(c.evolveResultView));
 		RegisterMediator(new ShopMediator(c.shopPanel));
+		RegisterMediator(new UseItemPromptMediator(c.useItemPromptPanel));
+		RegisterMediator(new BuyMultiItemMediator(c.buyMultiItemPanel));
 		RegisterMediator(new PointDispatchPopUpMediator(c.pointDispatchPopUpPanel));
 		if (NewDeckEditPanelMediator.useOldDeckEdit)
 		{

@@ -23,4 +23,13 @@ public class ItemVO
 			itemDesc = DataStr.getString("item.desc." + itemId);
 		}
 	}
+
+	/// <summary>
+	/// The cost of count items, "resource amount"; empty for none or an item without a cost.
+	/// </summary>
+	public string CostText(int count)
+	{
+		string[] cost = (normalCost ?? string.Empty).Split(':');
+		return count <= 0 || cost.Length < 2 ? string.Empty : cost[0] + " " + int.Parse(cost[1]) * count;
+	}
 }
