@@ -34,5 +34,7 @@ public class SignInOkCommand : SimpleCommand
 		// Runs on both FTE branches.
 		InboxProxy inboxProxy = Facade.RetrieveProxy("InboxProxy") as InboxProxy;
 		inboxProxy.Init();
+		ItemProxy itemProxy = Facade.RetrieveProxy("ItemProxy") as ItemProxy;
+		itemProxy.GetItemsManifest(body.playerInfo.uid, body.playerInfo.worldId.ToString());
 	}
 }

@@ -73,7 +73,7 @@ public class GachaTests
 		Assert.False(Shown(game, Offers + "0006/star3"));
 		Assert.Equal("Up to 3 stars", Text(game, Offers + "0006/starDesc"));
 		Assert.Contains(Offers + "0007/costIcon0  sprite common_icon_summon_stone", game.Screen());
-		Assert.Equal(Color.red, game.Find(Offers + "0007/costAmount0").GetComponent<UILabel>().color);
+		Assert.Equal(Color.white, game.Find(Offers + "0007/costAmount0").GetComponent<UILabel>().color);
 		Assert.Equal("75", Text(game, Offers + "0008/costAmount0"));
 		Assert.Equal("Tier 1/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
 		Assert.StartsWith("23:59:5", Text(game, Offers + "0009/tierLeft/tierCountDown/label"));
@@ -82,7 +82,7 @@ public class GachaTests
 		Assert.Equal(Color.red, game.Find(Offers + "0009/costAmount0").GetComponent<UILabel>().color);
 		Assert.False(Shown(game, Offers + "0005/tierLeft"));
 		Assert.Equal("200", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/fpCount"));
-		Assert.Equal("0", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/ticketsCount"));
+		Assert.Equal("1", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/ticketsCount"));
 	}
 
 	[Fact]
@@ -105,7 +105,6 @@ public class GachaTests
 		Assert.False(Shown(game, Browser + "go_leftPanel/star" + (int)card["star"]));
 
 		Open(game, "module_gacha", Browser + "closeButton");
-		Assert.True(game.Tap(Offers + "0007/button"));
 		Assert.True(game.Tap(Offers + "0009/button"));
 		game.Wait(1f);
 		lock (GameSession.Server.Posted) Assert.Single(GameSession.Server.Posted.FindAll(f => f["action"] == "GachaService.doGacha"));
