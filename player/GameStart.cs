@@ -61,6 +61,27 @@ public static class GameStart
 
     static void FillMail(MainContainer main)
     {
+        // The attachments tab's list, its row and the row's reward icon.
+        EngineHost.RegisterPrefab("Prefabs/AttachmentListView", typeof(AttachmentsListView));
+        EngineHost.RegisterPrefab("Prefabs/AttachmentItem", typeof(AttachmentItemView));
+        EngineHost.RegisterPrefab("Prefabs/CommonReward", typeof(CommonReward));
+        AttachmentsListView list = ((GameObject)Resources.Load("Prefabs/AttachmentListView")).GetComponent<AttachmentsListView>();
+        AttachmentItemView row = ((GameObject)Resources.Load("Prefabs/AttachmentItem")).GetComponent<AttachmentItemView>();
+        row.ItemPrefab = (GameObject)Resources.Load("Prefabs/CommonReward");
+        row.HighlightForNew = new GameObject("HighlightForNew");
+        row.HighlightForNew.transform.parent = row.transform;
+        list.ItemPrefab = row.gameObject;
+        list.ClipPanel.gameObject.AddComponent<UIDraggablePanel>();
+        list.ClipPanel.clipRange = new Vector4(0, 0, 640, 560);
+        list.ItemsRootObj = new GameObject("ItemsRootObj");
+        list.ItemsRootObj.transform.parent = list.ClipPanel.transform;
+        main.inboxPanelPrefab.noMail.AddComponent<UILabel>().text = "No mail";
+        // The inbox button with its unread badge, on the home screen.
+        EngineHost.RegisterPrefab("Prefabs/InboxButton", typeof(InboxButtonResponsor));
+        ((GameObject)Resources.Load("Prefabs/InboxButton")).transform.parent = main.homePanelPrefab.transform;
+        // The compose form's fields are inputs over their labels.
+        ComposeMailView compose = main.composeMailPrefab;
+        foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
     }
 
     static void FillQuests(MainContainer main)

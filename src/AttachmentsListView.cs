@@ -384,14 +384,8 @@ public class AttachmentsListView : MonoBehaviour
     public void OnReceiveAllReply()
     {
         // set
-        ItemsRoot.hideInactive = false;
-        List<Transform> children = ItemsRoot.children;
-        
-        foreach (Transform t in children) {
-            AttachmentItemView ai = t.gameObject.GetComponent<AttachmentItemView>();
-            if (ai != null) {
-                ai.SetReceived();
-            }
+        foreach (AttachmentItemView ai in ItemsViewList) {
+            ai.SetReceived();
         }
         for (int i=0; i<BackupData.Attachments.Length; ++i) {
             BackupData.Attachments[i].bReceived = true;

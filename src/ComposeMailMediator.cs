@@ -49,8 +49,8 @@ public class ComposeMailMediator : GameModuleMediator
             case "module_compose_mail":
             // the new mail form
                 Push(false, true);
-                // Body may be null for a blank mail; SetHeader then clears the subject and leaves
-                // the recipient label as it was.
+                // Body may be null for a blank mail; SetHeader then clears the subject and puts
+                // the default text in the recipient label.
                 innerView.SetHeader(notification.Body as MailItemVO);
             break;
             case "response_send_mail":

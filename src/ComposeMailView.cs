@@ -40,6 +40,7 @@ public class ComposeMailView : MonoBehaviour
         }
         else
         {
+            Utils.SetLabel(lb_sendTo, DataStr.getString("inbox.default.to"));
             Utils.SetLabel(lb_subject, string.Empty);
         }
         Utils.SetLabel(lb_body, string.Empty);

@@ -19,8 +19,8 @@ public class InboxButtonResponsor : MonoBehaviour
 
 		//check the number of unread message/notice
 		InboxProxy nInboxProxy=PureMVC.Patterns.Facade.Instance.RetrieveProxy("InboxProxy") as InboxProxy;
-		// Unread messages and notices share one badge count, so the badge shows their sum.
-		int UnreadCnt= nInboxProxy.unreadMessage+nInboxProxy.unreadNotices;
+		// Unread messages, notices and attachments share one badge count, so the badge shows their sum.
+		int UnreadCnt= nInboxProxy.unreadMessage+nInboxProxy.unreadNotices+nInboxProxy.unreadAttachment;
 		TipsView.Init(UnreadCnt);
 	}
 

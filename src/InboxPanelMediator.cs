@@ -39,6 +39,10 @@ public class InboxPanelMediator : GameModuleMediator
         result.Add("response_get_notification");
         result.Add("response_get_attachment");
         result.Add("response_all_attachments_received");
+        result.Add("response_del_mail");
+        result.Add("response_del_notification");
+        result.Add("response_block_mail");
+        result.Add("response_unblock_mail");
         return result;
     }
     
@@ -161,6 +165,17 @@ public class InboxPanelMediator : GameModuleMediator
             
             case "response_all_attachments_received":
                 innerView.OnAllAttachmentsReceivedReply();
+            break;
+
+            // The open tab is reloaded as its tab button does, so the changed list shows.
+            case "response_del_mail":
+            case "response_del_notification":
+            case "response_block_mail":
+            case "response_unblock_mail":
+                if (selectedIndex == 0) innerView.OnInboxClick();
+                else if (selectedIndex == 1) innerView.OnSentClick();
+                else if (selectedIndex == 2) innerView.OnBlacklistClick();
+                else if (selectedIndex == 4) innerView.OnNotificationsClick();
             break;
             
         }

@@ -68,12 +68,12 @@ public class MailHeader : MonoBehaviour {
 				// is formatted, by the localized string for the key the prefix maps to; since the
 				// array is changed in place, running this on the same vo again sees the already
 				// translated text.
-				if (vo.actors[i].Length > 11 && vo.actors[i].Substring(0, 10).Equals("guildBoss_")){
+				if (vo.actors[i].Length > 10 && vo.actors[i].Substring(0, 10).Equals("guildBoss_")){
 					string tempStr = vo.actors[i];
 					tempStr = tempStr.Replace("guildBoss_", "boss.name.");
 					vo.actors[i] =  DataStr.getString(tempStr);
 				}
-				if (vo.actors[i].Length > 17 && vo.actors[i].Substring(0, 16).Equals("guiltMemberType_")){
+				if (vo.actors[i].Length > 16 && vo.actors[i].Substring(0, 16).Equals("guiltMemberType_")){
 					// Everything after the 16-character prefix is the member type passed to
 					// GetTitleByType.
 					info = vo.actors[i].Substring(16);
