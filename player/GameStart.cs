@@ -91,15 +91,17 @@ public static class GameStart
 
         TargetGachaView target = main.targetGachaViewPrefab;
         target.stars = Stars(target, 5);
-        FillCardPage(target.cardPage, 2, 4);
+        FillCardPage(target.cardPage, 2, 4, false);
     }
 
     /// <summary>
     /// A card page's grid and its templates: the item and the empty slot stand hidden inside the panel they are
-    /// copied into, the page icon inside the icon panel; the sort menu offers star, HP, ATK and cost.
+    /// copied into, the page icon inside the icon panel; the sort menu offers star, HP, ATK, cost and level;
+    /// cards are dragged out of it where the screen takes drops.
     /// </summary>
-    static void FillCardPage(UICardPage page, int rows, int columns)
+    static void FillCardPage(UICardPage page, int rows, int columns, bool drag)
     {
+        page.enableClickAndDrag = drag;
         page.row = rows;
         page.coloumn = columns;
         page.space = 10;
@@ -109,7 +111,7 @@ public static class GameStart
         page.pageItemShaderPrefab.gameObject.SetActive(false);
         page.pageIconItemPrefab.transform.parent = page.pageIconPanel;
         Part<UISprite>(page.pageIconItemPrefab, "icon").gameObject.AddComponent<BoxCollider>();
-        string[] props = { "star", "HP", "ATK", "cost" };
+        string[] props = { "star", "HP", "ATK", "cost", "level" };
         page.sortSelector.options = System.Array.ConvertAll(props, p => new SortOptionCfg { prop = p });
         UILabel[] buttons = Parts<UILabel>(page.sortSelector.optionPanel, "option", props.Length);
         page.sortSelector.optionButtons = System.Array.ConvertAll(buttons, b => b.gameObject);
@@ -149,21 +151,19 @@ public static class GameStart
     /// <summary>A child of parent built as the scene builder builds a field of type T, its own fields filled.</summary>
     static T Part<T>(Object parent, string name) where T : Component
     {
-        string path = "GameStart/" + parent.name + "/" + name;
-        EngineHost.RegisterPrefab(path, typeof(T));
-        GameObject go = (GameObject)Resources.Load(path, typeof(GameObject));
+        GameObject go = EngineHost.BuildPrefab(typeof(T), name);
         go.transform.parent = Of(parent);
         return go.GetComponent<T>();
     }
 
     static void FillEnhance(MainContainer main)
     {
-        CardPage(main.EnhanceViewPrefab.CardPickerPrefab, false);
+        FillCardPage(main.EnhanceViewPrefab.CardPickerPrefab, 2, 4, false);
         Numbers(main.EnhanceViewPrefab.NewCardInfo);
         Numbers(main.EnhanceViewPrefab.BaseCard.info);
-        CardPage(main.deckEditPrefab.CardPickerPrefab, true);
+        FillCardPage(main.deckEditPrefab.CardPickerPrefab, 2, 4, true);
         CardEvolveView evolve = main.CardEvolvePrefab;
-        CardPage(evolve.CardPickerPrefab, true);
+        FillCardPage(evolve.CardPickerPrefab, 2, 4, true);
         foreach (Component c in new Component[] { evolve.ConfirmContent, evolve.ContinueButton, evolve.CancelButton, evolve.ClanAvatar }) c.transform.parent = evolve.ConfirmDialog.transform;
         evolve.BaseCardAdditionContent.transform.parent = evolve.BaseCardAdditionInfo.transform;
         evolve.SacrificeCardAdditionContent.transform.parent = evolve.SacrificeCardAdditionInfo.transform;
@@ -179,38 +179,6 @@ public static class GameStart
         UpgradeCardAnimView upgrade = main.upgradeCardAnimPrefab;
         upgrade.cardHolder = new GameObject[3];
         for (int i = 0; i < 3; i++) upgrade.cardHolder[i] = EmptyChild(upgrade.transform, "cardHolder" + i);
-    }
-
-    /// <summary>
-    /// A card page as its prefab holds it: four cards by two a page, the templates of a card and a
-    /// page icon inside it, the panel that clips its scrolling part and a sort menu of four fields;
-    /// cards are dragged out of it where the screen takes drops.
-    /// </summary>
-    static void CardPage(UICardPage page, bool drag)
-    {
-        page.enableClickAndDrag = drag;
-        page.coloumn = 4;
-        page.row = 2;
-        page.space = 10;
-        page.gameObject.AddComponent<UIPanel>();
-        page.pageItemPrefab.transform.parent = page.parentScrollPanel;
-        page.pageItemShaderPrefab.transform.parent = page.parentScrollPanel;
-        page.pageItemShaderPrefab.gameObject.SetActive(false);
-        page.pageIconItemPrefab.transform.parent = page.pageIconPanel;
-        GameObject icon = EmptyChild(page.pageIconItemPrefab.transform, "icon");
-        icon.AddComponent<UISprite>();
-        icon.AddComponent<BoxCollider>();
-        SortSelector sort = page.sortSelector;
-        string[] props = { "star", "level", "HP", "ATK" };
-        sort.options = new SortOptionCfg[props.Length];
-        sort.optionButtons = new GameObject[props.Length];
-        for (int i = 0; i < props.Length; i++)
-        {
-            sort.options[i] = new SortOptionCfg { prop = props[i] };
-            sort.optionButtons[i] = EmptyChild(sort.optionPanel.transform, props[i]);
-            sort.optionButtons[i].AddComponent<UILabel>().text = props[i];
-        }
-        sort.optionPanel.SetActive(false);
     }
 
     /// <summary>The running numbers a card preview's HP and ATK labels carry.</summary>
@@ -230,8 +198,8 @@ public static class GameStart
         Forces(main.bossFightingPrefab, typeof(BossForce));
         Forces(main.playerFightingPrefab, typeof(EnemyForce));
         GuildBossView boss = main.guildBossPrefab;
-        boss.lb_bossName = Child<UILabel>(boss.go_boss, "lb_bossName");
-        boss.lb_bossHP = Child<UILabel>(boss.go_boss, "lb_bossHP");
+        boss.lb_bossName = Part<UILabel>(boss.go_boss, "lb_bossName");
+        boss.lb_bossHP = Part<UILabel>(boss.go_boss, "lb_bossHP");
 
         VersusAnimView versus = main.versusAnimPrefab;
         versus.leftTeam = new GameObject[3];
@@ -249,26 +217,19 @@ public static class GameStart
         Under(prompt.btn_buy, prompt.lb_buy, prompt.lb_cost);
     }
 
-    static Component Prefab(System.Type type, string folder = "Battle/")
+    /// <summary>A prefab of its own, built from its root component type.</summary>
+    static Component Prefab(System.Type type)
     {
-        EngineHost.RegisterPrefab(folder + type.Name, type);
-        return Resources.Load<GameObject>(folder + type.Name).GetComponent(type);
+        return EngineHost.BuildPrefab(type, type.Name).GetComponent(type);
     }
 
     /// <summary>A battle screen's own army (host) and opponent (guest), held inside the screen.</summary>
     static void Forces(BaseFighting view, System.Type guest)
     {
-        view.host = (BaseForce)Prefab(typeof(ArmyForce), "Battle/" + view.GetType().Name + "/");
+        view.host = (BaseForce)Prefab(typeof(ArmyForce));
         view.guest = (BaseForce)Prefab(guest);
         view.host.transform.parent = view.transform;
         view.guest.transform.parent = view.transform;
-    }
-
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
     }
 
     static GameObject ComboTeam(Component view, string name, OTA_UITexture[] icons, int team)
@@ -277,7 +238,7 @@ public static class GameStart
         go.transform.parent = view.transform;
         for (int j = 0; j < 4; j++)
         {
-            icons[team * 4 + j] = Child<OTA_UITexture>(go, "combo" + j);
+            icons[team * 4 + j] = Part<OTA_UITexture>(go, "combo" + j);
         }
         return go;
     }
@@ -286,11 +247,9 @@ public static class GameStart
     {
         // The attachments tab's list, its row and the row's reward icon.
         EngineHost.RegisterPrefab("Prefabs/AttachmentListView", typeof(AttachmentsListView));
-        EngineHost.RegisterPrefab("Prefabs/AttachmentItem", typeof(AttachmentItemView));
-        EngineHost.RegisterPrefab("Prefabs/CommonReward", typeof(CommonReward));
         AttachmentsListView list = ((GameObject)Resources.Load("Prefabs/AttachmentListView")).GetComponent<AttachmentsListView>();
-        AttachmentItemView row = ((GameObject)Resources.Load("Prefabs/AttachmentItem")).GetComponent<AttachmentItemView>();
-        row.ItemPrefab = (GameObject)Resources.Load("Prefabs/CommonReward");
+        AttachmentItemView row = (AttachmentItemView)Prefab(typeof(AttachmentItemView));
+        row.ItemPrefab = Prefab(typeof(CommonReward)).gameObject;
         row.HighlightForNew = new GameObject("HighlightForNew");
         row.HighlightForNew.transform.parent = row.transform;
         list.ItemPrefab = row.gameObject;
@@ -300,8 +259,7 @@ public static class GameStart
         list.ItemsRootObj.transform.parent = list.ClipPanel.transform;
         main.inboxPanelPrefab.noMail.AddComponent<UILabel>().text = "No mail";
         // The inbox button with its unread badge, on the home screen.
-        EngineHost.RegisterPrefab("Prefabs/InboxButton", typeof(InboxButtonResponsor));
-        ((GameObject)Resources.Load("Prefabs/InboxButton")).transform.parent = main.homePanelPrefab.transform;
+        Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton");
         // The compose form's fields are inputs over their labels.
         ComposeMailView compose = main.composeMailPrefab;
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
@@ -319,25 +277,15 @@ public static class GameStart
         daily.tagSprites = new UISprite[5];
         for (int i = 0; i < daily.tagCheckboxes.Length; i++)
         {
-            daily.tagCheckboxes[i] = QuestPart<UICheckbox>(daily, "tab" + i);
+            daily.tagCheckboxes[i] = Part<UICheckbox>(daily, "tab" + i);
             daily.tagCheckboxes[i].gameObject.AddComponent<DailyQuestCheckbox>().tabIndex = i;
             daily.tagCheckboxes[i].gameObject.AddComponent<BoxCollider>();
-            if (i < daily.tagSprites.Length) daily.tagSprites[i] = QuestPart<UISprite>(daily.tagCheckboxes[i], "sprite");
+            if (i < daily.tagSprites.Length) daily.tagSprites[i] = Part<UISprite>(daily.tagCheckboxes[i], "sprite");
         }
         daily.m_commonRewards = new CommonReward[3];
-        for (int i = 0; i < daily.m_commonRewards.Length; i++) daily.m_commonRewards[i] = QuestPart<CommonReward>(daily.m_missionView.transform, "reward" + i);
+        for (int i = 0; i < daily.m_commonRewards.Length; i++) daily.m_commonRewards[i] = Part<CommonReward>(daily.m_missionView.transform, "reward" + i);
         daily.m_claimButton.gameObject.AddComponent<BoxCollider>();
         daily.m_refreshButton.gameObject.AddComponent<BoxCollider>();
-    }
-
-    /// <summary>A child of parent built as the scene builder builds a field of type T, its own fields filled.</summary>
-    static T QuestPart<T>(Component parent, string name) where T : Component
-    {
-        string path = "GameStart/Quests/" + parent.name + "/" + name;
-        EngineHost.RegisterPrefab(path, typeof(T));
-        GameObject go = (GameObject)Resources.Load(path, typeof(GameObject));
-        go.transform.parent = parent.transform;
-        return go.GetComponent<T>();
     }
 
     static void FillPayment(MainContainer main)
@@ -352,10 +300,9 @@ public static class GameStart
         // A row's badge is hidden until a package with a special note shows it.
         store.itemPrefab.special.gameObject.SetActive(false);
         store.itemPrefab.specialbg.gameObject.SetActive(false);
-        EngineHost.RegisterPrefab("Payment/CouponReward", typeof(CouponReward));
-        EngineHost.RegisterPrefab("Prefabs/CommonReward", typeof(CommonReward));
-        store.couponRewardPrefab = Resources.Load<GameObject>("Payment/CouponReward");
-        store.couponRewardPrefab.GetComponent<CouponReward>().rewardPrefab = Resources.Load<GameObject>("Prefabs/CommonReward");
+        CouponReward coupon = (CouponReward)Prefab(typeof(CouponReward));
+        coupon.rewardPrefab = Prefab(typeof(CommonReward)).gameObject;
+        store.couponRewardPrefab = coupon.gameObject;
 
         VIPMonthlyGift monthly = main.vipPrefab.TabsContainer.GiftTab.MonthlyGiftView;
         monthly.ItemPrefab = store.cardPrefab.gameObject;

@@ -160,7 +160,7 @@ public class EnhanceTests
 		Assert.Null(slots[2].data);
 
 		game.Notify("sideBarClick", "menu_option_deck_editor_sort");
-		Assert.True(game.Tap("MainScene/RootPanel/deckEditPrefab(Clone)/CardPickerPrefab(Clone)/sortSelector/optionPanel/level"));
+		Assert.True(game.Tap("MainScene/RootPanel/deckEditPrefab(Clone)/CardPickerPrefab(Clone)/sortSelector/optionPanel/option4"));
 		Assert.Equal(1, view.picker.PingFirstItem().GetComponent<UICardPageItem>().GetInnerData().gid);
 
 		game.Notify("sideBarClick", "menu_option_deck_editor_back");

@@ -8,7 +8,7 @@ public class MailTests
 	const string Inbox = "MainScene/RootPanel/inboxPanelPrefab(Clone)";
 	const string Row = Inbox + "/mRoot/msgItemPrefab(Clone)";
 	const string Attachments = Inbox + "/AttachmentViewRoot/AttachmentListView(Clone)";
-	const string Item = Attachments + "/ClipPanel/ItemsRootObj/AttachmentItem(Clone)";
+	const string Item = Attachments + "/ClipPanel/ItemsRootObj/AttachmentItemView(Clone)";
 	const string Read = "MainScene/RootPanel/readMailPrefab(Clone)";
 	const string Compose = "MainScene/RootPanel/composeMailPrefab(Clone)";
 	const string Badge = "MainScene/RootPanel/homePanelPrefab(Clone)/InboxButton/TipsView";

@@ -61,6 +61,12 @@ namespace UnityEngine
             prefabs[path] = rootComponent;
         }
 
+        /// <summary>A prefab asset built from its root component type, its serialized fields filled as a scene's are.</summary>
+        public static GameObject BuildPrefab(Type rootComponent, string name)
+        {
+            return SceneBuilder.Build(rootComponent, name, true);
+        }
+
         internal static GameObject LoadPrefab(string path)
         {
             Type type;
