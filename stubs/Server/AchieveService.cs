@@ -40,12 +40,7 @@ namespace Server
                 r.Player[field] = (int)r.Player[field] + (int)reward["count"];
                 return;
             }
-            JsonNode card = reward["card"].DeepClone();
-            card["gid"] = (int)r.State["nextGid"];
-            card["timestamp"] = GameServer.Now();
-            r.State["nextGid"] = (int)card["gid"] + 1;
-            r.State["cards"].AsArray().Add(card);
-            r.Player["curCard"] = (int)r.Player["curCard"] + 1;
+            CardService.Own(r, reward["card"].DeepClone().AsObject());
         }
     }
 }

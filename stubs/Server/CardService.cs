@@ -68,14 +68,24 @@ namespace Server
         /// <summary>Gives the player a new card of the card table; returns it.</summary>
         public static JsonObject Add(Request r, int id)
         {
-            JsonObject card = Define(r.State, id);
-            int gid = (int)r.State["nextGid"];
-            r.State["nextGid"] = gid + 1;
-            card["gid"] = gid;
+            return Own(r, Define(r.State, id));
+        }
+
+        /// <summary>Gives the player a card, under a new gid; returns it.</summary>
+        public static JsonObject Own(Request r, JsonObject card)
+        {
+            card["gid"] = NextGid(r);
             card["timestamp"] = GameServer.Now();
             r.State["cards"].AsArray().Add(card);
             r.Player["curCard"] = r.State["cards"].AsArray().Count;
             return card;
+        }
+
+        public static int NextGid(Request r)
+        {
+            int gid = (int)r.State["nextGid"];
+            r.State["nextGid"] = gid + 1;
+            return gid;
         }
 
         /// <summary>Takes a card from the player; returns whether it was owned.</summary>

@@ -158,21 +158,7 @@ namespace Server
             if (attachments.Length == 1 && (attachments[0] == null || (bool)attachments[0]["bReceived"])) return GameServer.Fail(2, "nothing to receive");
             foreach (JsonNode a in attachments)
             {
-                foreach (JsonNode reward in a["Rewards"].AsArray())
-                {
-                    if (reward["card"] == null)
-                    {
-                        string field = (string)reward["player"];
-                        r.Player[field] = (int)r.Player[field] + (int)reward["count"];
-                        continue;
-                    }
-                    JsonNode card = reward["card"].DeepClone();
-                    card["gid"] = (int)r.State["nextGid"];
-                    card["timestamp"] = GameServer.Now();
-                    r.State["nextGid"] = (int)card["gid"] + 1;
-                    r.State["cards"].AsArray().Add(card);
-                    r.Player["curCard"] = (int)r.Player["curCard"] + 1;
-                }
+                foreach (JsonNode reward in a["Rewards"].AsArray()) AchieveService.Give(r, reward);
                 a["bReceived"] = true;
                 a["Status"] = 1;
             }

@@ -23,11 +23,11 @@ namespace Server
         /// </summary>
         static JsonObject Enhance(Request r)
         {
-            JsonObject leader = Card(r, r.Int("enhanced"));
+            JsonObject leader = CardService.Owned(r.State, r.Int("enhanced"));
             List<JsonObject> feeders = new List<JsonObject>();
             foreach (string gid in (r["enhancer"] ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
-                JsonObject feeder = Card(r, int.Parse(gid));
+                JsonObject feeder = CardService.Owned(r.State, int.Parse(gid));
                 if (feeder == null || feeder == leader || InDeck(r, feeder) || (int?)feeder["lock_state"] == 1) return GameServer.Fail(10110, "card can not be fed");
                 feeders.Add(feeder);
             }
@@ -92,7 +92,7 @@ namespace Server
         /// </summary>
         static JsonObject Evolve(Request r)
         {
-            JsonObject leader = Card(r, r.Int("leader")), sacrifice = Card(r, r.Int("sacrifice"));
+            JsonObject leader = CardService.Owned(r.State, r.Int("leader")), sacrifice = CardService.Owned(r.State, r.Int("sacrifice"));
             if (leader == null || sacrifice == null || leader == sacrifice || (int)leader["id"] != (int)sacrifice["id"]
                 || (int)leader["evolveLevel"] >= (int)leader["maxEvolveLevel"])
                 return GameServer.Fail(10120, "cards can not evolve");
@@ -101,8 +101,7 @@ namespace Server
             int cost = (int)((float)gds["rare"][leader["star"].ToString()]["BaseEvolveCost"] + (float)Grow(r, (int)leader["level"])["fatherprice"] + (float)Grow(r, (int)sacrifice["level"])["motherprice"]);
             if (cost > (int)r.Player["gold"]) return GameServer.Fail(10111, "not enough gold");
             JsonObject next = gds["card"][gds["card"][leader["id"].ToString()]["nextEvolve"].ToString()].AsObject();
-            int gid = (int)r.State["nextGid"];
-            r.State["nextGid"] = gid + 1;
+            int gid = CardService.NextGid(r);
             JsonObject card = new JsonObject { ["gid"] = gid };
             foreach (string field in new[] { "id", "baseId", "skillId", "clan", "gender", "cost", "star", "evolveLevel", "maxEvolveLevel", "imgID" }) card[field] = next[field].DeepClone();
             card["level"] = 1;
@@ -126,15 +125,6 @@ namespace Server
             r.Player["gold"] = (int)r.Player["gold"] - cost;
             r.Player["curCard"] = cards.Count;
             return new JsonObject { ["newCard"] = card.DeepClone(), ["playerInfo"] = r.Player.DeepClone() };
-        }
-
-        static JsonObject Card(Request r, int gid)
-        {
-            foreach (JsonNode card in r.State["cards"].AsArray())
-            {
-                if ((int)card["gid"] == gid) return card.AsObject();
-            }
-            return null;
         }
 
         static bool InDeck(Request r, JsonObject card)

@@ -30,7 +30,7 @@ namespace Server
             JsonArray packages = Pay(r)["packages"].DeepClone().AsArray();
             foreach (JsonNode p in packages)
             {
-                if (p["cardId"] != null) p["card"] = CardOf(r, (int)p["cardId"]);
+                if (p["cardId"] != null) p["card"] = CardService.Define(r.State, (int)p["cardId"]);
             }
             return new JsonObject { ["result"] = new JsonObject { ["externalTrkid"] = Pay(r)["externalTrkid"].DeepClone(), ["packages"] = packages } };
         }
@@ -74,15 +74,15 @@ namespace Server
             JsonObject reply = Result("true", r);
             if (package["cardId"] != null)
             {
-                reply["card"] = new JsonArray(GiveCard(r, (int)package["cardId"]));
+                reply["card"] = new JsonArray(CardService.Add(r, (int)package["cardId"]).DeepClone());
             }
             if (package["items"] != null)
             {
                 JsonArray coupon = new JsonArray();
                 foreach (JsonNode item in package["items"].AsArray())
                 {
-                    for (int i = 0; i < (int)item["count"]; i++) GiveCard(r, (int)item["subtype"]);
-                    coupon.Add(new JsonObject { ["card"] = CardOf(r, (int)item["subtype"]), ["count"] = item["count"].DeepClone() });
+                    for (int i = 0; i < (int)item["count"]; i++) CardService.Add(r, (int)item["subtype"]);
+                    coupon.Add(new JsonObject { ["card"] = CardService.Define(r.State, (int)item["subtype"]), ["count"] = item["count"].DeepClone() });
                 }
                 reply["couponReward"] = coupon;
             }
@@ -93,31 +93,6 @@ namespace Server
         static JsonObject Result(string success, Request r)
         {
             return new JsonObject { ["result"] = new JsonObject { ["success"] = success }, ["gems"] = r.Player["gems"].DeepClone() };
-        }
-
-        /// <summary>A card of the card table at level 1.</summary>
-        public static JsonObject CardOf(Request r, int id)
-        {
-            JsonObject card = r.State["gds"]["context"]["card"][id.ToString()].DeepClone().AsObject();
-            card["level"] = 1;
-            card["maxLevel"] = card["MaxLevel"].DeepClone();
-            card["baseHP"] = card["HP"].DeepClone();
-            card["baseATK"] = card["ATK"].DeepClone();
-            card["exp"] = 0;
-            return card;
-        }
-
-        /// <summary>Adds a level 1 card of the card table to the player's cards; returns it.</summary>
-        public static JsonObject GiveCard(Request r, int id)
-        {
-            JsonObject card = CardOf(r, id);
-            int gid = (int)r.State["nextGid"];
-            r.State["nextGid"] = gid + 1;
-            card["gid"] = gid;
-            card["timestamp"] = GameServer.Now();
-            r.State["cards"].AsArray().Add(card);
-            r.Player["curCard"] = r.State["cards"].AsArray().Count;
-            return card.DeepClone().AsObject();
         }
     }
 }

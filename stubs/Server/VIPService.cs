@@ -95,7 +95,7 @@ namespace Server
 
         static JsonObject Pack(Request r, int lv, int cardId, bool claimed)
         {
-            JsonObject reward = new JsonObject { ["card"] = PayService.CardOf(r, cardId), ["count"] = 1 };
+            JsonObject reward = new JsonObject { ["card"] = CardService.Define(r.State, cardId), ["count"] = 1 };
             return new JsonObject { ["LV"] = lv, ["bClaimed"] = claimed, ["Items"] = new JsonArray(reward) };
         }
 
@@ -106,7 +106,7 @@ namespace Server
             if ((long)r.Player["VIPLeftSecs"] <= 0 || (int)r.Player["VIPLV"] < MonthlyLevel(r)) return GameServer.Fail(20004, "VIP level too low");
             if ((string)gift["claimed"] == MonthKey()) return GameServer.Fail(20005, "already claimed");
             gift["claimed"] = MonthKey();
-            PayService.GiveCard(r, (int)gift["cardId"]);
+            CardService.Add(r, (int)gift["cardId"]);
             JsonObject reply = Gifts(r);
             reply["playerInfo"] = r.Player.DeepClone();
             return reply;
@@ -124,7 +124,7 @@ namespace Server
             if ((long)r.Player["VIPLeftSecs"] <= 0 || pack == null) return GameServer.Fail(20004, "VIP level too low");
             if ((string)gift["claimed"] == WeekKey()) return GameServer.Fail(20005, "already claimed");
             gift["claimed"] = WeekKey();
-            PayService.GiveCard(r, (int)pack["cardId"]);
+            CardService.Add(r, (int)pack["cardId"]);
             return new JsonObject { ["playerInfo"] = r.Player.DeepClone() };
         }
 
