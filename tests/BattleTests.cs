@@ -185,6 +185,19 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void VersusBattleButtonTakesTheArenaTicketsItsRivalAsks()
+	{
+		GameSession game = new GameSession();
+		game.SignIn();
+		game.Notify("module_versus_anim", ArenaMatch(game, 2));
+
+		game.Notify("menu_option_enter_battle");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_pvp_fighting", 5));
+		Assert.Equal(1, (int)State("items")["3"]["itemCount"]);
+		Assert.Equal(5000, (int)State("player")["gold"]);
+	}
+
+	[Fact]
 	public void VersusBattleButtonShortOfGemsOpensThePaymentAndRetreatPops()
 	{
 		GameSession game = new GameSession();

@@ -37,19 +37,25 @@ namespace Server
         }
 
         /// <summary>
-        /// An arena fight against a rival: takes the rival's entry cost (2 gold, 3 gems, 4 free; the
-        /// item costs are kept by the items' state) and fights the rival's deck.
+        /// An arena fight against a rival: takes the rival's entry cost (1 arena tickets, item 3; 2 gold;
+        /// 3 gems; 4 free; any other type is the id of the item it takes) and fights the rival's deck.
         /// </summary>
         static JsonObject ArenaBattle(Request r)
         {
             JsonObject rival = Find(r.State["guildBoss"]["rivals"], "uid", r["uid"]);
             if (rival == null) return GameServer.Fail(10103, "no such rival");
-            int cost = (int)rival["costValue"];
-            string resource = (int)rival["costType"] == 2 ? "gold" : (int)rival["costType"] == 3 ? "gems" : null;
+            int cost = (int)rival["costValue"], type = (int)rival["costType"];
+            string resource = type == 2 ? "gold" : type == 3 ? "gems" : null;
             if (resource != null)
             {
                 if ((int)r.Player[resource] < cost) return GameServer.Fail(10104, "not enough " + resource);
                 r.Player[resource] = (int)r.Player[resource] - cost;
+            }
+            else if (type != 4)
+            {
+                JsonNode item = r.State["items"][(type == 1 ? 3 : type).ToString()];
+                if (item == null || (int)item["itemCount"] < cost) return GameServer.Fail(10152, "not enough items");
+                item["itemCount"] = (int)item["itemCount"] - cost;
             }
             List<Squad> rivalSquads = new List<Squad>();
             JsonArray deck = rival["deck"].AsArray();
