@@ -36,6 +36,7 @@ public sealed class GameSession
     /// <summary>A fresh game on the loading screen, against the server's state as its data file holds it, or against another server's URL.</summary>
     public GameSession(string serverUrl = null)
     {
+        WaitForRequests();
         Server.Reset();
         EngineHost.Reset();
         string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -48,9 +49,14 @@ public sealed class GameSession
     {
         for (int i = 0; i < count; i++)
         {
-            for (int wait = 0; wait < 500 && EngineHost.RequestsInFlight > 0; wait++) Thread.Sleep(10);
+            WaitForRequests();
             EngineHost.Frame(FrameTime);
         }
+    }
+
+    static void WaitForRequests()
+    {
+        for (int wait = 0; wait < 500 && EngineHost.RequestsInFlight > 0; wait++) Thread.Sleep(10);
     }
 
     /// <summary>Runs frames until the condition holds, for at most the given game seconds; returns whether it held.</summary>
