@@ -260,8 +260,9 @@ public static class GameStart
         main.inboxPanelPrefab.noMail.AddComponent<UILabel>().text = "No mail";
         // The inbox button with its unread badge, on the home screen.
         Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton");
-        // The compose form's fields are inputs over their labels.
+        // The compose form's fields are inputs over their labels; the recipient's shows its default text.
         ComposeMailView compose = main.composeMailPrefab;
+        compose.lb_sendTo.text = "To:";
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
     }
 

@@ -88,6 +88,8 @@ public class MailTests
 		Assert.Equal("module_compose_mail", game.TopModule);
 		Assert.Equal("Gawain", Label(Compose + "/lb_sendTo"));
 		Assert.Equal("Re: Raid tonight", Label(Compose + "/lb_subject"));
+		Assert.True(game.Tap(Compose + "/lb_sendTo"));
+		Assert.Equal("Gawain", Label(Compose + "/lb_sendTo"));
 	}
 
 	[Fact]
@@ -120,6 +122,13 @@ public class MailTests
 		Tab("OnInboxClick");
 		Assert.Equal("(no subject)", Label(Row + "#3/comp_header/lb_subject"));
 		Assert.Equal("Messages (1)", Label(Inbox + "/menu_inbox"));
+
+		game.Send(Inbox, "OnComposeClick");
+		game.Type(Compose + "/lb_sendTo", "Arthur");
+		game.Type(Compose + "/lb_body", "Second note");
+		game.Send(Compose, "OnSendClick");
+		game.Wait(0.5f);
+		Assert.Equal("Second note", (string)Mail("inbox").Last()["body"]);
 	}
 
 	[Fact]

@@ -1,4 +1,6 @@
 // UI kit stand-in (NGUI): a text field; its label shows the text (or defaultText while empty and unselected), typing arrives as OnInput and Enter submits.
+// As in NGUI 2.x, selecting the field takes up the text its label shows, so text the game put in the label stays (only the
+// default text is cleared); a field whose object is disabled (its form closed) is no longer selected.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -51,7 +53,13 @@ public class UIInput : MonoBehaviour
 
     void OnSelect(bool isSelected)
     {
+        if (isSelected && label != null) mText = label.text == mDefaultText ? "" : label.text;
         UpdateLabel();
+    }
+
+    void OnDisable()
+    {
+        selected = false;
     }
 
     /// <summary>Typed characters: a backspace deletes the last one, Enter submits, the rest are added up to maxChars.</summary>
