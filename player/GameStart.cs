@@ -258,6 +258,10 @@ public static class GameStart
         list.ItemsRootObj = new GameObject("ItemsRootObj");
         list.ItemsRootObj.transform.parent = list.ClipPanel.transform;
         main.inboxPanelPrefab.noMail.AddComponent<UILabel>().text = "No mail";
+        // A row's header bolds unread mail; a row's check mark shows only once it is checked.
+        main.inboxPanelPrefab.msgItemPrefab.comp_header.InboxEffect = true;
+        main.inboxPanelPrefab.msgItemPrefab.mChecker.sp_checked.gameObject.SetActive(false);
+        main.inboxPanelPrefab.blackListItemPrefab.mChecker.sp_checked.gameObject.SetActive(false);
         // The inbox button with its unread badge, on the home screen.
         Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton");
         // The compose form's fields are inputs over their labels; the recipient's shows its default text.

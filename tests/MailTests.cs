@@ -56,6 +56,9 @@ public class MailTests
 		Tab("OnInboxClick");
 		Assert.Equal("Raid tonight", Label(Row + "/comp_header/lb_subject"));
 		Assert.Equal("Percival", Label(Row + "#2/comp_header/lb_sender"));
+		Assert.Equal("Raid tonight", Label(Row + "/comp_header/lb_subject_bold"));
+		Assert.Equal("", Label(Row + "#2/comp_header/lb_subject_bold"));
+		Assert.Null(game.Find(Row + "/mChecker/sp_checked"));
 		Assert.Null(game.Find(Attachments));
 		Assert.Null(game.Find(Inbox + "/noMail"));
 
@@ -138,6 +141,7 @@ public class MailTests
 		Tab("OnInboxClick");
 		InboxFooter footer = MainContainer._instance.inboxPanelView.footer;
 		Assert.True(game.Tap(Row + "/mChecker"));
+		Assert.NotNull(game.Find(Row + "/mChecker/sp_checked"));
 		Assert.Equal(AnimationOrTween.Direction.Forward, footer.aniPos.direction);
 		Assert.True(footer.btn_block.isEnabled);
 		Assert.True(game.Tap(Row + "/mChecker"));
