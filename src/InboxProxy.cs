@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-using Cross;
 using PureMVC.Patterns;
 
 /// <summary>
 /// The player's mail on the server: inbox, sent mail, notices, blacklist and attachments. Each call
 /// posts one MailService action and sends its reply as a "response_..." notification; the unread
-/// counts and the blocked uids are kept from the replies.
+/// counts and the blocked uids are kept from the replies. Lists of ids go as comma-separated ids.
 /// </summary>
 public class InboxProxy : Proxy
 {
@@ -16,24 +15,12 @@ public class InboxProxy : Proxy
 	public int unreadAttachment;
 
 	private List<int> blockedUids = new List<int>();
+	// The uids of the last block and unblock requests, added to or removed from blockedUids when the server agrees.
+	private List<int> blockingUids;
+	private List<int> unblockingUids;
 
 	public InboxProxy() : base(NAME)
 	{
-	}
-
-	/// <summary>
-	/// Fields come in name/value pairs after the callback; lists go as comma-separated ids.
-	/// </summary>
-	private void Post<T>(string method, CompleteCallBack<T> callback, params object[] fields)
-	{
-		Dictionary<string, string> dict = new Dictionary<string, string>();
-		dict.Add("action", "MailService." + method);
-		for (int i = 0; i < fields.Length; i += 2)
-		{
-			object v = fields[i + 1];
-			dict.Add((string)fields[i], v is List<int> ? string.Join(",", (List<int>)v) : System.Convert.ToString(v));
-		}
-		DServerConnection.instance.Post<T>("gateway.php", dict, callback);
 	}
 
 	/// <summary>
@@ -41,11 +28,15 @@ public class InboxProxy : Proxy
 	/// </summary>
 	public void Init()
 	{
-		Post<GetInboxVO>("init", vo =>
-		{
-			CountUnread(vo);
-			SendNotification("command_update_inbox_unread", unreadMessage + unreadNotices + unreadAttachment);
-		});
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.init");
+		DServerConnection.instance.Post<GetInboxVO>("gateway.php", dict, InitComplete);
+	}
+
+	private void InitComplete(GetInboxVO vo)
+	{
+		CountUnread(vo);
+		SendNotification("command_update_inbox_unread", unreadMessage + unreadNotices + unreadAttachment);
 	}
 
 	private void CountUnread(GetInboxVO vo)
@@ -68,28 +59,47 @@ public class InboxProxy : Proxy
 
 	public void GetInbox()
 	{
-		Post<GetInboxVO>("getInbox", vo =>
-		{
-			CountUnread(vo);
-			SendNotification("response_get_inbox", vo);
-		});
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getInbox");
+		DServerConnection.instance.Post<GetInboxVO>("gateway.php", dict, GetInboxComplete);
+	}
+
+	private void GetInboxComplete(GetInboxVO vo)
+	{
+		CountUnread(vo);
+		SendNotification("response_get_inbox", vo);
 	}
 
 	public void GetSentMail()
 	{
-		Post<GetInboxVO>("getSentMail", vo => SendNotification("response_get_sentmail", vo));
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getSentMail");
+		DServerConnection.instance.Post<GetInboxVO>("gateway.php", dict, GetSentMailComplete);
+	}
+
+	private void GetSentMailComplete(GetInboxVO vo)
+	{
+		SendNotification("response_get_sentmail", vo);
 	}
 
 	public void GetBlackList()
 	{
-		Post<GetBlackListVO>("getBlackList", vo =>
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getBlackList");
+		DServerConnection.instance.Post<GetBlackListVO>("gateway.php", dict, GetBlackListComplete);
+	}
+
+	private void GetBlackListComplete(GetBlackListVO vo)
+	{
+		if (vo.blackList != null)
 		{
-			if (vo.blackList != null)
+			blockedUids = new List<int>();
+			foreach (BlackListItemVO b in vo.blackList)
 			{
-				blockedUids = vo.blackList.ConvertAll(b => b.uid);
+				blockedUids.Add(b.uid);
 			}
-			SendNotification("response_get_blacklist", vo);
-		});
+		}
+		SendNotification("response_get_blacklist", vo);
 	}
 
 	public bool ContainBlockUID(int uid)
@@ -102,33 +112,65 @@ public class InboxProxy : Proxy
 	/// </summary>
 	public void GetNotifications(int nid)
 	{
-		Post<GetNotificatonVO>("getNotifications", vo =>
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getNotifications");
+		dict.Add("nid", nid.ToString());
+		DServerConnection.instance.Post<GetNotificatonVO>("gateway.php", dict, GetNotificationsComplete);
+	}
+
+	private void GetNotificationsComplete(GetNotificatonVO vo)
+	{
+		if (vo.notifiactions != null)
 		{
-			if (vo.notifiactions != null)
+			unreadNotices = 0;
+			foreach (NotificationItemVO n in vo.notifiactions)
 			{
-				unreadNotices = vo.notifiactions.FindAll(n => n.status == 0).Count;
+				if (n.status == 0)
+				{
+					unreadNotices++;
+				}
 			}
-			SendNotification("response_get_notification", vo);
-		}, "nid", nid);
+		}
+		SendNotification("response_get_notification", vo);
 	}
 
 	public void GetAttachMent()
 	{
-		Post<AttachmentsVO>("getAttachments", vo =>
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getAttachments");
+		DServerConnection.instance.Post<AttachmentsVO>("gateway.php", dict, GetAttachMentComplete);
+	}
+
+	private void GetAttachMentComplete(AttachmentsVO vo)
+	{
+		if (vo.Attachments != null)
 		{
-			if (vo.Attachments != null)
+			unreadMessage = vo.NewMsgNum;
+			unreadNotices = vo.NewNotifNum;
+			unreadAttachment = 0;
+			foreach (AttachmentData a in vo.Attachments)
 			{
-				unreadMessage = vo.NewMsgNum;
-				unreadNotices = vo.NewNotifNum;
-				unreadAttachment = System.Array.FindAll(vo.Attachments, a => a.Status == 0).Length;
+				if (a.Status == 0)
+				{
+					unreadAttachment++;
+				}
 			}
-			SendNotification("response_get_attachment", vo);
-		});
+		}
+		SendNotification("response_get_attachment", vo);
 	}
 
 	public void GetAttach(int mailId, int month)
 	{
-		Post<GetAttachmentVO>("getAttach", vo => SendNotification("response_read_attachment", vo), "mailId", mailId, "month", month);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getAttach");
+		dict.Add("mailId", mailId.ToString());
+		dict.Add("month", month.ToString());
+		DServerConnection.instance.Post<GetAttachmentVO>("gateway.php", dict, GetAttachComplete);
+	}
+
+	private void GetAttachComplete(GetAttachmentVO vo)
+	{
+		SendNotification("response_read_attachment", vo);
 	}
 
 	/// <summary>
@@ -136,7 +178,16 @@ public class InboxProxy : Proxy
 	/// </summary>
 	public void GetMail(int mailId, int month)
 	{
-		Post<GetMailVO>("getMail", vo => SendNotification("response_get_mail", vo), "mailId", mailId, "month", month);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.getMail");
+		dict.Add("mailId", mailId.ToString());
+		dict.Add("month", month.ToString());
+		DServerConnection.instance.Post<GetMailVO>("gateway.php", dict, GetMailComplete);
+	}
+
+	private void GetMailComplete(GetMailVO vo)
+	{
+		SendNotification("response_get_mail", vo);
 	}
 
 	/// <summary>
@@ -144,47 +195,83 @@ public class InboxProxy : Proxy
 	/// </summary>
 	public void SendMail(string toName, string subject, string body)
 	{
-		Post<BaseVO>("sendMail", vo =>
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.sendMail");
+		dict.Add("sendToName", toName);
+		dict.Add("title", subject);
+		dict.Add("body", body);
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, SendMailComplete);
+	}
+
+	private void SendMailComplete(BaseVO vo)
+	{
+		if (vo.success)
 		{
-			if (vo.success)
-			{
-				SendNotification("response_send_mail", vo);
-			}
-		}, "sendToName", toName, "title", subject, "body", body);
+			SendNotification("response_send_mail", vo);
+		}
 	}
 
 	public void DelMail(List<int> mailIds, bool isInbox)
 	{
-		Post<BaseVO>("delMail", vo => SendNotification("response_del_mail", vo), "mailIds", mailIds, "isInbox", isInbox);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.delMail");
+		dict.Add("mailIds", string.Join(",", mailIds));
+		dict.Add("isInbox", isInbox.ToString());
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, DelMailComplete);
+	}
+
+	private void DelMailComplete(BaseVO vo)
+	{
+		SendNotification("response_del_mail", vo);
 	}
 
 	public void DelNotice(List<int> nids)
 	{
-		Post<BaseVO>("delNotice", vo => SendNotification("response_del_notification", vo), "nids", nids);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.delNotice");
+		dict.Add("nids", string.Join(",", nids));
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, DelNoticeComplete);
+	}
+
+	private void DelNoticeComplete(BaseVO vo)
+	{
+		SendNotification("response_del_notification", vo);
 	}
 
 	public void Block(List<int> uids)
 	{
-		Post<BaseVO>("block", vo =>
+		blockingUids = uids;
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.block");
+		dict.Add("uids", string.Join(",", uids));
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, BlockComplete);
+	}
+
+	private void BlockComplete(BaseVO vo)
+	{
+		if (vo.success)
 		{
-			if (vo.success)
-			{
-				blockedUids.AddRange(uids);
-			}
-			SendNotification("response_block_mail", vo);
-		}, "uids", uids);
+			blockedUids.AddRange(blockingUids);
+		}
+		SendNotification("response_block_mail", vo);
 	}
 
 	public void UnBlock(List<int> uids)
 	{
-		Post<BaseVO>("unBlock", vo =>
+		unblockingUids = uids;
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.unBlock");
+		dict.Add("uids", string.Join(",", uids));
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, UnBlockComplete);
+	}
+
+	private void UnBlockComplete(BaseVO vo)
+	{
+		if (vo.success)
 		{
-			if (vo.success)
-			{
-				blockedUids.RemoveAll(uids.Contains);
-			}
-			SendNotification("response_unblock_mail", vo);
-		}, "uids", uids);
+			blockedUids.RemoveAll(unblockingUids.Contains);
+		}
+		SendNotification("response_unblock_mail", vo);
 	}
 
 	/// <summary>
@@ -192,16 +279,40 @@ public class InboxProxy : Proxy
 	/// </summary>
 	public void LootAttachment(int id, int month)
 	{
-		Post<BaseVO>("lootAttachment", vo => SendNotification("response_attachment_received", vo), "id", id, "month", month);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.lootAttachment");
+		dict.Add("id", id.ToString());
+		dict.Add("month", month.ToString());
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, LootAttachmentComplete);
+	}
+
+	private void LootAttachmentComplete(BaseVO vo)
+	{
+		SendNotification("response_attachment_received", vo);
 	}
 
 	public void ReceiveAllAttachments()
 	{
-		Post<BaseVO>("receiveAllAttachments", vo => SendNotification("response_all_attachments_received", vo));
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.receiveAllAttachments");
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, ReceiveAllAttachmentsComplete);
+	}
+
+	private void ReceiveAllAttachmentsComplete(BaseVO vo)
+	{
+		SendNotification("response_all_attachments_received", vo);
 	}
 
 	public void postUserAction(ActionsVO action)
 	{
-		Post<BaseVO>("postUserAction", vo => SendNotification("response_user_action", vo), "param", action.param);
+		Dictionary<string, string> dict = new Dictionary<string, string>();
+		dict.Add("action", "MailService.postUserAction");
+		dict.Add("param", action.param);
+		DServerConnection.instance.Post<BaseVO>("gateway.php", dict, postUserActionComplete);
+	}
+
+	private void postUserActionComplete(BaseVO vo)
+	{
+		SendNotification("response_user_action", vo);
 	}
 }
