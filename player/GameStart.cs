@@ -215,6 +215,12 @@ public static class GameStart
         // The use-item prompt's buy button holds its label and the cost.
         UseItemPromptView prompt = main.useItemPromptPrefab;
         Under(prompt.btn_buy, prompt.lb_buy, prompt.lb_cost);
+        // Each AP/BP bar's countdown stands inside the object that shows or hides it.
+        foreach (ABP bar in new[] { main.apBp, main.homePanelPrefab.aBP })
+        {
+            Under(bar.countdown_ap_obj, bar.countdown_ap);
+            Under(bar.countdown_bp_obj, bar.countdown_bp);
+        }
     }
 
     /// <summary>A prefab of its own, built from its root component type.</summary>

@@ -217,14 +217,20 @@ public class BattleTests
 		Assert.Null(game.Find(Versus));
 	}
 
+	/// <summary>Shows the versus screen for the data's first boss, whose fight asks 5 BP.</summary>
+	static void BossMatch(GameSession game)
+	{
+		JsonNode boss = State("guildBoss")["pveBosses"][0];
+		BossItemVO vo = new BossItemVO { battleId = (int)boss["battleId"], bossId = 11, cardId = 1041, cardImgID = 104, ATK = 250, HP = 900, mutate = 3, downCount = "3600", downCountInt = 3600, source = "quest", finder = 10001 };
+		game.Notify("module_versus_anim", new VersusVO { self = ArenaMatch(game, 0).self, boss = vo, costLimit = 5, playerInfo = PlayerInfoProxy.GetPlayerInfo() });
+	}
+
 	[Fact]
 	public void VersusBossCountsItsTimeDownThenTakesTheBPItsLimitAsksAndFights()
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
-		JsonNode boss = State("guildBoss")["pveBosses"][0];
-		BossItemVO vo = new BossItemVO { battleId = (int)boss["battleId"], bossId = 11, cardId = 1041, cardImgID = 104, ATK = 250, HP = 900, mutate = 3, downCount = "3600", downCountInt = 3600, source = "quest", finder = 10001 };
-		game.Notify("module_versus_anim", new VersusVO { self = ArenaMatch(game, 0).self, boss = vo, costLimit = 5, playerInfo = PlayerInfoProxy.GetPlayerInfo() });
+		BossMatch(game);
 
 		Assert.Equal("83", Text(game, Versus + "/rightATK"));
 		Assert.Equal("boss.name.11", Text(game, Versus + "/RightName"));
@@ -241,15 +247,34 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void RecoveryStopsAtTheMaxAndABPSpentThereWaitsAWholeInterval()
+	{
+		GameSession game = new GameSession();
+		game.SignIn();
+		State("recovery")["BP"] = GameServer.Now() - 100000;
+		game.Notify("sideBarClick", "module_home");
+		Assert.True(game.RunUntil(() => Text(game, Bar + "/lb_bp") == "10/10", 5));
+		Assert.Equal(0, PlayerInfoProxy.GetPlayerInfo().recoverBP);
+		game.Frames(1);
+		Assert.Null(game.Find(Bar + "/countdown_bp_obj"));
+
+		BossMatch(game);
+		game.Notify("menu_option_enter_battle");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_boss_fighting", 5));
+		Assert.Equal(5, (int)State("player")["curBP"]);
+		Assert.InRange(PlayerInfoProxy.GetPlayerInfo().recoverBP, 59, 60);
+	}
+
+	[Fact]
 	public void BPBarCountsDownWithGameTimeAndItsTapAsksForAnItemOrSaysItIsFull()
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
 		Heard heard = new Heard("module_use_item_prompt");
 		Assert.Equal("5/10", Text(game, Bar + "/lb_bp"));
-		Assert.True(game.RunUntil(() => Text(game, Bar + "/countdown_bp") == "00:29", 12));
+		Assert.True(game.RunUntil(() => Text(game, Bar + "/countdown_bp_obj/countdown_bp") == "00:29", 12));
 		Assert.True(game.RunUntil(() => Text(game, Bar + "/lb_bp") == "6/10", 31));
-		Assert.Equal("00:59", Text(game, Bar + "/countdown_bp"));
+		Assert.Equal("00:59", Text(game, Bar + "/countdown_bp_obj/countdown_bp"));
 
 		game.Tap(Bar + "/objBP");
 		UseItemConfirmationVO prompt = Assert.Single(heard.Got).Body as UseItemConfirmationVO;

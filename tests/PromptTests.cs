@@ -1,4 +1,5 @@
 using System.Text.Json.Nodes;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,33 @@ public class PromptTests
 		Assert.Equal(90, (int)State["player"]["gems"]);
 		Assert.Equal(0, (int)State["items"]["2"]["itemCount"]);
 		Assert.Equal("9/10", Text(game, Bar + "lb_bp"));
+	}
+
+	[Fact]
+	public void BPRecoversOnTheServersClockAPotionAddsToItUpToTheMaxAndTheTimersRunOnAcrossScreens()
+	{
+		GameSession game = new GameSession();
+		game.SignIn();
+		// The next BP point came due 61 s ago: two points have come, the next comes in 59 s.
+		State["recovery"]["BP"] = GameServer.Now() - 61;
+		Opens(game, Bar + "objBP", "module_use_item_prompt");
+		Opens(game, Use + "btn_use", "module_home");
+		Assert.Equal(9, (int)State["player"]["curBP"]);
+		Assert.Equal("9/10", Text(game, Bar + "lb_bp"));
+		Assert.InRange(PlayerInfoProxy.GetPlayerInfo().recoverBP, 55, 59);
+
+		Opens(game, "MainScene/toolBarPanel/grid/module_gacha", "module_gacha");
+		int ap = PlayerInfoProxy.GetPlayerInfo().recoverAP;
+		game.Wait(5);
+		Opens(game, "MainScene/toolBarPanel/grid/module_pop_stack", "module_home");
+		Assert.Contains(Text(game, Bar + "countdown_ap_obj/countdown_ap"), new[] { ABP.ComputeTimeString(ap - 5), ABP.ComputeTimeString(ap - 6) });
+
+		Opens(game, Bar + "objBP", "module_use_item_prompt");
+		Opens(game, Use + "btn_buy", "module_home");
+		Assert.Equal(10, (int)State["player"]["curBP"]);
+		Assert.Equal("10/10", Text(game, Bar + "lb_bp"));
+		game.Frames(1);
+		Assert.Null(game.Find(Bar + "countdown_bp_obj"));
 	}
 
 	[Fact]

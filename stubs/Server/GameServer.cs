@@ -127,7 +127,9 @@ namespace Server
             }
             else
             {
+                Recovery.Apply(State, null);
                 reply = handler(new Request(form, State, Url)) ?? new JsonObject();
+                Recovery.Apply(State, reply["playerInfo"] as JsonObject);
             }
             if (!reply.ContainsKey("success")) reply["success"] = true;
             if (!reply.ContainsKey("code")) reply["code"] = 0;

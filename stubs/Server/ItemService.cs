@@ -1,4 +1,5 @@
 // Game server stand-in: the item shop, buying and using items.
+using System;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -38,7 +39,10 @@ namespace Server
             return Counted(r, item, count);
         }
 
-        /// <summary>Uses itemCount of the item the player holds: each adds its "use" amounts to the player's values.</summary>
+        /// <summary>
+        /// Uses itemCount of the item the player holds: each adds its "use" amounts to the player's values, a
+        /// current value ("curAP") up to its max ("maxAP").
+        /// </summary>
         static JsonObject Use(Request r)
         {
             JsonNode item = r.State["items"][r["itemId"] ?? string.Empty];
@@ -46,7 +50,12 @@ namespace Server
             if (item == null || count <= 0 || (int)item["itemCount"] < count) return GameServer.Fail(10152, "not enough items");
             if (item["use"] != null)
             {
-                foreach (var use in item["use"].AsObject()) r.Player[use.Key] = (int)r.Player[use.Key] + (int)use.Value * count;
+                foreach (var use in item["use"].AsObject())
+                {
+                    int value = (int)r.Player[use.Key] + (int)use.Value * count;
+                    JsonNode max = use.Key.StartsWith("cur") ? r.Player["max" + use.Key.Substring(3)] : null;
+                    r.Player[use.Key] = max == null ? value : Math.Min(value, (int)max);
+                }
             }
             return Counted(r, item, -count);
         }
