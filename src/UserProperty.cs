@@ -5,7 +5,7 @@ public static class UserProperty
 {
 	public static class AssetType
 	{
-		public const int STAT_AP = 1;
-		public const int STAT_BP = 2;
+		public const int STAT_AP = 2;
+		public const int STAT_BP = 1;
 	}
 }

@@ -247,6 +247,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ABossFightShortOfBPOffersItem1WhichRestoresBP()
+	{
+		GameSession game = new GameSession();
+		State("player")["curBP"] = 2;
+		State("player")["totalCost"] = 8;
+		game.SignIn();
+		BossMatch(game);
+		game.Notify("menu_option_enter_battle");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_use_item_prompt", 5));
+		Assert.Equal("BP potion", Text(game, Root + "useItemPromptPrefab(Clone)/lb_name"));
+		Assert.True(game.Tap(Root + "useItemPromptPrefab(Clone)/btn_use"));
+		game.Wait(1);
+		Assert.Equal(0, (int)State("items")["1"]["itemCount"]);
+		Assert.Equal(4, (int)State("player")["curBP"]);
+	}
+
+	[Fact]
 	public void RecoveryStopsAtTheMaxAndABPSpentThereWaitsAWholeInterval()
 	{
 		GameSession game = new GameSession();

@@ -187,7 +187,7 @@ public class EnhanceTests
 		Assert.Equal(0, items.GetItemCount(1));
 		Assert.Equal("x0", Label("MainScene/RootPanel/shopPrefab(Clone)/grid/itemPrefab(Clone)/countLabel"));
 		Assert.Equal(0, (int)State["items"]["1"]["itemCount"]);
-		Assert.Equal(30, (int)State["player"]["curAP"]);
+		Assert.Equal(7, (int)State["player"]["curBP"]);
 	}
 
 	/// <summary>A part of the server's data file, as the game reads it.</summary>

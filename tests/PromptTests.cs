@@ -43,7 +43,7 @@ public class PromptTests
 		Assert.Null(game.Find(Use + "btn_buy"));
 
 		Opens(game, Use + "btn_use", "module_home");
-		Assert.Equal(0, (int)State["items"]["2"]["itemCount"]);
+		Assert.Equal(0, (int)State["items"]["1"]["itemCount"]);
 		Assert.Equal(7, (int)State["player"]["curBP"]);
 		Assert.Equal("7/10", Text(game, Bar + "lb_bp"));
 
@@ -54,7 +54,7 @@ public class PromptTests
 		Assert.Equal("gems 10", Text(game, Use + "btn_buy/lb_cost"));
 		Opens(game, Use + "btn_buy", "module_home");
 		Assert.Equal(90, (int)State["player"]["gems"]);
-		Assert.Equal(0, (int)State["items"]["2"]["itemCount"]);
+		Assert.Equal(0, (int)State["items"]["1"]["itemCount"]);
 		Assert.Equal("9/10", Text(game, Bar + "lb_bp"));
 	}
 
