@@ -168,6 +168,12 @@ public class GachaPanelMediator : ModuleMediator
 
                 data.playerInfo = gachaResult.playerInfo;
 
+                // A draw that items may pay for reloads the items; their update redraws the ticket count.
+                if (System.Array.Exists(data.gacha, g => g.gachaId == gachaResult.curGachaId && System.Array.Exists(g.cost, c => c.costType.StartsWith("item:"))))
+                {
+                    (Facade.RetrieveProxy("ItemProxy") as ItemProxy).GetItemsManifest(null, null);
+                }
+
                 if (gachaResult.rewardItems != null)
                 {
                     GachaProxy gameData = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
+using Server;
 using UnityEngine;
 using Xunit;
 
@@ -110,6 +111,66 @@ public class GachaTests
 		lock (GameSession.Server.Posted) Assert.Single(GameSession.Server.Posted.FindAll(f => f["action"] == "GachaService.doGacha"));
 		Assert.NotNull(GameSession.Posted("PayService.getPayouts"));
 		Assert.Equal(70, (int)State["player"]["gems"]);
+	}
+
+	static JsonNode TierOffer()
+	{
+		return State["gacha"]["offers"][4];
+	}
+
+	[Fact]
+	public void ATierOfferDrawnToItsEndShowsItsRewardsAndItsNextTierCountingToItsEnd()
+	{
+		GameSession game = OpenSummon(() =>
+		{
+			State["player"]["gems"] = 300;
+			TierOffer()["tierEnd"] = GameServer.Now() + 5000;
+		});
+		Assert.StartsWith("01:23:", Text(game, Offers + "0009/tierLeft/tierCountDown/label"));
+		Open(game, "module_card_browser", Offers + "0009/button");
+		Open(game, "module_gacha", Browser + "closeButton");
+
+		const string Dialog = "MainScene/RootPanel/gachaPanelPrefab(Clone)/gachas/tierGachaRewardDialogPrefab(Clone)/";
+		Assert.Contains(Dialog + "grid/rewardPrefab(Clone)/cardItem/image  texture 105", game.Screen());
+		Assert.Equal("X 2", Text(game, Dialog + "grid/rewardPrefab(Clone)#2/qnyLabel"));
+		Assert.Equal(10, State["cards"].AsArray().Count);
+		Assert.Equal("Tier 2/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
+		Assert.Matches("^(2d 00:00:00|1d 23:59:5.)$", Text(game, Offers + "0009/tierLeft/tierCountDown/label"));
+		Assert.Equal("6", (string)TierOffer()["gachaId"]);
+		Assert.True(game.Tap(Dialog + "closeButton"));
+		Assert.False(Shown(game, Dialog));
+	}
+
+	[Fact]
+	public void ATierMovesOnOnlyAtTheDrawThatReachesItsCount()
+	{
+		GameSession game = OpenSummon(() =>
+		{
+			State["player"]["gems"] = 300;
+			TierOffer()["tierDraws"] = 2;
+		});
+		Open(game, "module_card_browser", Offers + "0009/button");
+		Open(game, "module_gacha", Browser + "closeButton");
+		Assert.Equal("Tier 1/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
+		Assert.Equal(7, State["cards"].AsArray().Count);
+		Assert.Null(game.Proxy<GachaProxy>(GachaProxy.NAME).extraRewards);
+
+		Open(game, "module_card_browser", Offers + "0009/button");
+		Open(game, "module_gacha", Browser + "closeButton");
+		Assert.Equal("Tier 2/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
+		Assert.Equal(11, State["cards"].AsArray().Count);
+	}
+
+	[Fact]
+	public void ATicketDrawLowersTheTicketCountAndWithNoneLeftATapOpensTheBuyPrompt()
+	{
+		GameSession game = OpenSummon();
+		Open(game, "module_card_browser", Offers + "0007/button");
+		Open(game, "module_gacha", Browser + "closeButton");
+		Assert.Equal("0", Text(game, "MainScene/RootPanel/gachaPanelPrefab(Clone)/ticketsCount"));
+
+		Open(game, "module_buy_multi_item", Offers + "0007/button");
+		lock (GameSession.Server.Posted) Assert.Single(GameSession.Server.Posted.FindAll(f => f["action"] == "GachaService.doGacha"));
 	}
 
 	[Fact]

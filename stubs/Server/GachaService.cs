@@ -11,7 +11,7 @@ namespace Server
 
         public static void Register(GameServer s)
         {
-            s.On("GachaService.getGacha", r => new JsonObject { ["gacha"] = Gacha(r)["offers"].DeepClone(), ["banner"] = Gacha(r)["banner"].DeepClone(), ["playerInfo"] = r.Player.DeepClone() });
+            s.On("GachaService.getGacha", r => new JsonObject { ["gacha"] = Offers(r), ["banner"] = Gacha(r)["banner"].DeepClone(), ["playerInfo"] = r.Player.DeepClone() });
             s.On("GachaService.doGacha", DoGacha);
             s.On("GachaService.doVipGachaRetry", Retry);
             s.On("GachaService.getGachaEvent", r => new JsonObject { ["events"] = Gacha(r)["events"].DeepClone() });
@@ -26,6 +26,26 @@ namespace Server
         static JsonObject Gacha(Request r)
         {
             return r.State["gacha"].AsObject();
+        }
+
+        static JsonArray Offers(Request r)
+        {
+            JsonArray offers = new JsonArray();
+            foreach (JsonNode offer in Gacha(r)["offers"].AsArray()) offers.Add(Shown(offer));
+            return offers;
+        }
+
+        /// <summary>
+        /// An offer as the client reads it: a tier offer's tierCountDown is the seconds left to its end time,
+        /// which its data's tierCountDown fixes when the offer is first shown.
+        /// </summary>
+        static JsonObject Shown(JsonNode offer)
+        {
+            JsonObject shown = offer.DeepClone().AsObject();
+            if (offer["tierCountDown"] == null) return shown;
+            if (offer["tierEnd"] == null) offer["tierEnd"] = GameServer.Now() + (int)offer["tierCountDown"];
+            shown["tierCountDown"] = Math.Max(0, (long)offer["tierEnd"] - GameServer.Now());
+            return shown;
         }
 
         static JsonObject Offer(Request r, string gachaId)
@@ -124,7 +144,31 @@ namespace Server
                 Gacha(r)["events"].AsArray().Insert(0, new JsonObject { ["name"] = r.Player["name"].DeepClone(), ["cardId"] = card["id"].DeepClone(), ["time"] = GameServer.Now() });
             }
             Gacha(r)["last"] = new JsonObject { ["gachaId"] = offer["gachaId"].DeepClone(), ["gids"] = gids };
-            return Result(r, offer, cards);
+            JsonObject result = Result(r, offer, cards);
+            if (offer["tierDraws"] != null) CountTier(r, offer, times, result);
+            return result;
+        }
+
+        /// <summary>
+        /// Counts a tier offer's draws. The draw that brings them to its tierDraws gives its tierRewards' cards
+        /// (the reply's rewardItems) and puts the tier that follows it in the data's "tiers" in its place (the
+        /// reply's nextTier).
+        /// </summary>
+        static void CountTier(Request r, JsonObject offer, int times, JsonObject result)
+        {
+            int drawn = ((int?)offer["tierDrawn"] ?? 0) + times;
+            offer["tierDrawn"] = drawn;
+            if (drawn < (int)offer["tierDraws"]) return;
+            foreach (JsonNode reward in offer["tierRewards"].AsArray())
+            {
+                for (int i = 0; i < (int)reward["count"]; i++) CardService.Add(r, (int)reward["card"]["id"]);
+            }
+            JsonArray offers = Gacha(r)["offers"].AsArray();
+            JsonNode next = Gacha(r)["tiers"][(string)offer["gachaId"]].DeepClone();
+            offers[offers.IndexOf(offer)] = next;
+            result["rewardItems"] = offer["tierRewards"].DeepClone();
+            result["nextTier"] = Shown(next);
+            result["playerInfo"] = r.Player.DeepClone();
         }
 
         static JsonObject Result(Request r, JsonObject offer, JsonArray cards)
