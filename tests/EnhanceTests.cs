@@ -190,6 +190,55 @@ public class EnhanceTests
 		Assert.Equal(7, (int)State["player"]["curBP"]);
 	}
 
+	[Fact]
+	public void TheInventoryCallsAreAnsweredFromThePlayersItemsAndVault()
+	{
+		GameSession game = new GameSession();
+		game.SignIn();
+		ItemProxy items = game.Proxy<ItemProxy>(ItemProxy.NAME);
+		items.OpenInventory();
+		game.Wait(0.5f);
+		Assert.NotNull(GameSession.Posted("ItemService.getPrivateInventoryEx"));
+		items.OpenInventory(1);
+		game.Wait(0.5f);
+		Assert.NotNull(GameSession.Posted("PackService.getCardVault"));
+
+		items.CollectGlobalInventoryItem(1, 3, 1);
+		game.Wait(0.5f);
+		Assert.Equal(3, (int)State["items"]["3"]["itemCount"]);
+		Assert.Equal(3, items.GetItemCount(3));
+		items.CollectAllGlobalInventoryItems();
+		game.Wait(0.5f);
+		Assert.Equal(4, (int)State["items"]["3"]["itemCount"]);
+		Assert.Equal(4, items.GetItemCount(3));
+		Assert.Equal(1041, (int)ServerCard((int)State["nextGid"] - 1)["id"]);
+		Assert.Empty(State["vault"].AsArray());
+
+		items.UseInventoryItem(1);
+		game.Wait(0.5f);
+		Assert.Equal(0, (int)State["items"]["1"]["itemCount"]);
+		Assert.Equal(7, (int)State["player"]["curBP"]);
+		items.UnlockNewPage();
+		game.Wait(0.5f);
+		Assert.Equal(2, (int)State["inventoryPages"]["open"]);
+	}
+
+	[Fact]
+	public void TheVaultGivesNoMoreThanItHoldsAndPagesStopAtTheirMax()
+	{
+		GameSession game = new GameSession();
+		State["inventoryPages"]["open"] = 3;
+		game.SignIn();
+		ItemProxy items = game.Proxy<ItemProxy>(ItemProxy.NAME);
+		items.CollectGlobalInventoryPage("2_1041:0:1,1_3:0:3");
+		items.UnlockNewPage();
+		game.Wait(0.5f);
+		Assert.Equal(2, items.GetItemCount(3));
+		Assert.Equal(2, State["vault"].AsArray().Count);
+		Assert.Equal(6, State["cards"].AsArray().Count);
+		Assert.Equal(3, (int)State["inventoryPages"]["open"]);
+	}
+
 	/// <summary>A part of the server's data file, as the game reads it.</summary>
 	static T Seed<T>(string path)
 	{

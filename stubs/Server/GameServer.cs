@@ -32,6 +32,7 @@ namespace Server
             CardService.Register(this);
             MergeService.Register(this);
             ItemService.Register(this);
+            PackService.Register(this);
             GuildService.Register(this);
             BattleService.Register(this);
             MailService.Register(this);

@@ -1,4 +1,4 @@
-// Game server stand-in: the item shop, buying and using items.
+// Game server stand-in: the item shop, buying and using items, the item table and the player's own inventory.
 using System;
 using System.Text.Json.Nodes;
 
@@ -11,6 +11,19 @@ namespace Server
             s.On("ItemService.getItems", GetItems);
             s.On("ItemService.buyItem", Buy);
             s.On("ItemService.useItem", Use);
+            s.On("ItemService.getItemConfig", GetItems);
+            s.On("ItemService.getPrivateInventoryEx", GetItems);
+            s.On("ItemService.useItemEx", Use);
+            s.On("ItemService.unLockInventorySlots", UnlockPage);
+        }
+
+        /// <summary>Opens one more page of the player's inventory, up to its max.</summary>
+        static JsonObject UnlockPage(Request r)
+        {
+            JsonObject pages = r.State["inventoryPages"].AsObject();
+            if ((int)pages["open"] >= (int)pages["max"]) return GameServer.Fail(10153, "no page left to unlock");
+            pages["open"] = (int)pages["open"] + 1;
+            return null;
         }
 
         /// <summary>Every item with the player's count, its name, description and cost ("resource:amount").</summary>
