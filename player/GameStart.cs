@@ -269,6 +269,14 @@ public static class GameStart
         // The compose form's fields are inputs over their labels.
         ComposeMailView compose = main.composeMailPrefab;
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
+        // The read screen's three buttons for a notice's actions, each with its label.
+        ReadMailView read = main.readMailPrefab;
+        read.btn_actions = new GameObject[3];
+        for (int i = 0; i < read.btn_actions.Length; i++)
+        {
+            read.btn_actions[i] = EmptyChild(read.transform, "btn_action" + i);
+            Part<UILabel>(read.btn_actions[i], "label");
+        }
     }
 
     /// <summary>

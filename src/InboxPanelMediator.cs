@@ -43,6 +43,7 @@ public class InboxPanelMediator : GameModuleMediator
         result.Add("response_del_notification");
         result.Add("response_block_mail");
         result.Add("response_unblock_mail");
+        result.Add("response_user_action");
         return result;
     }
     
@@ -172,6 +173,7 @@ public class InboxPanelMediator : GameModuleMediator
             case "response_del_notification":
             case "response_block_mail":
             case "response_unblock_mail":
+            case "response_user_action":
                 if (selectedIndex == 0) innerView.OnInboxClick();
                 else if (selectedIndex == 1) innerView.OnSentClick();
                 else if (selectedIndex == 2) innerView.OnBlacklistClick();

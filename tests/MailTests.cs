@@ -175,6 +175,24 @@ public class MailTests
 	}
 
 	[Fact]
+	public void ANoticesActionIsAppliedOnTheServerAndTheInboxShowsItDone()
+	{
+		OpenInbox();
+		Tab("OnNotificationsClick");
+		Assert.Equal("Gawain calls the guild to tonight's raid", Label(Row + "#2/comp_header/lb_subject"));
+		Assert.True(game.Tap(Row + "#2"));
+		game.Wait(0.5f);
+		Assert.Equal("Confirm", Label(Read + "/btn_action0/label"));
+		Assert.Null(game.Find(Read + "/btn_action1"));
+
+		Assert.True(game.Send(Read, "OnAction0Click"));
+		game.Wait(0.5f);
+		Assert.Equal("module_inbox", game.TopModule);
+		Assert.Equal("You answered Gawain's call to the raid", Label(Row + "#2/comp_header/lb_subject"));
+		Assert.Empty(Mail("notices")[1]["actions"].AsArray());
+	}
+
+	[Fact]
 	public void ReceivesOneAttachmentThenAllTheRest()
 	{
 		OpenInbox();

@@ -25,7 +25,22 @@ namespace Server
             s.On("MailService.unBlock", r => Remove(r, "blackList", "uid", r["uids"]));
             s.On("MailService.lootAttachment", r => Loot(r, Find(List(r, "attachments"), "ID", r.Int("id"))));
             s.On("MailService.receiveAllAttachments", r => Loot(r, List(r, "attachments").Where(a => !(bool)a["bReceived"]).ToArray()));
-            s.On("MailService.postUserAction", r => null);
+            s.On("MailService.postUserAction", UserAction);
+        }
+
+        /// <summary>Applies the notice action that the param names: its notice is read, takes the action's "done" subject and offers no actions.</summary>
+        static JsonObject UserAction(Request r)
+        {
+            foreach (JsonNode notice in List(r, "notices"))
+            {
+                JsonNode action = notice["actions"].AsArray().FirstOrDefault(a => (string)a["param"] == r["param"]);
+                if (action == null) continue;
+                notice["status"] = 1;
+                notice["subject"] = action["done"].DeepClone();
+                notice["actions"] = new JsonArray();
+                return null;
+            }
+            return GameServer.Fail(2, "no such action");
         }
 
         static JsonArray List(Request r, string name)
