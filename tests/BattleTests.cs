@@ -325,7 +325,7 @@ public class BattleTests
 		entrance.lb_playerCount = Label(go, "lb_playerCount");
 		entrance.SetContent(arena);
 		Assert.Equal("Bronze Hall", entrance.lb_name.text);
-		Assert.Equal("0arena.listitem.downcount.day 00:01", entrance.lb_downcount.text);
+		Assert.Equal("0d 00:01", entrance.lb_downcount.text);
 		Assert.Equal("128", entrance.lb_playerCount.text);
 		game.Wait(2.5f);
 		Assert.Single(heard.Got);

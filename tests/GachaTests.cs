@@ -174,6 +174,14 @@ public class GachaTests
 	}
 
 	[Fact]
+	public void FriendSummonWithoutFriendPointsSaysSoInWords()
+	{
+		GameSession game = OpenSummon(() => State["player"]["friendPoint"] = 0);
+		Open(game, "module_confirm_dialog", Offers + "0006/button");
+		Assert.Equal("Not enough friend points. Friends send them to you.", Text(game, "MainScene/RootPanel/confirmDialogPrefab(Clone)/lb_desc"));
+	}
+
+	[Fact]
 	public void DrawSeveralCards()
 	{
 		GameSession game = OpenSummon();

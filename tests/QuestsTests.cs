@@ -104,6 +104,7 @@ public class QuestsTests
 		List<AchievementItemView> rows = game.Find(Achievements + "/ItemsRoot").transform.Cast<Transform>().Select(t => t.GetComponent<AchievementItemView>()).ToList();
 		Assert.Equal(new[] { "Deck Builder", "Collector", "Arena Rookie", "First Summon" }, rows.Select(r => r.TitleLabel.text));
 		Assert.Equal("3/3", rows[0].ProgressLabel.text);
+		Assert.Equal("Put 3 cards in your deck.", rows[0].DescLabel.text);
 		Assert.False(rows[1].ClaimButton.isEnabled);
 		Assert.True(rows[3].ClaimedMark.activeSelf);
 
