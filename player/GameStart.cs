@@ -215,6 +215,12 @@ public static class GameStart
         // The use-item prompt's buy button holds its label and the cost.
         UseItemPromptView prompt = main.useItemPromptPrefab;
         Under(prompt.btn_buy, prompt.lb_buy, prompt.lb_cost);
+        // Each AP/BP bar's countdown stands inside the object that shows or hides it.
+        foreach (ABP bar in new[] { main.apBp, main.homePanelPrefab.aBP })
+        {
+            Under(bar.countdown_ap_obj, bar.countdown_ap);
+            Under(bar.countdown_bp_obj, bar.countdown_bp);
+        }
     }
 
     /// <summary>A prefab of its own, built from its root component type.</summary>
@@ -268,6 +274,14 @@ public static class GameStart
         ComposeMailView compose = main.composeMailPrefab;
         compose.lb_sendTo.text = "To:";
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
+        // The read screen's three buttons for a notice's actions, each with its label.
+        ReadMailView read = main.readMailPrefab;
+        read.btn_actions = new GameObject[3];
+        for (int i = 0; i < read.btn_actions.Length; i++)
+        {
+            read.btn_actions[i] = EmptyChild(read.transform, "btn_action" + i);
+            Part<UILabel>(read.btn_actions[i], "label");
+        }
     }
 
     /// <summary>

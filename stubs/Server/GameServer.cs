@@ -32,6 +32,7 @@ namespace Server
             CardService.Register(this);
             MergeService.Register(this);
             ItemService.Register(this);
+            PackService.Register(this);
             GuildService.Register(this);
             BattleService.Register(this);
             MailService.Register(this);
@@ -127,7 +128,9 @@ namespace Server
             }
             else
             {
+                Recovery.Apply(State, null);
                 reply = handler(new Request(form, State, Url)) ?? new JsonObject();
+                Recovery.Apply(State, reply["playerInfo"] as JsonObject);
             }
             if (!reply.ContainsKey("success")) reply["success"] = true;
             if (!reply.ContainsKey("code")) reply["code"] = 0;
