@@ -134,13 +134,21 @@ public class GachaTests
 	}
 
 	[Fact]
-	public void RetryADrawnCard()
+	public void RetryADrawnCardWithTheVipTimeOfABoughtPack()
 	{
 		GameSession game = OpenSummon(() =>
 		{
-			State["player"]["VIPLeftSecs"] = 3600;
+			State["player"]["gems"] = 110;
 			State["gacha"]["retry"]["left"] = 1;
 		});
+		const string Buy = "MainScene/RootPanel/vipPrefab(Clone)/TabsContainer/BuyTab/PacksContent/Grid/ItemPrefab(Clone)/BuyButton";
+		game.Notify("sideBarClick", "jump_vip");
+		Assert.True(game.RunUntil(() => Shown(game, Buy)));
+		game.Frames(2);
+		Assert.True(game.Tap(Buy));
+		Assert.True(game.RunUntil(() => (long)State["player"]["VIPLeftSecs"] > 0));
+		game.Notify("sideBarClick", "module_gacha");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_gacha", 10f));
 		Open(game, "module_card_browser", Offers + "0005/button");
 		JsonNode first = LastCard();
 

@@ -145,7 +145,7 @@ namespace Server
         static JsonObject Retry(Request r)
         {
             JsonObject last = Gacha(r)["last"]?.AsObject(), retry = Gacha(r)["retry"].AsObject();
-            if ((int)r.Player["VIPLeftSecs"] <= 0) return GameServer.Fail(10160, "no VIP time");
+            if ((long)r.Player["VIPLeftSecs"] <= 0) return GameServer.Fail(10160, "no VIP time");
             if ((int)retry["left"] <= 0) return GameServer.Fail(10161, "no retries left");
             JsonObject offer = last == null ? null : Offer(r, (string)last["gachaId"]);
             if (offer == null || offer["retry"] == null || !(bool)offer["retry"]) return GameServer.Fail(10162, "nothing to retry");
