@@ -22,6 +22,8 @@ public static class GameStart
     {
         if (scene != "MainScene") return;
         MainContainer main = root.GetComponent<MainContainer>();
+        // The UI camera shows one UI unit a screen pixel, as NGUI's root scale and camera size make it.
+        main.rootCamera.cachedCamera.orthographicSize = Screen.height / 2f;
         FillHints(main);
         FillNavigation(main);
         FillGacha(main);
@@ -174,6 +176,8 @@ public static class GameStart
         preview.lb_level = EmptyChild(evolve.PreviewPart.transform, "lb_level").AddComponent<UILabel>();
         Numbers(preview);
         evolve.PreviewPart.AddComponent<BoxCollider>();
+        // The card page stands right of the leader, the sacrifice and the preview, where its cards are dragged in.
+        EmptyChild(evolve.transform, "__CARD_PAGE_PARENT").transform.localPosition = new Vector3(300f, 0f, 0f);
         evolve.EvolveTrigger.AddComponent<UIImageButton>();
         evolve.CardPickerPrefab.gameObject.AddComponent<ScreenAdapter>();
         UpgradeCardAnimView upgrade = main.upgradeCardAnimPrefab;

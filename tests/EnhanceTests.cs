@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -43,6 +44,15 @@ public class EnhanceTests
 		item.SendMessage("OnPress", true);
 		item.SendMessage("OnDrag", new Vector2(dx, 0));
 		item.SendMessage("OnPress", false);
+		game.Frames(2);
+	}
+
+	/// <summary>The item dragged onto the target by a finger, a frame a step, as the player's drag command does.</summary>
+	static void Drag(GameSession game, Component item, GameObject target)
+	{
+		IEnumerator steps = UICamera.Drag(item.gameObject, target);
+		Assert.NotNull(steps);
+		while (steps.MoveNext()) game.Frames(1);
 		game.Frames(2);
 	}
 
@@ -96,13 +106,13 @@ public class EnhanceTests
 	{
 		GameSession game = Open("module_evolve_evolve");
 		CardEvolveView view = MainContainer._instance.CardEvolveView;
-		Flick(game, PageCard(view, 2), -100);
-		Flick(game, PageCard(view, 1), -100);
+		Drag(game, PageCard(view, 2), view.PreviewPart);
+		Drag(game, PageCard(view, 1), view.PreviewPart);
 		Assert.Equal("This card is in a party.", Label("MainScene/RootPanel/confirmDialogPrefab(Clone)/lb_desc"));
 		Assert.True(game.Tap("MainScene/RootPanel/confirmDialogPrefab(Clone)/btn_ok"));
 		Flick(game, view.BaseCard.GetSlot(0), 100);
 
-		Flick(game, PageCard(view, 1), -100);
+		Drag(game, PageCard(view, 1), view.PreviewPart);
 		Flick(game, PageCard(view, 2), -100);
 		game.Wait(1);
 		Assert.Equal("615", view.lb_costGold.text);

@@ -1,4 +1,5 @@
-// UI kit stand-in (NGUI): the camera that turns touches into the messages NGUI sends (OnSelect, OnPress, OnClick, OnInput).
+// UI kit stand-in (NGUI): the camera that turns touches into the messages NGUI sends (OnSelect, OnPress, OnClick, OnInput, OnDrag, OnDrop).
+using System.Collections;
 using UnityEngine;
 
 [RequireComponent(typeof(Camera))]
@@ -11,6 +12,7 @@ public class UICamera : MonoBehaviour
     }
 
     static GameObject mSelected;
+    const float DragStep = 10f;
 
     public static UICamera current;
     public static Camera currentCamera;
@@ -70,6 +72,42 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
+    /// <summary>
+    /// A drag of go onto another object, as this camera sends it for a touch that goes down on go, moves to
+    /// onto at most DragStep screen pixels a frame and is let go there: go becomes the selected object and
+    /// gets OnPress(true), OnDrag with each frame's move, then OnPress(false), and onto gets OnDrop(go).
+    /// Each step of the enumerator is one frame; null when go takes no touch.
+    /// </summary>
+    public static IEnumerator Drag(GameObject go, GameObject onto)
+    {
+        return onto != null && Touch(go) ? Dragging(go, onto) : null;
+    }
+
+    static IEnumerator Dragging(GameObject go, GameObject onto)
+    {
+        selectedObject = go;
+        Notify(go, "OnPress", true);
+        Vector2 from = currentTouch.pos, to = ScreenPoint(onto);
+        int steps = Mathf.CeilToInt(Vector2.Distance(from, to) / DragStep);
+        for (int i = 1; i <= steps; i++)
+        {
+            yield return null;
+            Vector2 pos = Vector2.Lerp(from, to, (float)i / steps);
+            Vector2 delta = pos - currentTouch.pos;
+            currentTouch.pos = pos;
+            Notify(go, "OnDrag", delta);
+        }
+        yield return null;
+        currentTouch.current = onto;
+        Notify(go, "OnPress", false);
+        Notify(onto, "OnDrop", go);
+    }
+
+    static Vector2 ScreenPoint(GameObject go)
+    {
+        return currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(go.transform.position) : Vector2.zero;
+    }
+
     static bool Touch(GameObject go)
     {
         if (go == null || !go.activeInHierarchy) return false;
@@ -91,7 +129,7 @@ public class UICamera : MonoBehaviour
         Vector3 world = go.transform.position;
         currentTouchID = 0;
         currentTouch = new MouseOrTouch();
-        currentTouch.pos = currentCamera != null ? (Vector2)currentCamera.WorldToScreenPoint(world) : Vector2.zero;
+        currentTouch.pos = ScreenPoint(go);
         currentTouch.current = go;
         RaycastHit hit = new RaycastHit();
         hit.point = world;
