@@ -12,6 +12,9 @@ public class CardEnhancelMediator : ModuleMediator
 	/// module switches in.
 	/// </summary>
 	bool bShowAppIRater;
+
+	/// <summary>The card whose browser's Enhance opened the module; it becomes the leader once the page is filled.</summary>
+	DeckItemVO preparedLeader;
 	
 	public CardEnhancelMediator(EnhanceView view) 
 		: base(NAME, view)
@@ -81,6 +84,14 @@ public class CardEnhancelMediator : ModuleMediator
 			innerView.Clear();
 	        Push(false, true);
 			innerView.SetContent();
+			if (preparedLeader != null)
+			{
+				innerView.SetLeader(preparedLeader);
+				preparedLeader = null;
+			}
+			break;
+		case "enhanceCardPrepare":
+			preparedLeader = notification.Body as DeckItemVO;
 			break;
 		case "save_merge":
 			innerView.SaveContent();

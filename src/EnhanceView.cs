@@ -120,7 +120,7 @@ public class EnhanceView : MonoBehaviour
 		return cost > 0 && cost <= PlayerInfoProxy.GetPlayerInfo().gold;
 	}
 
-	private void SetLeader(DeckItemVO data)
+	public void SetLeader(DeckItemVO data)
 	{
 		hero = data;
 		_SetCardList();

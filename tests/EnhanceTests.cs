@@ -137,6 +137,23 @@ public class EnhanceTests
 	}
 
 	[Fact]
+	public void ACardsEnhanceOpensTheEnhanceScreenWithThatCardAsTheLeader()
+	{
+		GameSession game = Open("module_evolve_evolve");
+		Tap(game, PageCard(MainContainer._instance.CardEvolveView, 3));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_card_browser"));
+		Assert.True(game.Tap("MainScene/toolBarPanel/grid/menu_option_merge_with_hero"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_card_enhance"));
+
+		EnhanceView view = MainContainer._instance.EnhanceViewObj;
+		Assert.Equal(3, view.BaseCard.GetSlot(0).data.gid);
+		Assert.Null(PageCard(view, 3));
+		Tap(game, PageCard(view, 6));
+		game.Wait(1);
+		Assert.NotEqual("-", view.lb_costGold.text);
+	}
+
+	[Fact]
 	public void LevelUpScreenClosesIntoThePointsPopup()
 	{
 		GameSession game = new GameSession();
