@@ -178,7 +178,7 @@ public class BattleTests
 		game.Notify("menu_option_enter_battle");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_pvp_fighting", 5));
 		Assert.Equal("20001", GameSession.Posted("PVPService.battle")["uid"]);
-		Assert.Equal(4500, (int)State("player")["gold"]);
+		Assert.Equal(4600, (int)State("player")["gold"]);
 		string fight = Root + "playerFightingPrefab(Clone)";
 		Assert.Equal("1727", Text(game, fight + "/ArmyForce/armyPrefab(Clone)/lb_hp"));
 		Assert.Equal("2850", Text(game, fight + "/EnemyForce/armyPrefab(Clone)/lb_hp"));
@@ -194,7 +194,7 @@ public class BattleTests
 		game.Notify("menu_option_enter_battle");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_pvp_fighting", 5));
 		Assert.Equal(1, (int)State("items")["3"]["itemCount"]);
-		Assert.Equal(5000, (int)State("player")["gold"]);
+		Assert.Equal(5100, (int)State("player")["gold"]);
 	}
 
 	[Fact]

@@ -98,7 +98,7 @@ public class EnhanceTests
 		Assert.Equal(25, (int)ServerCard(5)["level"]);
 		Assert.Null(ServerCard(2));
 		Assert.Null(ServerCard(6));
-		Assert.Equal(5000 - 268, (int)State["player"]["gold"]);
+		Assert.Equal(5100 - 268, (int)State["player"]["gold"]);
 	}
 
 	[Fact]
@@ -133,7 +133,7 @@ public class EnhanceTests
 		Assert.Equal(1012, (int)ServerCard(7)["id"]);
 		Assert.Equal(516, (int)ServerCard(7)["HP"]);
 		Assert.Equal("[7,3,4]", State["deck"].ToJsonString());
-		Assert.Equal(5000 - 615, (int)State["player"]["gold"]);
+		Assert.Equal(5100 - 615, (int)State["player"]["gold"]);
 	}
 
 	[Fact]

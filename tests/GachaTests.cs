@@ -188,10 +188,10 @@ public class GachaTests
 		Assert.False(Shown(game, Recent + "table/eventItemPrefab(Clone)"));
 	}
 
-	/// <summary>The target card screen of the first offer, for a player past the tutorial's first stages.</summary>
+	/// <summary>The target card screen of the first offer.</summary>
 	static GameSession OpenTarget()
 	{
-		GameSession game = OpenSummon(() => State["player"]["fte"] = 3);
+		GameSession game = OpenSummon();
 		Open(game, "moudle_target_gacha", Offers + "0005/targetGachaObj/targetButton");
 		return game;
 	}

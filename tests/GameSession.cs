@@ -75,12 +75,15 @@ public sealed class GameSession
         Frames(Mathf.CeilToInt(seconds / FrameTime));
     }
 
-    /// <summary>Types the mobile id on the loading screen, enters, and runs to the home screen.</summary>
+    /// <summary>Types the mobile id on the loading screen, enters, runs to the home screen and closes the day's login reward on it.</summary>
     public void SignIn(string mobileId = "player1")
     {
         Assert.True(Type("LoadingScene/input", mobileId));
         Assert.True(Send("LoadingScene", "onEnter"));
-        Assert.True(RunUntil(() => TopModule == "module_home" && LoadingScene._instance == null, 60f), "home screen not reached");
+        Assert.True(RunUntil(() => TopModule == "module_login_reward" && LoadingScene._instance == null, 60f), "login reward not shown");
+        Frames(1);
+        Assert.True(Tap("MainScene/RootPanel/loginRewardPrefab(Clone)/btn_close"));
+        Assert.True(RunUntil(() => TopModule == "module_home", 5f), "login reward not closed");
     }
 
     public GameObject Find(string path)

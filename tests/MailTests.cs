@@ -192,7 +192,7 @@ public class MailTests
 		Assert.False(MainContainer._instance.inboxPanelView.AttachmentViewRoot.GetComponentInChildren<AttachmentsListView>().ReceiveAllTrigger.isEnabled);
 		JsonObject player = GameSession.Server.State["player"].AsObject();
 		Assert.Equal(150, (int)player["gems"]);
-		Assert.Equal(6000, (int)player["gold"]);
+		Assert.Equal(6100, (int)player["gold"]);
 		Assert.Equal(1051, (int)GameSession.Server.State["cards"].AsArray().Last()["id"]);
 		Assert.All(Mail("attachments"), a => Assert.True((bool)a["bReceived"]));
 	}

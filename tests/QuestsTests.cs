@@ -178,37 +178,39 @@ public class QuestsTests
 	}
 
 	[Fact]
-	public void LoginRewardsShowTheRunAndClose()
+	public void TheLoginRewardShowsAfterSignInOnceADayAndItsGoldReachesHome()
 	{
 		game = new GameSession();
-		GameSession.Server.State["quests"]["login"]["got"] = false;
-		game.SignIn();
-		Assert.True(game.RunUntil(() => game.TopModule == "module_login_reward"));
+		Assert.True(game.Type("LoadingScene/input", "player1"));
+		Assert.True(game.Send("LoadingScene", "onEnter"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_login_reward", 60f));
 		game.Wait(1.5f);
-		Assert.Equal(2, Owned(1021));
 		Assert.True((bool)Quests("login")["got"]);
+		Assert.Equal(5100, Player("gold"));
 
 		List<LoginRewardItem> days = game.Find(Login + "/cardGroup").transform.Cast<Transform>().Select(t => t.GetComponent<LoginRewardItem>()).ToList();
 		Assert.Equal(4, days.Count);
-		Assert.True(days[0].getBonusCheck.gameObject.activeSelf && days[1].getBonusCheck.gameObject.activeSelf);
-		Assert.True(days[2].goldenRing.gameObject.activeSelf && days[2].todayLabel.gameObject.activeSelf);
-		Assert.False(days[2].getBonusCheck.gameObject.activeSelf || days[3].goldenRing.gameObject.activeSelf);
-		Assert.Equal("4", days[3].curDayLabel.text);
-		Assert.Equal("X 20", days[3].qnyLabel.text);
+		Assert.True(days[0].goldenRing.gameObject.activeSelf && days[0].todayLabel.gameObject.activeSelf);
+		Assert.False(days[0].getBonusCheck.gameObject.activeSelf || days[1].goldenRing.gameObject.activeSelf);
+		Assert.Equal("X 100", days[0].qnyLabel.text);
 		Assert.Equal("Lancelot", Text(Login + "/gachaParent/adCardPrefab(Clone)/cardName"));
-		Assert.Equal("2 more days to win Lancelot", Text(Login + "/bottomLabel"));
-		Assert.Equal("Login reward: day 3", Text(Login + "/titleLabel"));
-		Assert.Equal("4", Text(Login + "/detailScreen/tomorrowItem/curDayLabel"));
+		Assert.Equal("4 more days to win Lancelot", Text(Login + "/bottomLabel"));
+		Assert.Equal("Login reward: day 1", Text(Login + "/titleLabel"));
+		Assert.Equal("2", Text(Login + "/detailScreen/tomorrowItem/curDayLabel"));
 
 		Assert.True(game.Tap(Login + "/btn_close"));
-		game.Wait(0.5f);
-		Assert.Equal("module_home", game.TopModule);
+		Assert.True(game.RunUntil(() => game.TopModule == "module_home"));
+		Assert.Equal("5100", Text(Root + "homePanelPrefab(Clone)/lb_gold"));
 
-		// From the profile the run shows again; today's reward is not given twice.
+		// Home again asks for the reward, which is not shown again that day; from the profile the run shows.
+		game.Notify("sideBarClick", "module_home");
+		game.Wait(1);
+		Assert.Equal(2, Posts("UserService.getLoginReward"));
+		Assert.Equal("module_home", game.TopModule);
 		game.Notify("sideBarClick", "get_login_reward_from_profile");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_login_reward"));
-		Assert.Equal("2 more days to win Lancelot", Text(Login + "/bottomLabel"));
-		Assert.Equal(2, Owned(1021));
+		Assert.Equal("4 more days to win Lancelot", Text(Login + "/bottomLabel"));
+		Assert.Equal(5100, Player("gold"));
 	}
 
 	[Fact]
@@ -224,7 +226,7 @@ public class QuestsTests
 
 		// Once the festival ends, the next ticks ask for the list again and it drops out.
 		while (GameServer.Now() <= end) Thread.Sleep(100);
-		Assert.True(game.RunUntil(() => !Shows(Events + "/grid/iconPrefab(Clone)#2"), 5));
+		Assert.True(game.RunUntil(() => !Shows(Events + "/grid/iconPrefab(Clone)#7"), 5));
 		Assert.Equal("Achievement Week", Text(Events + "/grid/iconPrefab(Clone)/eventName"));
 		Assert.Equal(2, Posts("EventCenterService.getEventList"));
 
@@ -237,6 +239,50 @@ public class QuestsTests
 		Assert.True(game.Tap(Events + "/goNowButton"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_achievement"));
 		Assert.False(Shows(Events));
+	}
+
+	/// <summary>Opens the event center at the event of the position id and taps its go now.</summary>
+	void GoNow(string posID, string name)
+	{
+		game.Notify("open_moduld_with_parameter", new OpenModuleWithParameterVO("module_event_center", posID));
+		Assert.True(game.RunUntil(() => Shows(Events + "/goNowButton") && Text(Events + "/nameLabel") == name));
+		Assert.True(game.Tap(Events + "/goNowButton"));
+	}
+
+	[Fact]
+	public void EventCenterLinksOpenTheMiniGameTheStoreAtItsPackageTheInboxVipAndDailyQuests()
+	{
+		SignIn();
+		Heard heard = new Heard("module_minigame");
+		GoNow("MiniGame_1", "Lucky Wheel");
+		Assert.True(game.RunUntil(() => heard.Last("module_minigame") != null));
+		Assert.Equal("1", GameSession.Posted("MiniGameService.getMiniGame")["gameId"]);
+
+		// The store opens at the sale's package; only a payment the store approves buys it.
+		GoNow("BuyGems_240", "Gem Sale");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_payment" && Text(Root + "paymentPrefab(Clone)/table/itemPrefab(Clone)#3/cost") != string.Empty));
+		Assert.True(Shows(Root + "paymentPrefab(Clone)/table/itemPrefab(Clone)#3/light"));
+		game.Frames(2);
+		PrivetorLab.KPay.KPayMgr.ApproveNextPayment();
+		Assert.True(game.Tap(Root + "paymentPrefab(Clone)/btn_buy"));
+		Assert.True(game.RunUntil(() => Player("gems") == 340));
+		Assert.True(game.Tap(Root + "paymentPrefab(Clone)/btn_close"));
+
+		GoNow("Inbox_1", "Notices");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_inbox"));
+		game.Notify("menu_option_go_home");
+		game.Notify("sideBarClick", "module_home");
+
+		GoNow("VIP_1", "VIP Club");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_vip"));
+		Assert.True(game.Tap(Root + "vipPrefab(Clone)/CloseButton"));
+
+		// The daily quests show over home; their own VIP link opens VIP.
+		GoNow("DailyQuest_1", "Daily Quests");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest" && Shows(Daily)));
+		Assert.Equal("Battle Ready", Text(Daily + "/m_missionNameLabel"));
+		Assert.True(game.Send(Daily, "onBuy"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_vip"));
 	}
 
 	[Fact]
@@ -284,7 +330,7 @@ public class QuestsTests
 		box.ClaimAllItem();
 		game.Frames(2);
 		Assert.Empty(Quests("gifts").AsArray());
-		Assert.Equal(6000, PlayerInfoProxy.GetPlayerInfo().gold);
+		Assert.Equal(6100, PlayerInfoProxy.GetPlayerInfo().gold);
 		Assert.Equal(2, Owned(1041));
 	}
 
@@ -366,6 +412,6 @@ public class QuestsTests
 		Assert.False((bool)Quests("achievements")[4]["bClaimed"]);
 		Assert.Equal(0, (int)Quests("daily")["m_mission"][1]["claimState"]);
 		Assert.Equal(100 + 20 + 10 + 30 + 15, Player("gems"));
-		Assert.Equal(5000, Player("gold"));
+		Assert.Equal(5100, Player("gold"));
 	}
 }

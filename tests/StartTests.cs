@@ -81,13 +81,17 @@ public class StartTests
 		Assert.Equal("100 %", percent);
 		string[] start = { "GameService.getURL", "GameService.getServerTime", "UserService.signIn", "GameService.upgrade", "GameService.reportLoadingComplete", "HomeService.loadInfo" };
 		Assert.Equal(start, Actions(GameSession.Server).Where(start.Contains));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_login_reward"));
+		game.Frames(1);
+		Assert.True(game.Tap("MainScene/RootPanel/loginRewardPrefab(Clone)/btn_close"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_home"));
 
 		JsonObject player = GameSession.Server.State["player"].AsObject();
 		PlayerInfo info = game.Proxy<PlayerInfoProxy>(PlayerInfoProxy.NAME).data;
 		Assert.Equal((string)player["name"], info.name);
 		Assert.Equal((int)player["gold"], info.gold);
 		Assert.Equal("Arthur", Text(game, "MainScene/RootPanel/homePanelPrefab(Clone)/lb_name"));
-		Assert.Equal("5000", Text(game, "MainScene/RootPanel/homePanelPrefab(Clone)/lb_gold"));
+		Assert.Equal("5100", Text(game, "MainScene/RootPanel/homePanelPrefab(Clone)/lb_gold"));
 	}
 
 	/// <summary>As on a fresh start, the server's strings are not there yet: they come after the sign-in.</summary>
