@@ -250,7 +250,7 @@ public class QuestsTests
 	}
 
 	[Fact]
-	public void EventCenterLinksOpenTheMiniGameTheStoreAtItsPackageTheInboxVipAndDailyQuests()
+	public void EventCenterLinksOpenTheMiniGameTheStoreAtItsPackageVipDailyQuestsAndTheInbox()
 	{
 		SignIn();
 		Heard heard = new Heard("module_minigame");
@@ -268,11 +268,6 @@ public class QuestsTests
 		Assert.True(game.RunUntil(() => Player("gems") == 340));
 		Assert.True(game.Tap(Root + "paymentPrefab(Clone)/btn_close"));
 
-		GoNow("Inbox_1", "Notices");
-		Assert.True(game.RunUntil(() => game.TopModule == "module_inbox"));
-		game.Notify("menu_option_go_home");
-		game.Notify("sideBarClick", "module_home");
-
 		GoNow("VIP_1", "VIP Club");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_vip"));
 		Assert.True(game.Tap(Root + "vipPrefab(Clone)/CloseButton"));
@@ -283,6 +278,9 @@ public class QuestsTests
 		Assert.Equal("Battle Ready", Text(Daily + "/m_missionNameLabel"));
 		Assert.True(game.Send(Daily, "onBuy"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_vip"));
+
+		GoNow("Inbox_1", "Notices");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_inbox"));
 	}
 
 	[Fact]
