@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -46,6 +47,15 @@ public class EnhanceTests
 		game.Frames(2);
 	}
 
+	/// <summary>The item dragged onto the target by a finger, a frame a step, as the player's drag command does.</summary>
+	static void Drag(GameSession game, Component item, GameObject target)
+	{
+		IEnumerator steps = UICamera.Drag(item.gameObject, target);
+		Assert.NotNull(steps);
+		while (steps.MoveNext()) game.Frames(1);
+		game.Frames(2);
+	}
+
 	static string Label(string path)
 	{
 		return Program.FindPath(path).GetComponent<UILabel>().text;
@@ -88,7 +98,7 @@ public class EnhanceTests
 		Assert.Equal(25, (int)ServerCard(5)["level"]);
 		Assert.Null(ServerCard(2));
 		Assert.Null(ServerCard(6));
-		Assert.Equal(5000 - 268, (int)State["player"]["gold"]);
+		Assert.Equal(5100 - 268, (int)State["player"]["gold"]);
 	}
 
 	[Fact]
@@ -96,13 +106,13 @@ public class EnhanceTests
 	{
 		GameSession game = Open("module_evolve_evolve");
 		CardEvolveView view = MainContainer._instance.CardEvolveView;
-		Flick(game, PageCard(view, 2), -100);
-		Flick(game, PageCard(view, 1), -100);
+		Drag(game, PageCard(view, 2), view.PreviewPart);
+		Drag(game, PageCard(view, 1), view.PreviewPart);
 		Assert.Equal("This card is in a party.", Label("MainScene/RootPanel/confirmDialogPrefab(Clone)/lb_desc"));
 		Assert.True(game.Tap("MainScene/RootPanel/confirmDialogPrefab(Clone)/btn_ok"));
 		Flick(game, view.BaseCard.GetSlot(0), 100);
 
-		Flick(game, PageCard(view, 1), -100);
+		Drag(game, PageCard(view, 1), view.PreviewPart);
 		Flick(game, PageCard(view, 2), -100);
 		game.Wait(1);
 		Assert.Equal("615", view.lb_costGold.text);
@@ -123,7 +133,24 @@ public class EnhanceTests
 		Assert.Equal(1012, (int)ServerCard(7)["id"]);
 		Assert.Equal(516, (int)ServerCard(7)["HP"]);
 		Assert.Equal("[7,3,4]", State["deck"].ToJsonString());
-		Assert.Equal(5000 - 615, (int)State["player"]["gold"]);
+		Assert.Equal(5100 - 615, (int)State["player"]["gold"]);
+	}
+
+	[Fact]
+	public void ACardsEnhanceOpensTheEnhanceScreenWithThatCardAsTheLeader()
+	{
+		GameSession game = Open("module_evolve_evolve");
+		Tap(game, PageCard(MainContainer._instance.CardEvolveView, 3));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_card_browser"));
+		Assert.True(game.Tap("MainScene/toolBarPanel/grid/menu_option_merge_with_hero"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_card_enhance"));
+
+		EnhanceView view = MainContainer._instance.EnhanceViewObj;
+		Assert.Equal(3, view.BaseCard.GetSlot(0).data.gid);
+		Assert.Null(PageCard(view, 3));
+		Tap(game, PageCard(view, 6));
+		game.Wait(1);
+		Assert.NotEqual("-", view.lb_costGold.text);
 	}
 
 	[Fact]

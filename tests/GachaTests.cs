@@ -203,13 +203,21 @@ public class GachaTests
 	}
 
 	[Fact]
-	public void RetryADrawnCard()
+	public void RetryADrawnCardWithTheVipTimeOfABoughtPack()
 	{
 		GameSession game = OpenSummon(() =>
 		{
-			State["player"]["VIPLeftSecs"] = 3600;
+			State["player"]["gems"] = 110;
 			State["gacha"]["retry"]["left"] = 1;
 		});
+		const string Buy = "MainScene/RootPanel/vipPrefab(Clone)/TabsContainer/BuyTab/PacksContent/Grid/ItemPrefab(Clone)/BuyButton";
+		game.Notify("sideBarClick", "jump_vip");
+		Assert.True(game.RunUntil(() => Shown(game, Buy)));
+		game.Frames(2);
+		Assert.True(game.Tap(Buy));
+		Assert.True(game.RunUntil(() => (long)State["player"]["VIPLeftSecs"] > 0));
+		game.Notify("sideBarClick", "module_gacha");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_gacha", 10f));
 		Open(game, "module_card_browser", Offers + "0005/button");
 		JsonNode first = LastCard();
 
@@ -249,10 +257,10 @@ public class GachaTests
 		Assert.False(Shown(game, Recent + "table/eventItemPrefab(Clone)"));
 	}
 
-	/// <summary>The target card screen of the first offer, for a player past the tutorial's first stages.</summary>
+	/// <summary>The target card screen of the first offer.</summary>
 	static GameSession OpenTarget()
 	{
-		GameSession game = OpenSummon(() => State["player"]["fte"] = 3);
+		GameSession game = OpenSummon();
 		Open(game, "moudle_target_gacha", Offers + "0005/targetGachaObj/targetButton");
 		return game;
 	}
