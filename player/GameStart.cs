@@ -30,6 +30,7 @@ public static class GameStart
         FillMail(main);
         FillQuests(main);
         FillPayment(main);
+        FillDialogs(main);
     }
 
     static void FillHints(MainContainer main)
@@ -259,7 +260,7 @@ public static class GameStart
         list.ItemsRootObj.transform.parent = list.ClipPanel.transform;
         main.inboxPanelPrefab.noMail.AddComponent<UILabel>().text = "No mail";
         // The inbox button with its unread badge, on the home screen.
-        Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton");
+        Button(Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton"), "OnInboxButtonClick");
         // The compose form's fields are inputs over their labels.
         ComposeMailView compose = main.composeMailPrefab;
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
@@ -315,6 +316,8 @@ public static class GameStart
 
         // The hall bar's settings button, on the home screen.
         EmptyChild(main.homePanelPrefab.transform, "btn_setting").AddComponent<SettingButtonResponsor>();
+        // The player-info button beside it.
+        Button(EmptyChild(main.homePanelPrefab.transform, "btn_playerInfo").AddComponent<PlayerInfoButtonResponsor>(), "OnPlayerInfoButtonClick");
     }
 
     static GameObject EmptyChild(Transform parent, string name)
@@ -322,5 +325,37 @@ public static class GameStart
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
         return go;
+    }
+
+    /// <summary>
+    /// The confirm dialog sits in front of the screens; its mask, just behind its buttons, covers the
+    /// screen, and each button holds its label. The app-rating dialog's text and its three buttons.
+    /// </summary>
+    static void FillDialogs(MainContainer main)
+    {
+        ConfirmDialogView dialog = main.confirmDialogPrefab;
+        dialog.transform.localPosition = new Vector3(0f, 0f, -100f);
+        dialog.mask.AddComponent<UISprite>().spriteName = "mask";
+        dialog.mask.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 0f);
+        dialog.mask.transform.localPosition = new Vector3(0f, 0f, 1f);
+        Under(dialog.btn_ok, dialog.lb_ok);
+        Under(dialog.btn_cancel, dialog.lb_cancel);
+
+        AppIRater rater = main.appIRaterPrefab;
+        EmptyChild(rater.transform, "lb_desc").AddComponent<UILabel>().text = "Enjoying the game? Please rate it!";
+        string[] buttons = { "OnRateNow", "Rate now", "OnRemindLater", "Remind me later", "OnNoThanks", "No, thanks" };
+        for (int i = 0; i < buttons.Length; i += 2)
+        {
+            GameObject button = EmptyChild(rater.transform, "btn_" + buttons[i].Substring(2));
+            button.AddComponent<UILabel>().text = buttons[i + 1];
+            Button(button.transform, buttons[i], rater);
+        }
+    }
+
+    /// <summary>A button as its prefab holds it: a collider, and its tap sent to the handler of the target (itself by default).</summary>
+    static void Button(Component button, string handler, Component target = null)
+    {
+        button.gameObject.AddComponent<BoxCollider>();
+        PrivetorUtilities.Utils.BindButtonClickEvent(button.gameObject, handler, (target ?? button).gameObject);
     }
 }

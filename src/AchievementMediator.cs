@@ -91,7 +91,6 @@ public class AchievementMediator: GameModuleMediator
 				if(view != null)
 				{
 					OnClose();
-					Pop(true);
 				}
 			}
 			break;

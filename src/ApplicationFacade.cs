@@ -81,6 +81,7 @@ public class ApplicationFacade : Facade
 		RegisterMediator(new VIPLevelUpAnimMediator(c.vipLevelupObj));
 		RegisterMediator(new AppIRaterMediator(c.appIRaterView));
 		RegisterMediator(new SettingMediator(c.settingView));
+		RegisterMediator(new PlayerInfoMediator(c.playerInfoPanel));
 
 		RegisterMediator(new MainMediator(c));
 	}

@@ -3,8 +3,8 @@ using PureMVC.Interfaces;
 
 /// <summary>
 /// Shows "showConfirmation" (a ConfirmationVO) over the current screen; a confirmation that comes
-/// while the dialog is up takes its place. A tap on a button closes the dialog and calls the
-/// callback with true for OK (or retry) and false for Cancel.
+/// while the dialog is up takes its place, and a screen pushed while it is up drops it. A tap on a
+/// button closes the dialog and calls the callback with true for OK (or retry) and false for Cancel.
 /// </summary>
 public class ConfirmDialogMediator : GameModuleMediator
 {
@@ -53,7 +53,7 @@ public class ConfirmDialogMediator : GameModuleMediator
 			dialogView.SetContent(current);
 			if (!showing)
 			{
-				Push(true, false);
+				Push(true, true);
 			}
 		}
 	}

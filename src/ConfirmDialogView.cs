@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The confirmation dialog: title, message, bottom tip and the OK and Cancel buttons that the
-/// button flag asks for. A tap on a button is passed to the action handler as "ac_ok" or
+/// button flag asks for, over a mask that keeps touches from the screens beneath unless the
+/// confirmation ignores the mask. A tap on a button is passed to the action handler as "ac_ok" or
 /// "ac_cancel".
 /// </summary>
 public class ConfirmDialogView : MonoBehaviour
@@ -19,6 +20,7 @@ public class ConfirmDialogView : MonoBehaviour
 	public GameObject btn_cancel;
 	public UILabel lb_ok;
 	public UILabel lb_cancel;
+	public GameObject mask;
 	public IActionHandler actionHandler;
 
 	void Awake()
@@ -37,6 +39,7 @@ public class ConfirmDialogView : MonoBehaviour
 		btn_cancel.SetActive(!retry && (vo.buttonFlag & ConfirmationVO.BUTTON_CANCEL) != 0);
 		lb_ok.text = retry ? DataStr.getLocalString("common.retry") : vo.okKey;
 		lb_cancel.text = vo.cancelKey;
+		mask.SetActive(!vo.IngoreMask);
 	}
 
 	public void OnOkClick()

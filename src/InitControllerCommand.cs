@@ -23,6 +23,7 @@ public class InitControllerCommand : SimpleCommand
 		Facade.RegisterCommand("popModuleStackIgnore", typeof(PopModuleIgnoreCommand));
 		Facade.RegisterCommand("clearModuleStack", typeof(ClearModuleStackCommand));
 		Facade.RegisterCommand("upgradeBack", typeof(UpgradeBackCommand));
+		Facade.RegisterCommand("menu_option_go_home", typeof(GoHomeCommand));
 
 		// The feature areas' commands.
 		Facade.RegisterCommand("menu_option_sort_cards", typeof(SortCardsCommand));

@@ -134,6 +134,16 @@ public class GachaTests
 	}
 
 	[Fact]
+	public void TheSummarysBackEndsTheMultiSummonSoASingleDrawOffersItsRetry()
+	{
+		GameSession game = OpenSummon(() => State["player"]["gems"] = 105);
+		Open(game, "module_gacha_summary", Offers + "0008/button");
+		Open(game, "module_gacha", "MainScene/toolBarPanel/grid/module_pop_stack_multi_gacha");
+		Open(game, "module_card_browser", Offers + "0005/button");
+		Assert.Equal("Retries left: 2", Text(game, Browser + "vipRetryPanel/vipRetryCount"));
+	}
+
+	[Fact]
 	public void RetryADrawnCard()
 	{
 		GameSession game = OpenSummon(() =>

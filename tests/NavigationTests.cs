@@ -123,16 +123,71 @@ public class NavigationTests
 	{
 		GameSession game = Home();
 		Push(game, "module_evolve_sell_card");
-		ModuleMediator dialog = (ModuleMediator)ApplicationFacade.Instance.RetrieveMediator(ConfirmDialogMediator.NAME);
-		dialog.Push(true, true);
-		game.Frames(1);
+		game.Notify("showConfirmation", new ConfirmationVO("sure?", "Tip", 3, null, true));
+		Assert.True(game.Tap(Button("module_evolve_evolve")));
+		Assert.False(Shown(Main.confirmDialogPanel));
+		Push(game, "module_evolve_sell_card");
+		game.Notify("showConfirmation", new ConfirmationVO("sure?", "Tip", 3, null, false));
 		Assert.True(Shown(Main.confirmDialogPanel));
 		Assert.True(Shown(Main.sellCardView));
+		// The dialog's mask takes the touches meant for the screen and the bar beneath it.
+		Assert.False(game.Tap(Button("module_evolve_evolve")));
 		Push(game, "module_setting");
 		Assert.False(Shown(Main.confirmDialogPanel));
 		game.Notify("popModuleStack");
 		Assert.Equal("module_evolve_sell_card", game.TopModule);
 		Assert.True(Shown(Main.sellCardView));
+	}
+
+	/// <summary>Home shows with its menu and is all the stack holds; the side bar's home then opens it again.</summary>
+	static void AtHome(GameSession game)
+	{
+		Assert.True(game.RunUntil(() => game.TopModule == "module_home" && Shown(Main.homePanel), 5f));
+		Assert.Equal(HomeMenu, Bar());
+		game.Notify("popModuleStack");
+		Assert.Equal(string.Empty, game.TopModule);
+		game.Notify("sideBarClick", "module_home");
+		Assert.True(game.RunUntil(() => game.TopModule == "module_home" && Main.rootCamera.enabled, 5f));
+	}
+
+	static void Open(GameSession game, string module)
+	{
+		game.Notify("sideBarClick", module);
+		Assert.True(game.RunUntil(() => game.TopModule == module, 5f));
+	}
+
+	[Fact]
+	public void HomeButtonsAndTheEvolveBackKeyEndOnHomeWithTheStackCleared()
+	{
+		GameSession game = Home();
+		Open(game, "module_gacha");
+		Assert.True(game.Send("MainScene/RootPanel/gachaPanelPrefab(Clone)", "OnHomeClick"));
+		AtHome(game);
+
+		Assert.True(game.Tap("MainScene/RootPanel/homePanelPrefab(Clone)/InboxButton"));
+		Assert.Equal("module_inbox", game.TopModule);
+		Assert.True(game.Send("MainScene/RootPanel/inboxPanelPrefab(Clone)", "OnHomeClick"));
+		AtHome(game);
+
+		Open(game, "module_evolve_evolve");
+		Assert.True(game.Tap("MainScene/RootPanel/CardEvolvePrefab(Clone)/TopBarPrefab(Clone)/GoHomeTrigger"));
+		AtHome(game);
+		Open(game, "module_evolve_evolve");
+		Back(game);
+		AtHome(game);
+	}
+
+	[Fact]
+	public void ThePlayerInfoButtonOpensThePlayerInfoScreen()
+	{
+		GameSession game = Home();
+		Assert.True(game.Tap("MainScene/RootPanel/homePanelPrefab(Clone)/btn_playerInfo"));
+		Assert.Equal("module_player_info", game.TopModule);
+		Assert.True(Shown(Main.playerInfoPanel));
+		Assert.False(Shown(Main.homePanel));
+		Assert.Equal("module_pop_stack", Bar());
+		Assert.True(game.Tap(Button("module_pop_stack")));
+		Assert.Equal("module_home", game.TopModule);
 	}
 
 	[Fact]

@@ -164,8 +164,8 @@ public class PaymentTests
 		game.SignIn();
 
 		game.Notify("module_app_irater");
-		Assert.True(Shown(Rater));
-		game.Send(Rater, "OnRemindLater");
+		Assert.Equal("Remind me later", Label(Rater + "/btn_RemindLater"));
+		Assert.True(game.Tap(Rater + "/btn_RemindLater"));
 		Assert.False(Shown(Rater));
 	}
 

@@ -137,7 +137,8 @@ public class StartTests
 		Assert.True(game.RunUntil(() => Text(game, Dialog + "lb_title") == "Error", 30f));
 		Assert.InRange(Time.realtimeSinceStartup - shown, 20f, 20.2f);
 		Assert.Null(game.Find("MainScene/connectingObj"));
-		Assert.Equal("Retry", Text(game, Dialog + "lb_ok"));
+		Assert.Equal("Retry", Text(game, Dialog + "btn_ok/lb_ok"));
+		Assert.Null(game.Find(Dialog + "btn_cancel/lb_cancel"));
 
 		own.Start(port);
 		Assert.True(game.Tap(Dialog + "btn_ok"));

@@ -13,7 +13,7 @@ public class UIButtonMessage : MonoBehaviour
         OnDoubleClick,
     }
 
-    [System.NonSerialized] public GameObject target;
+    public GameObject target;
     public string functionName;
     public Trigger trigger = Trigger.OnClick;
 

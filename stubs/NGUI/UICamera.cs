@@ -50,7 +50,9 @@ public class UICamera : MonoBehaviour
     /// <summary>
     /// A tap on go, as this camera sends it for a touch that goes down and up on the object: it becomes
     /// the selected object, then gets OnPress(true), OnPress(false) and OnClick. Refused (false) when go
-    /// is not active, when its collider is disabled, or when UI cameras exist and none is enabled.
+    /// is not active, when its collider is disabled, when UI cameras exist and none is enabled, or when a
+    /// collider over the whole screen (a modal mask) lies in front of go (the camera looks along +z): NGUI's
+    /// raycast hits that one. Smaller colliders are not weighed, as no widget here has its laid-out size.
     /// </summary>
     public static bool Tap(GameObject go)
     {
@@ -86,6 +88,11 @@ public class UICamera : MonoBehaviour
             }
         }
         if (cams.Length > 0 && cam == null) return false;
+        foreach (BoxCollider box in FindObjectsOfType(typeof(BoxCollider)))
+        {
+            Bounds b = box.bounds;
+            if (box.enabled && b.center.z < go.transform.position.z && b.size.x >= Screen.width && b.size.y >= Screen.height) return false;
+        }
         current = cam;
         currentCamera = cam != null ? cam.cachedCamera : Camera.main;
         Vector3 world = go.transform.position;
