@@ -183,25 +183,27 @@ public class StartTests
 	}
 
 	[Fact]
-	public void PauseMutesAndResumeSyncsTimeOrRestartsAfterTheDayBoundary()
+	public void PauseMutesAndResumeUnmutesAndSyncsTimeOrRestartsAfterTheDayBoundary()
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
+		int syncs = Count(GameSession.Server, "GameService.getServerTime");
 		TextWriter log = Console.Error;
 		StringWriter heard = new StringWriter();
 		Console.SetError(heard);
 		try
 		{
-			Assert.True(game.Send("MainScene", "OnApplicationPause", "true"));
+			EngineHost.Pause(true);
+			EngineHost.Pause(false);
 		}
 		finally
 		{
 			Console.SetError(log);
 		}
-		Assert.Contains("Audio: mute", heard.ToString());
+		string said = heard.ToString();
+		Assert.InRange(said.IndexOf("Audio: mute"), 0, said.IndexOf("Audio: unmute"));
+		Assert.InRange(said.IndexOf("Audio: unmute"), 0, said.IndexOf("Audio: resume music"));
 
-		int syncs = Count(GameSession.Server, "GameService.getServerTime");
-		Assert.True(game.Send("MainScene", "OnApplicationPause", "false"));
 		game.Frames(5);
 		Assert.Equal(syncs + 1, Count(GameSession.Server, "GameService.getServerTime"));
 		Assert.Null(game.Find(Dialog + "lb_desc"));

@@ -95,6 +95,16 @@ namespace UnityEngine
             Input.Press(key);
         }
 
+        /// <summary>Hears each pause (true) and resume (false) of the app, as the phone's own services hear it.</summary>
+        public static event Action<bool> Paused;
+
+        /// <summary>The app goes to the background (true) or comes back (false): the phone's services hear of it, then every active script gets OnApplicationPause, as Unity sends it.</summary>
+        public static void Pause(bool paused)
+        {
+            if (Paused != null) Paused(paused);
+            foreach (GameObject go in LiveObjects()) Deliver(go, "OnApplicationPause", paused);
+        }
+
         /// <summary>The root objects of the loaded scenes, in the order they were made.</summary>
         public static List<GameObject> Roots()
         {

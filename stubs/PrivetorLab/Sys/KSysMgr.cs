@@ -1,4 +1,5 @@
-// Stand-in for the maker's native bridge (PrivetorLab.Sys.KSysMgr): native requests are logged; no native side answers.
+// Stand-in for the maker's native bridge (PrivetorLab.Sys.KSysMgr): native requests are logged; the phone's
+// screen unlock is reported to the action handler when the app comes back to the foreground.
 using PrivetorLab.Core;
 using UnityEngine;
 
@@ -8,6 +9,14 @@ namespace PrivetorLab.Sys
 	{
 		private static KSysMgr _instance;
 		private IActionHandler handler;
+
+		private KSysMgr()
+		{
+			EngineHost.Paused += paused =>
+			{
+				if (!paused && handler != null) handler.handleAction("ac_onscreenlock", false, this);
+			};
+		}
 
 		public static KSysMgr getInstance()
 		{
