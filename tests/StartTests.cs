@@ -141,7 +141,8 @@ public class StartTests
 		Assert.True(game.RunUntil(() => Text(game, Dialog + "lb_title") == "Error", 30f));
 		Assert.InRange(Time.realtimeSinceStartup - shown, 20f, 20.2f);
 		Assert.Null(game.Find("MainScene/connectingObj"));
-		Assert.Equal("Retry", Text(game, Dialog + "lb_ok"));
+		Assert.Equal("Retry", Text(game, Dialog + "btn_ok/lb_ok"));
+		Assert.Null(game.Find(Dialog + "btn_cancel/lb_cancel"));
 
 		own.Start(port);
 		Assert.True(game.Tap(Dialog + "btn_ok"));
@@ -186,25 +187,27 @@ public class StartTests
 	}
 
 	[Fact]
-	public void PauseMutesAndResumeSyncsTimeOrRestartsAfterTheDayBoundary()
+	public void PauseMutesAndResumeUnmutesAndSyncsTimeOrRestartsAfterTheDayBoundary()
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
+		int syncs = Count(GameSession.Server, "GameService.getServerTime");
 		TextWriter log = Console.Error;
 		StringWriter heard = new StringWriter();
 		Console.SetError(heard);
 		try
 		{
-			Assert.True(game.Send("MainScene", "OnApplicationPause", "true"));
+			EngineHost.Pause(true);
+			EngineHost.Pause(false);
 		}
 		finally
 		{
 			Console.SetError(log);
 		}
-		Assert.Contains("Audio: mute", heard.ToString());
+		string said = heard.ToString();
+		Assert.InRange(said.IndexOf("Audio: mute"), 0, said.IndexOf("Audio: unmute"));
+		Assert.InRange(said.IndexOf("Audio: unmute"), 0, said.IndexOf("Audio: resume music"));
 
-		int syncs = Count(GameSession.Server, "GameService.getServerTime");
-		Assert.True(game.Send("MainScene", "OnApplicationPause", "false"));
 		game.Frames(5);
 		Assert.Equal(syncs + 1, Count(GameSession.Server, "GameService.getServerTime"));
 		Assert.Null(game.Find(Dialog + "lb_desc"));
