@@ -2,14 +2,11 @@ using System;
 
 /// <summary>
 /// The player info screen's mediator: a press of the hall bar's player-info button shows the screen
-/// on the module stack. The button's event is static, so the press handler of an earlier game is
-/// dropped when a new mediator takes it.
+/// on the module stack.
 /// </summary>
 public class PlayerInfoMediator : ModuleMediator
 {
 	public new const string NAME = "PlayerInfoMediator";
-
-	private static EventHandler<EventArgs> pressed;
 
 	public PlayerInfoMediator(PlayerInfoView view)
 		: base(NAME, view)
@@ -23,8 +20,16 @@ public class PlayerInfoMediator : ModuleMediator
 
 	public override void OnRegister()
 	{
-		PlayerInfoButtonResponsor.PlayerInfoHandler -= pressed;
-		pressed = (sender, e) => Push();
-		PlayerInfoButtonResponsor.PlayerInfoHandler += pressed;
+		PlayerInfoButtonResponsor.PlayerInfoHandler += OnPlayerInfoClick;
+	}
+
+	public override void OnRemove()
+	{
+		PlayerInfoButtonResponsor.PlayerInfoHandler -= OnPlayerInfoClick;
+	}
+
+	private void OnPlayerInfoClick(object sender, EventArgs e)
+	{
+		Push();
 	}
 }

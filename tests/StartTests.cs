@@ -184,6 +184,10 @@ public class StartTests
 		Assert.True(game.RunUntil(() => game.TopModule == "module_home" && LoadingScene._instance == null, 60f));
 		Assert.Equal(2, Count(GameSession.Server, "UserService.signIn"));
 		Assert.Equal("Arthur", Text(game, "MainScene/RootPanel/homePanelPrefab(Clone)/lb_name"));
+		// The hall bar's buttons answer a tap once: the first game's handlers went with its screens.
+		game.Frames(2);
+		Assert.True(game.Tap("MainScene/RootPanel/homePanelPrefab(Clone)/InboxButton"));
+		Assert.Equal(1, Count(GameSession.Server, "MailService.getBlackList"));
 	}
 
 	[Fact]

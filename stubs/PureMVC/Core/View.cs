@@ -81,6 +81,15 @@ namespace PureMVC.Core
 			return m_mediatorMap.ContainsKey(mediatorName);
 		}
 
+		/// <summary>Removes every mediator as RemoveMediator removes one, each told by OnRemove.</summary>
+		public void RemoveMediators()
+		{
+			foreach (string name in new List<string>(m_mediatorMap.Keys))
+			{
+				RemoveMediator(name);
+			}
+		}
+
 		public IMediator RemoveMediator(string mediatorName)
 		{
 			IMediator mediator;

@@ -30,8 +30,13 @@ namespace PureMVC.Patterns
 			}
 		}
 
+		/// <summary>Sets up a new model, view and controller; a facade set up again first removes the mediators it held.</summary>
 		protected virtual void InitializeFacade()
 		{
+			if (m_view != null)
+			{
+				m_view.RemoveMediators();
+			}
 			m_model = new Model();
 			m_view = new View();
 			m_controller = new Controller(m_view);
