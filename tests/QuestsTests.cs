@@ -132,6 +132,7 @@ public class QuestsTests
 		Assert.Equal("Battle Ready", Text(Daily + "/m_missionNameLabel"));
 		Assert.Equal("R", Text(Daily + "/m_rarityLabel"));
 		Assert.Equal("Win 3 battles (3/3)\n", Text(Daily + "/m_missionGoalLabel"));
+		Assert.Equal("Win battles in the arena or on quests.", Text(Daily + "/m_missionDescLabel"));
 		Assert.Equal("X 10", Text(Daily + "/m_missionView/reward0/qnyLabel"));
 		Assert.Equal("Swaps left: 1/3", Text(Daily + "/m_swapTimesLabel"));
 		Assert.True(Shows(Daily + "/tab2") && !Shows(Daily + "/tab3"));
@@ -145,7 +146,7 @@ public class QuestsTests
 		// A claimed mission is not swapped; the dialog closes back to the missions.
 		Assert.True(game.Send(Daily, "onRefresh"));
 		game.Wait(0.5f);
-		Assert.Equal("dailyQuest.main.refreshError", Text(Dialog + "/lb_desc"));
+		Assert.Equal("A claimed mission can't be swapped.", Text(Dialog + "/lb_desc"));
 		Confirm();
 		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
 		Assert.Equal(1, (int)Quests("daily")["refreshCount"]);
@@ -172,7 +173,7 @@ public class QuestsTests
 		Assert.Equal("Boss Hunter", Text(Daily + "/m_missionNameLabel"));
 		Assert.True(game.Send(Daily, "onRefresh"));
 		game.Wait(0.5f);
-		Assert.Equal("dailyQuest.refresh.runout", Text(Dialog + "/lb_desc"));
+		Assert.Equal("No swaps left today. VIP members get more swaps.", Text(Dialog + "/lb_desc"));
 		Confirm();
 		Assert.Equal("module_vip", game.TopModule);
 		Assert.Equal(104, (int)Quests("daily")["m_mission"][1]["missionID"]);
