@@ -94,7 +94,19 @@ namespace Server
             }
         }
 
+        /// <summary>Answers one request; one whose connection is closed first (the server stopped, the client gone) gets no reply.</summary>
         void Answer(HttpListenerContext context)
+        {
+            try
+            {
+                Reply(context);
+            }
+            catch (Exception e) when (e is ObjectDisposedException || e is HttpListenerException || e is IOException)
+            {
+            }
+        }
+
+        void Reply(HttpListenerContext context)
         {
             string body;
             using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
