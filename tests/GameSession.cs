@@ -54,7 +54,8 @@ public sealed class GameSession
         }
     }
 
-    static void WaitForRequests()
+    /// <summary>Waits for the game's requests on their way to be answered.</summary>
+    public static void WaitForRequests()
     {
         for (int wait = 0; wait < 500 && EngineHost.RequestsInFlight > 0; wait++) Thread.Sleep(10);
     }

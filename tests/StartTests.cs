@@ -41,6 +41,13 @@ public class StartTests
 		return server;
 	}
 
+	/// <summary>Stops a test's own server once the game's requests on their way are answered.</summary>
+	static void Stop(GameServer own)
+	{
+		GameSession.WaitForRequests();
+		own.Stop();
+	}
+
 	[Fact]
 	public void LoadingScreenListsTheServersAndEntersOnlyWithAMobileId()
 	{
@@ -133,7 +140,7 @@ public class StartTests
 		GameSession game = new GameSession(own.Url);
 		game.SignIn();
 		Assert.True(game.RunUntil(() => Count(own, "GameService.updateSeed") == 1, 32f));
-		own.Stop();
+		Stop(own);
 
 		Assert.Null(game.Find("MainScene/connectingObj"));
 		Assert.True(game.RunUntil(() => game.Find("MainScene/connectingObj") != null, 32f));
@@ -148,7 +155,7 @@ public class StartTests
 		Assert.True(game.Tap(Dialog + "btn_ok"));
 		Assert.True(game.RunUntil(() => Count(own, "GameService.updateSeed") == 2, 5f));
 		Assert.Null(game.Find(Dialog + "lb_title"));
-		own.Stop();
+		Stop(own);
 	}
 
 	[Fact]
@@ -239,7 +246,7 @@ public class StartTests
 			while (EngineHost.RequestsInFlight > 0) System.Threading.Thread.Sleep(10);
 			return Count(own, "UserService.signIn") == 1;
 		}));
-		own.Stop();
+		Stop(own);
 		float stopped = Time.realtimeSinceStartup;
 
 		game.Wait(30);
@@ -252,6 +259,6 @@ public class StartTests
 		Assert.True(game.Tap(Dialog + "btn_ok"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_home" && LoadingScene._instance == null, 60f));
 		Assert.Equal(1, Count(own, "GameService.upgrade"));
-		own.Stop();
+		Stop(own);
 	}
 }
