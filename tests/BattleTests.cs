@@ -40,7 +40,7 @@ public class BattleTests
 
 	static JsonNode State(string key)
 	{
-		return GameSession.Server.State[key];
+		return GameSession.State[key];
 	}
 
 	static string Text(GameSession game, string path)

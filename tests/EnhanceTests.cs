@@ -11,7 +11,7 @@ public class EnhanceTests
 {
 	static JsonObject State
 	{
-		get { return GameSession.Server.State; }
+		get { return GameSession.State; }
 	}
 
 	static JsonNode ServerCard(int gid)

@@ -15,7 +15,7 @@ public class GachaTests
 
 	static JsonObject State
 	{
-		get { return GameSession.Server.State; }
+		get { return GameSession.State; }
 	}
 
 	/// <summary>A game signed in on the summon screen; change runs on the server's state before sign-in.</summary>

@@ -33,6 +33,16 @@ public sealed class GameSession
         }
     }
 
+    /// <summary>The server's state, once the game's requests on their way are answered, so a test reads and changes it while no request does.</summary>
+    public static System.Text.Json.Nodes.JsonObject State
+    {
+        get
+        {
+            WaitForRequests();
+            return Server.State;
+        }
+    }
+
     /// <summary>A fresh game on the loading screen, against the server's state as its data file holds it, or against another server's URL.</summary>
     public GameSession(string serverUrl = null)
     {

@@ -17,7 +17,7 @@ public class MailTests
 
 	static JsonArray Mail(string list)
 	{
-		return GameSession.Server.State["mail"][list].AsArray();
+		return GameSession.State["mail"][list].AsArray();
 	}
 
 	string Label(string path)
@@ -214,17 +214,17 @@ public class MailTests
 		Assert.Equal("Received", Label(Item + "/ReceiveLabel"));
 		Assert.False(game.Tap(Item + "/ReceiveTrigger"));
 		Assert.Equal("Receive", Label(Item + "#2/ReceiveLabel"));
-		Assert.Equal(150, (int)GameSession.Server.State["player"]["gems"]);
+		Assert.Equal(150, (int)GameSession.State["player"]["gems"]);
 		Assert.Equal(150, PlayerInfoProxy.Instance().data.gems);
 
 		Assert.True(game.Tap(Attachments + "/ReceiveAllTrigger"));
 		game.Wait(0.5f);
 		Assert.Equal("Received", Label(Item + "#2/ReceiveLabel"));
 		Assert.False(MainContainer._instance.inboxPanelView.AttachmentViewRoot.GetComponentInChildren<AttachmentsListView>().ReceiveAllTrigger.isEnabled);
-		JsonObject player = GameSession.Server.State["player"].AsObject();
+		JsonObject player = GameSession.State["player"].AsObject();
 		Assert.Equal(150, (int)player["gems"]);
 		Assert.Equal(6100, (int)player["gold"]);
-		Assert.Equal(1051, (int)GameSession.Server.State["cards"].AsArray().Last()["id"]);
+		Assert.Equal(1051, (int)GameSession.State["cards"].AsArray().Last()["id"]);
 		Assert.All(Mail("attachments"), a => Assert.True((bool)a["bReceived"]));
 	}
 
@@ -268,7 +268,7 @@ public class MailTests
 		inbox.LootAttachment(1, 202401);
 		game.Wait(0.5f);
 		Assert.Equal(2, GameSession.Server.Posted.Count(f => f["action"] == "MailService.lootAttachment"));
-		Assert.Equal(150, (int)GameSession.Server.State["player"]["gems"]);
+		Assert.Equal(150, (int)GameSession.State["player"]["gems"]);
 	}
 
 	[Fact]
@@ -287,7 +287,7 @@ public class MailTests
 	public void NoticeActorsWithBossResultAndPlainKeyPrefixesAreTranslated()
 	{
 		Mail("notices")[0]["actors"] = new JsonArray("bossResult_1", "@_boss.name.7", "Gawain");
-		GameSession.Server.State["strings"]["context"]["guild.boss.result_1"] = "won";
+		GameSession.State["strings"]["context"]["guild.boss.result_1"] = "won";
 		OpenInbox();
 		Tab("OnNotificationsClick");
 		Assert.Equal("won defeated Morgana as Gawain", Label(Row + "/comp_header/lb_subject"));

@@ -18,7 +18,7 @@ public class PaymentTests
 
 	static JsonObject State
 	{
-		get { return GameSession.Server.State; }
+		get { return GameSession.State; }
 	}
 
 	static JsonObject Player

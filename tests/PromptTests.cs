@@ -14,7 +14,7 @@ public class PromptTests
 
 	static JsonObject State
 	{
-		get { return GameSession.Server.State; }
+		get { return GameSession.State; }
 	}
 
 	static string Text(GameSession game, string path)

@@ -51,17 +51,17 @@ public class QuestsTests
 
 	static JsonNode Quests(string part)
 	{
-		return GameSession.Server.State["quests"][part];
+		return GameSession.State["quests"][part];
 	}
 
 	static int Player(string field)
 	{
-		return (int)GameSession.Server.State["player"][field];
+		return (int)GameSession.State["player"][field];
 	}
 
 	static int Owned(int cardId)
 	{
-		return GameSession.Server.State["cards"].AsArray().Count(c => (int)c["id"] == cardId);
+		return GameSession.State["cards"].AsArray().Count(c => (int)c["id"] == cardId);
 	}
 
 	static int Posts(string action)

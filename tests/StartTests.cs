@@ -93,7 +93,7 @@ public class StartTests
 		Assert.True(game.Tap("MainScene/RootPanel/loginRewardPrefab(Clone)/btn_close"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_home"));
 
-		JsonObject player = GameSession.Server.State["player"].AsObject();
+		JsonObject player = GameSession.State["player"].AsObject();
 		PlayerInfo info = game.Proxy<PlayerInfoProxy>(PlayerInfoProxy.NAME).data;
 		Assert.Equal((string)player["name"], info.name);
 		Assert.Equal((int)player["gold"], info.gold);
@@ -165,14 +165,14 @@ public class StartTests
 		game.SignIn();
 		ApplicationProxy app = game.Proxy<ApplicationProxy>(ApplicationProxy.NAME);
 		Assert.True(game.RunUntil(() => Count(GameSession.Server, "GameService.updateSeed") == 1, 32f));
-		int seed = (int)GameSession.Server.State["seed"];
+		int seed = (int)GameSession.State["seed"];
 		float at = Time.time;
 		long time = app.gameTime;
 		game.Wait(5.5f);
 		Assert.Equal(time + 5, app.gameTime);
 		Assert.True(game.RunUntil(() => Count(GameSession.Server, "GameService.updateSeed") == 2, 32f));
 		Assert.InRange(Time.time - at, 30.9f, 31.1f);
-		Assert.Equal(seed + 1, (int)GameSession.Server.State["seed"]);
+		Assert.Equal(seed + 1, (int)GameSession.State["seed"]);
 	}
 
 	[Fact]
