@@ -91,6 +91,8 @@ public static class GameStart
         Under(browser.vipRetryPanel, browser.vipRetryButton, browser.vipRetryCount);
         GachaSummary summary = main.gachaSummaryPrefab;
         Under(summary.vipRetryPanel, summary.vipRetryButton, summary.vipRetryCount);
+        // Each summon screen's home button.
+        foreach (Component view in new Component[] { main.gachaPanelPrefab, summary, main.targetGachaViewPrefab }) Buttons(view, "btn_home", "OnHomeClick");
 
         TargetGachaView target = main.targetGachaViewPrefab;
         target.stars = Stars(target, 5);
@@ -275,23 +277,39 @@ public static class GameStart
         main.inboxPanelPrefab.blackListItemPrefab.mChecker.sp_checked.gameObject.SetActive(false);
         // The inbox button with its unread badge, on the home screen.
         Button(Part<InboxButtonResponsor>(main.homePanelPrefab, "InboxButton"), "OnInboxButtonClick");
+        // The inbox's tabs (messages and attachments have their checkboxes), compose and home; its footer's buttons; a blacklist row's unblock.
+        InboxPanelView inbox = main.inboxPanelPrefab;
+        Button(inbox.cb_default, "OnInboxClick", inbox);
+        Button(inbox.AttachmentButton, "OnAttachmentClick", inbox);
+        Buttons(inbox, "btn_sent", "OnSentClick", "btn_blacklist", "OnBlacklistClick", "btn_notices", "OnNotificationsClick", "btn_compose", "OnComposeClick", "btn_home", "OnHomeClick");
+        Button(inbox.footer.btn_delete, "OnDeleteClick", inbox);
+        Button(inbox.footer.btn_block, "OnBlockClick", inbox);
+        Button(inbox.footer.btn_unblock, "OnUnBlockClick", inbox);
+        Buttons(inbox.blackListItemPrefab, "btn_unblock", "OnUnblockClick");
         // The compose form's fields are inputs over their labels; the recipient's shows its default text.
         ComposeMailView compose = main.composeMailPrefab;
         compose.lb_sendTo.text = "To:";
         foreach (UILabel label in new[] { compose.lb_sendTo, compose.lb_subject, compose.lb_body }) label.gameObject.AddComponent<UIInput>().label = label;
-        // The read screen's three buttons for a notice's actions, each with its label.
+        Button(compose.btn_send, "OnSendClick", compose);
+        Buttons(compose, "btn_cancel", "OnCancelClick");
+        // The read screen's buttons, and its three for a notice's actions, each with its label.
         ReadMailView read = main.readMailPrefab;
+        Buttons(read, "btn_close", "OnCloseClick", "btn_delete", "OnDeleteClick");
+        Button(read.btn_reply.transform, "OnReplyClick", read);
+        Button(read.btn_block.transform, "OnBlockClick", read);
+        Button(read.btn_unblock.transform, "OnUnblockClick", read);
         read.btn_actions = new GameObject[3];
         for (int i = 0; i < read.btn_actions.Length; i++)
         {
             read.btn_actions[i] = EmptyChild(read.transform, "btn_action" + i);
             Part<UILabel>(read.btn_actions[i], "label");
+            Button(read.btn_actions[i].transform, "OnAction" + i + "Click", read);
         }
     }
 
     /// <summary>
     /// The achievement screen's prefab; the daily quest screen's mission tabs (five and the help tab),
-    /// their sprites and its three reward slots; its buttons' colliders.
+    /// their sprites and its three reward slots; its buttons and help page.
     /// </summary>
     static void FillQuests(MainContainer main)
     {
@@ -308,8 +326,12 @@ public static class GameStart
         }
         daily.m_commonRewards = new CommonReward[3];
         for (int i = 0; i < daily.m_commonRewards.Length; i++) daily.m_commonRewards[i] = Part<CommonReward>(daily.m_missionView.transform, "reward" + i);
-        daily.m_claimButton.gameObject.AddComponent<BoxCollider>();
-        daily.m_refreshButton.gameObject.AddComponent<BoxCollider>();
+        Button(daily.m_claimButton, "onClaim", daily);
+        Button(daily.m_refreshButton, "onRefresh", daily);
+        Buttons(daily, "btn_close", "onClose", "btn_buy", "onBuy");
+        // The help tab, the last, shows the help page with its picture and text.
+        PrivetorUtilities.Utils.BindButtonClickEvent(daily.tagCheckboxes[5].gameObject, "onHelp", daily.gameObject);
+        Under(daily.m_helpView, daily.m_helpTexture, daily.m_helpLabel);
     }
 
     static void FillPayment(MainContainer main)
@@ -338,7 +360,7 @@ public static class GameStart
         main.vipLevelupPrefab.RightWingPivot.AddComponent<Animation>();
 
         // The hall bar's settings button, on the home screen.
-        EmptyChild(main.homePanelPrefab.transform, "btn_setting").AddComponent<SettingButtonResponsor>();
+        Button(EmptyChild(main.homePanelPrefab.transform, "btn_setting").AddComponent<SettingButtonResponsor>(), "OnSettingButtonClick");
         // The player-info button beside it.
         Button(EmptyChild(main.homePanelPrefab.transform, "btn_playerInfo").AddComponent<PlayerInfoButtonResponsor>(), "OnPlayerInfoButtonClick");
     }
@@ -373,6 +395,12 @@ public static class GameStart
             button.AddComponent<UILabel>().text = buttons[i + 1];
             Button(button.transform, buttons[i], rater);
         }
+    }
+
+    /// <summary>New buttons inside the view, given as pairs of name and handler, each tap sent to the view's handler.</summary>
+    static void Buttons(Component view, params string[] namesAndHandlers)
+    {
+        for (int i = 0; i < namesAndHandlers.Length; i += 2) Button(EmptyChild(view.transform, namesAndHandlers[i]).transform, namesAndHandlers[i + 1], view);
     }
 
     /// <summary>A button as its prefab holds it: a collider, and its tap sent to the handler of the target (itself by default).</summary>

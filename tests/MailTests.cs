@@ -34,10 +34,10 @@ public class MailTests
 		Assert.True(game.RunUntil(() => game.Find(Item) != null, 5f));
 	}
 
-	/// <summary>Taps a tab as its button does and waits for its rows.</summary>
-	void Tab(string method)
+	/// <summary>Taps a tab and waits for its rows.</summary>
+	void Tab(string tab)
 	{
-		Assert.True(game.Send(Inbox, method));
+		Assert.True(game.Tap(Inbox + "/" + tab));
 		game.Wait(0.5f);
 	}
 
@@ -53,7 +53,7 @@ public class MailTests
 		Assert.Equal("Notices (1)", Label(Inbox + "/menu_notices"));
 		Assert.Equal("Attachments (2)", Label(Inbox + "/menu_attachment"));
 
-		Tab("OnInboxClick");
+		Tab("cb_default");
 		Assert.Equal("Raid tonight", Label(Row + "/comp_header/lb_subject"));
 		Assert.Equal("Percival", Label(Row + "#2/comp_header/lb_sender"));
 		Assert.Equal("Raid tonight", Label(Row + "/comp_header/lb_subject_bold"));
@@ -62,11 +62,11 @@ public class MailTests
 		Assert.Null(game.Find(Attachments));
 		Assert.Null(game.Find(Inbox + "/noMail"));
 
-		Tab("OnSentClick");
+		Tab("btn_sent");
 		Assert.Equal("Trade", Label(Row + "/comp_header/lb_subject"));
 		Assert.Equal("Percival", Label(Row + "/comp_header/lb_to"));
 
-		Tab("OnBlacklistClick");
+		Tab("btn_blacklist");
 		Assert.Null(game.Find(Row));
 		Assert.Equal("No mail", Label(Inbox + "/noMail"));
 	}
@@ -75,7 +75,7 @@ public class MailTests
 	public void ReadsAMailAndRepliesToItsSender()
 	{
 		OpenInbox();
-		Tab("OnInboxClick");
+		Tab("cb_default");
 		Assert.True(game.Tap(Row));
 		game.Wait(0.5f);
 
@@ -87,7 +87,7 @@ public class MailTests
 		Assert.Null(game.Find(Read + "/btn_unblock"));
 		Assert.Equal(1, (int)Mail("inbox")[0]["status"]);
 
-		Assert.True(game.Send(Read, "OnReplyClick"));
+		Assert.True(game.Tap(Read + "/btn_reply"));
 		Assert.Equal("module_compose_mail", game.TopModule);
 		Assert.Equal("Gawain", Label(Compose + "/lb_sendTo"));
 		Assert.Equal("Re: Raid tonight", Label(Compose + "/lb_subject"));
@@ -99,12 +99,12 @@ public class MailTests
 	public void ComposesAndSendsAMailThatReachesTheSentTabAndTheInboxOfThePlayer()
 	{
 		OpenInbox();
-		Tab("OnInboxClick");
+		Tab("cb_default");
 		game.Tap(Row);
-		game.Send(Read, "OnReplyClick");
-		game.Send(Compose, "OnCancelClick");
-		game.Send(Read, "OnCloseClick");
-		Assert.True(game.Send(Inbox, "OnComposeClick"));
+		game.Tap(Read + "/btn_reply");
+		game.Tap(Compose + "/btn_cancel");
+		game.Tap(Read + "/btn_close");
+		Assert.True(game.Tap(Inbox + "/btn_compose"));
 		game.Frames(1);
 
 		ComposeMailView form = MainContainer._instance.composeMailView;
@@ -114,22 +114,23 @@ public class MailTests
 		game.Frames(1);
 		Assert.True(form.btn_send.isEnabled);
 		Assert.True(game.Type(Compose + "/lb_body", "Note to self"));
-		Assert.True(game.Send(Compose, "OnSendClick"));
+		Assert.True(game.Tap(Compose + "/btn_send"));
 		game.Wait(0.5f);
 
 		Assert.Equal("module_inbox", game.TopModule);
 		Assert.Equal("(no subject)", (string)Mail("sent").Last()["title"]);
 		Assert.Equal("Note to self", (string)Mail("inbox").Last()["body"]);
-		Tab("OnSentClick");
+		Tab("btn_sent");
 		Assert.Equal("(no subject)", Label(Row + "#2/comp_header/lb_subject"));
-		Tab("OnInboxClick");
+		Tab("cb_default");
 		Assert.Equal("(no subject)", Label(Row + "#3/comp_header/lb_subject"));
 		Assert.Equal("Messages (1)", Label(Inbox + "/menu_inbox"));
 
-		game.Send(Inbox, "OnComposeClick");
+		game.Tap(Inbox + "/btn_compose");
 		game.Type(Compose + "/lb_sendTo", "Arthur");
 		game.Type(Compose + "/lb_body", "Second note");
-		game.Send(Compose, "OnSendClick");
+		game.Frames(1);
+		game.Tap(Compose + "/btn_send");
 		game.Wait(0.5f);
 		Assert.Equal("Second note", (string)Mail("inbox").Last()["body"]);
 	}
@@ -138,7 +139,7 @@ public class MailTests
 	public void SelectedRowsAreBlockedDeletedAndUnblocked()
 	{
 		OpenInbox();
-		Tab("OnInboxClick");
+		Tab("cb_default");
 		InboxFooter footer = MainContainer._instance.inboxPanelView.footer;
 		Assert.True(game.Tap(Row + "/mChecker"));
 		Assert.NotNull(game.Find(Row + "/mChecker/sp_checked"));
@@ -148,22 +149,22 @@ public class MailTests
 		Assert.Equal(AnimationOrTween.Direction.Reverse, footer.aniPos.direction);
 
 		game.Tap(Row + "/mChecker");
-		Assert.True(game.Send(Inbox, "OnBlockClick"));
+		Assert.True(game.Tap(Inbox + "/footer/btn_block"));
 		game.Wait(0.5f);
 		Assert.Equal("Gawain", (string)Mail("blackList").Single()["name"]);
 
 		game.Tap(Row + "/mChecker");
-		Assert.True(game.Send(Inbox, "OnDeleteClick"));
+		Assert.True(game.Tap(Inbox + "/footer/btn_delete"));
 		game.Wait(0.5f);
 		Assert.Equal(2, (int)Mail("inbox").Single()["mailId"]);
 		Assert.Equal("Percival", Label(Row + "/comp_header/lb_sender"));
 		Assert.Null(game.Find(Row + "#2"));
 
-		Tab("OnBlacklistClick");
+		Tab("btn_blacklist");
 		BlackListItem blocked = MainContainer._instance.inboxPanelView.mRoot.GetComponentInChildren<BlackListItem>();
 		Assert.Equal("Gawain", blocked.lb_userName.text);
 		Assert.True(game.Tap(Inbox + "/mRoot/blackListItemPrefab(Clone)/mChecker"));
-		Assert.True(game.Send(Inbox, "OnUnBlockClick"));
+		Assert.True(game.Tap(Inbox + "/footer/btn_unblock"));
 		game.Wait(0.5f);
 		Assert.Empty(Mail("blackList"));
 		Assert.Equal("No mail", Label(Inbox + "/noMail"));
@@ -173,7 +174,7 @@ public class MailTests
 	public void ReadsASystemNoticeWithItsActorsTranslated()
 	{
 		OpenInbox();
-		Tab("OnNotificationsClick");
+		Tab("btn_notices");
 		Assert.Equal("Gawain defeated Morgana as Officer", Label(Row + "/comp_header/lb_subject"));
 		Assert.True(game.Tap(Row));
 		game.Wait(0.5f);
@@ -183,7 +184,7 @@ public class MailTests
 		Assert.Equal("Gawain defeated Morgana as Officer", Label(Read + "/lb_body"));
 		Assert.Null(game.Find(Read + "/btn_reply"));
 		Assert.Equal(1, (int)Mail("notices")[0]["status"]);
-		game.Send(Read, "OnCloseClick");
+		game.Tap(Read + "/btn_close");
 		Assert.Equal("Notices", Label(Inbox + "/menu_notices"));
 	}
 
@@ -191,14 +192,14 @@ public class MailTests
 	public void ANoticesActionIsAppliedOnTheServerAndTheInboxShowsItDone()
 	{
 		OpenInbox();
-		Tab("OnNotificationsClick");
+		Tab("btn_notices");
 		Assert.Equal("Gawain calls the guild to tonight's raid", Label(Row + "#2/comp_header/lb_subject"));
 		Assert.True(game.Tap(Row + "#2"));
 		game.Wait(0.5f);
 		Assert.Equal("Confirm", Label(Read + "/btn_action0/label"));
 		Assert.Null(game.Find(Read + "/btn_action1"));
 
-		Assert.True(game.Send(Read, "OnAction0Click"));
+		Assert.True(game.Tap(Read + "/btn_action0"));
 		game.Wait(0.5f);
 		Assert.Equal("module_inbox", game.TopModule);
 		Assert.Equal("You answered Gawain's call to the raid", Label(Row + "#2/comp_header/lb_subject"));
@@ -275,9 +276,9 @@ public class MailTests
 	public void AMailToAnUnknownNameIsRefusedAndTheFormStaysOpen()
 	{
 		OpenInbox();
-		game.Send(Inbox, "OnComposeClick");
+		game.Tap(Inbox + "/btn_compose");
 		game.Type(Compose + "/lb_sendTo", "Nobody");
-		game.Send(Compose, "OnSendClick");
+		game.Tap(Compose + "/btn_send");
 		game.Wait(0.5f);
 		Assert.Equal("module_compose_mail", game.TopModule);
 		Assert.Single(Mail("sent"));
@@ -289,7 +290,7 @@ public class MailTests
 		Mail("notices")[0]["actors"] = new JsonArray("bossResult_1", "@_boss.name.7", "Gawain");
 		GameSession.State["strings"]["context"]["guild.boss.result_1"] = "won";
 		OpenInbox();
-		Tab("OnNotificationsClick");
+		Tab("btn_notices");
 		Assert.Equal("won defeated Morgana as Gawain", Label(Row + "/comp_header/lb_subject"));
 	}
 }

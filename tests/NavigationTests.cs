@@ -161,12 +161,13 @@ public class NavigationTests
 	{
 		GameSession game = Home();
 		Open(game, "module_gacha");
-		Assert.True(game.Send("MainScene/RootPanel/gachaPanelPrefab(Clone)", "OnHomeClick"));
+		Assert.True(game.Tap("MainScene/RootPanel/gachaPanelPrefab(Clone)/btn_home"));
 		AtHome(game);
 
 		Assert.True(game.Tap("MainScene/RootPanel/homePanelPrefab(Clone)/InboxButton"));
 		Assert.Equal("module_inbox", game.TopModule);
-		Assert.True(game.Send("MainScene/RootPanel/inboxPanelPrefab(Clone)", "OnHomeClick"));
+		game.Wait(0.5f);
+		Assert.True(game.Tap("MainScene/RootPanel/inboxPanelPrefab(Clone)/btn_home"));
 		AtHome(game);
 
 		Open(game, "module_evolve_evolve");

@@ -261,8 +261,7 @@ public class PaymentTests
 	{
 		game.SignIn();
 
-		Assert.True(game.Send(Root + "homePanelPrefab(Clone)/btn_setting", "OnSettingButtonClick"));
-		game.Frames(1);
+		Assert.True(game.Tap(Root + "homePanelPrefab(Clone)/btn_setting"));
 		Assert.Equal("module_setting", game.TopModule);
 		Assert.True(Shown(Root + "settingViewPrefab(Clone)"));
 

@@ -137,46 +137,52 @@ public class QuestsTests
 		Assert.Equal("Swaps left: 1/3", Text(Daily + "/m_swapTimesLabel"));
 		Assert.True(Shows(Daily + "/tab2") && !Shows(Daily + "/tab3"));
 
-		Assert.True(game.Send(Daily, "onClaim"));
+		// A done mission is swapped once asked.
+		Assert.True(game.Tap(Daily + "/m_refreshButton"));
 		game.Wait(0.5f);
-		Assert.Equal("Claimed", Text(Daily + "/m_claimLabel"));
-		Assert.Equal(2, (int)Quests("daily")["m_mission"][0]["claimState"]);
-		Assert.Equal(110, Player("gems"));
-
-		// A claimed mission is not swapped; the dialog closes back to the missions.
-		Assert.True(game.Send(Daily, "onRefresh"));
-		game.Wait(0.5f);
-		Assert.Equal("A claimed mission can't be swapped.", Text(Dialog + "/lb_desc"));
-		Confirm();
-		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
-		Assert.Equal(1, (int)Quests("daily")["refreshCount"]);
-
-		Assert.True(game.Tap(Daily + "/tab1"));
-		Assert.Equal("Power Up", Text(Daily + "/m_missionNameLabel"));
-		Assert.Equal("C", Text(Daily + "/m_rarityLabel"));
-		Assert.True(game.Send(Daily, "onRefresh"));
-		game.Wait(0.5f);
+		Assert.Equal("Swap this mission for another one?", Text(Dialog + "/lb_desc"));
 		Confirm();
 		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest" && Text(Daily + "/m_missionNameLabel") == "Boss Hunter"));
 		Assert.Equal("SR", Text(Daily + "/m_rarityLabel"));
 		Assert.Equal(0, (int)Quests("daily")["refreshCount"]);
-		Assert.Equal(104, (int)Quests("daily")["m_mission"][1]["missionID"]);
+		Assert.Equal(104, (int)Quests("daily")["m_mission"][0]["missionID"]);
 
-		// Reopened, the missions show no swaps left, and a swap leads to the VIP intro.
-		Assert.True(game.Send(Daily, "onClose"));
+		// A claimed mission is not swapped; the dialog closes back to the missions.
+		Assert.True(game.Tap(Daily + "/tab2"));
+		Assert.True(game.Tap(Daily + "/m_refreshButton"));
+		game.Wait(0.5f);
+		Assert.Equal("A claimed mission can't be swapped.", Text(Dialog + "/lb_desc"));
+		Confirm();
+		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
+		// A mission in progress takes no swap.
+		Assert.True(game.Tap(Daily + "/tab1"));
+		Assert.Equal("Power Up", Text(Daily + "/m_missionNameLabel"));
+		Assert.False(game.Tap(Daily + "/m_refreshButton"));
+
+		Assert.True(game.Tap(Daily + "/tab5"));
+		Assert.Equal("dailyQuestHelpImage", game.Find(Daily + "/m_helpView/m_helpTexture").GetComponent<UITexture>().mainTexture.name);
+		Assert.False(Shows(Daily + "/m_missionView"));
+		Assert.True(game.Tap(Daily + "/btn_close"));
 		game.Wait(0.5f);
 		Assert.Equal("module_home", game.TopModule);
+
+		// Reopened, the missions show no swaps left; a swap leads to the VIP intro, whose close comes back.
 		game.Notify("module_daily_quest");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
 		Assert.Equal("Swaps left: 0/3", Text(Daily + "/m_swapTimesLabel"));
-		Assert.True(game.Send(Daily + "/tab1", "OnActivate", "True"));
-		Assert.Equal("Boss Hunter", Text(Daily + "/m_missionNameLabel"));
-		Assert.True(game.Send(Daily, "onRefresh"));
+		Assert.True(game.Tap(Daily + "/m_refreshButton"));
 		game.Wait(0.5f);
 		Assert.Equal("No swaps left today. VIP members get more swaps.", Text(Dialog + "/lb_desc"));
 		Confirm();
 		Assert.Equal("module_vip", game.TopModule);
-		Assert.Equal(104, (int)Quests("daily")["m_mission"][1]["missionID"]);
+		Assert.True(game.Tap(Root + "vipPrefab(Clone)/CloseButton"));
+		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
+
+		Assert.True(game.Tap(Daily + "/m_claimButton"));
+		game.Wait(0.5f);
+		Assert.Equal("Claimed", Text(Daily + "/m_claimLabel"));
+		Assert.Equal(2, (int)Quests("daily")["m_mission"][0]["claimState"]);
+		Assert.Equal(5500, Player("gold"));
 	}
 
 	[Fact]
@@ -278,7 +284,7 @@ public class QuestsTests
 		GoNow("DailyQuest_1", "Daily Quests");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest" && Shows(Daily)));
 		Assert.Equal("Battle Ready", Text(Daily + "/m_missionNameLabel"));
-		Assert.True(game.Send(Daily, "onBuy"));
+		Assert.True(game.Tap(Daily + "/btn_buy"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_vip"));
 
 		GoNow("Inbox_1", "Notices");
