@@ -11,7 +11,7 @@ namespace Server
 
         public static void Register(GameServer s)
         {
-            s.On("GachaService.getGacha", r => new JsonObject { ["gacha"] = Offers(r), ["banner"] = Gacha(r)["banner"].DeepClone(), ["playerInfo"] = r.Player.DeepClone() });
+            s.On("GachaService.getGacha", r => new JsonObject { ["gacha"] = Offers(r), ["banner"] = Banner(r), ["playerInfo"] = r.Player.DeepClone() });
             s.On("GachaService.doGacha", DoGacha);
             s.On("GachaService.doVipGachaRetry", Retry);
             s.On("GachaService.getGachaEvent", r => new JsonObject { ["events"] = Gacha(r)["events"].DeepClone() });
@@ -26,6 +26,14 @@ namespace Server
         static JsonObject Gacha(Request r)
         {
             return r.State["gacha"].AsObject();
+        }
+
+        /// <summary>The banners, each featured card ("cardId") given as the card.</summary>
+        static JsonArray Banner(Request r)
+        {
+            JsonArray banner = Gacha(r)["banner"].DeepClone().AsArray();
+            foreach (JsonNode b in banner) b["card"] = CardService.Define(r.State, (int)b["cardId"]);
+            return banner;
         }
 
         static JsonArray Offers(Request r)
