@@ -157,6 +157,7 @@ public class QuestsTests
 		// A mission in progress takes no swap.
 		Assert.True(game.Tap(Daily + "/tab1"));
 		Assert.Equal("Power Up", Text(Daily + "/m_missionNameLabel"));
+		Assert.Equal("C", Text(Daily + "/m_rarityLabel"));
 		Assert.False(game.Tap(Daily + "/m_refreshButton"));
 
 		Assert.True(game.Tap(Daily + "/tab5"));
@@ -175,6 +176,7 @@ public class QuestsTests
 		Assert.Equal("No swaps left today. VIP members get more swaps.", Text(Dialog + "/lb_desc"));
 		Confirm();
 		Assert.Equal("module_vip", game.TopModule);
+		Assert.Equal(104, (int)Quests("daily")["m_mission"][0]["missionID"]);
 		Assert.True(game.Tap(Root + "vipPrefab(Clone)/CloseButton"));
 		Assert.True(game.RunUntil(() => game.TopModule == "module_daily_quest"));
 
