@@ -94,6 +94,9 @@ public class ABP : MonoBehaviour {
     /// not catch.
     /// </summary>
     public void SetABP(int currAP, int currBP, int maxAP, int maxBP) {
+    	// Points counted locally stop at the max, as the server's do.
+    	currAP = Mathf.Min(currAP, maxAP);
+    	currBP = Mathf.Min(currBP, maxBP);
     	if(GDSProxy.Instance.IsVipRaiseTotalEnabled(PlayerInfoProxy.Instance().data))
     	{
 	    	string colorKey = GDSProxy.Instance.GetVipRaiseTotalEnabledString();

@@ -429,6 +429,12 @@ public class BattleTests
 		Assert.Equal("00:01", bar.countdown_ap.text);
 		Assert.Equal("9/10", bar.lb_bp.text);
 		Assert.False(bar.countdown_bp_obj.activeSelf);
+
+		// The AP timer's redraw counts BP too, but no further than the max.
+		PlayerInfoProxy.Instance().data = new PlayerInfo { curAP = 20, maxAP = 30, recoverAP = 1, recoverAPSpeed = 60, curBP = 9, maxBP = 10, recoverBP = 2, recoverBPSpeed = 20 };
+		bar.SetContent();
+		game.Wait(45);
+		Assert.Equal("10/10", bar.lb_bp.text);
 	}
 
 	[Fact]
