@@ -123,6 +123,7 @@ namespace Server
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
             context.Response.ContentType = "application/json";
+            context.Response.KeepAlive = false;
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
