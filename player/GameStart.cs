@@ -321,6 +321,7 @@ public static class GameStart
         {
             daily.tagCheckboxes[i] = Part<UICheckbox>(daily, "tab" + i);
             daily.tagCheckboxes[i].gameObject.AddComponent<DailyQuestCheckbox>().tabIndex = i;
+            daily.tagCheckboxes[i].radioButtonRoot = daily.transform;
             daily.tagCheckboxes[i].gameObject.AddComponent<BoxCollider>();
             if (i < daily.tagSprites.Length) daily.tagSprites[i] = Part<UISprite>(daily.tagCheckboxes[i], "sprite");
         }

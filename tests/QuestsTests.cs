@@ -159,6 +159,9 @@ public class QuestsTests
 		Assert.Equal("Power Up", Text(Daily + "/m_missionNameLabel"));
 		Assert.Equal("C", Text(Daily + "/m_rarityLabel"));
 		Assert.False(game.Tap(Daily + "/m_refreshButton"));
+		// The tabs are one group: a tab shown before shows its mission again on one tap.
+		Assert.True(game.Tap(Daily + "/tab0"));
+		Assert.Equal("Boss Hunter", Text(Daily + "/m_missionNameLabel"));
 
 		Assert.True(game.Tap(Daily + "/tab5"));
 		Assert.Equal("dailyQuestHelpImage", game.Find(Daily + "/m_helpView/m_helpTexture").GetComponent<UITexture>().mainTexture.name);

@@ -7,7 +7,7 @@ public class UICheckbox : MonoBehaviour
 
     public bool startsChecked;
     public bool optionCanBeNone;
-    [System.NonSerialized] public Transform radioButtonRoot;
+    [HideInInspector] public Transform radioButtonRoot;
     [System.NonSerialized] public GameObject eventReceiver;
     public string functionName = "OnActivate";
     public OnStateChange onStateChange;

@@ -1,9 +1,10 @@
 // Engine stand-in: builds a scene object from its root component type, as the scene file would hold
 // it. Each serialized field (public, or [SerializeField]) of a GameObject or Component type gets a
 // new child object named after the field, with that component, and so on down. A field whose type
-// already stands on the path up to the root stays null; arrays stay empty. A field named as a prefab
-// ("...Prefab") gets an object outside the scene, as a prefab asset is, and a field of the same type
-// as a prefab field beside it stays null: it is the slot that the game fills with the live copy.
+// already stands on the path up to the root, or that is hidden from the inspector, stays null; arrays
+// stay empty. A field named as a prefab ("...Prefab") gets an object outside the scene, as a prefab
+// asset is, and a field of the same type as a prefab field beside it stays null: it is the slot that
+// the game fills with the live copy.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -72,7 +73,7 @@ namespace UnityEngine
                     if (f.GetValue(owner) == null) f.SetValue(owner, Array.CreateInstance(t.GetElementType(), 0));
                     continue;
                 }
-                if (!Buildable(t) || f.GetValue(owner) != null || path.Contains(t)) continue;
+                if (!Buildable(t) || f.GetValue(owner) != null || path.Contains(t) || f.IsDefined(typeof(HideInInspector), true)) continue;
                 bool prefab = IsPrefabName(f.Name);
                 if (!prefab && prefabTypes.Contains(t)) continue;
                 bool wasAsset = EngineHost.buildingAsset;
