@@ -150,10 +150,12 @@ public class ABP : MonoBehaviour {
             }
             else {
             	// One point short of max or closer, the timer is hidden because the next point
-            	// fills the bar.
+            	// fills the bar, and that point is shown.
             	if (PlayerInfoProxy.GetPlayerInfo().curAP + addAP + 1 >= PlayerInfoProxy.GetPlayerInfo().maxAP) {
                     countdown_ap_obj.SetActive(false);
-                    
+                    addAP++;
+            	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
+                            PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
                 }
                 else {
                     countdown_ap_obj.SetActive(true);
@@ -182,6 +184,9 @@ public class ABP : MonoBehaviour {
             else {
                 if (PlayerInfoProxy.GetPlayerInfo().curBP + addBP + 1 >= PlayerInfoProxy.GetPlayerInfo().maxBP) {
                     countdown_bp_obj.SetActive(false);
+                    addBP++;
+            	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
+                            PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
                 }
                 else {
                 	countdown_bp_obj.SetActive(true);

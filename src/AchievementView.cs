@@ -259,7 +259,7 @@ public class AchievementView : MonoBehaviour {
 				else
 					startYOff += 230;
 				
-			}while(startYOff < y);
+			}while(startYOff < y && i < count);
 			topIdx = i - 1;
 			botIdx = i - 1;
 		}

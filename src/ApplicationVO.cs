@@ -5,11 +5,7 @@ using System.Collections.Generic;
 public class ApplicationVO
 {
     public const int FEATURE_QUEST = 101;
-    /// <summary>
-    /// FEATURE_GUILD_BOSS and FEATURE_ARENA share the value 103, so they cannot be toggled
-    /// separately.
-    /// </summary>
-    public const int FEATURE_GUILD_BOSS = 103;
+    public const int FEATURE_GUILD_BOSS = 102;
     public const int FEATURE_ARENA = 103;
     public const int FEATURE_CITY_EVENT = 104;
     public const int FEATURE_VIP = 105;

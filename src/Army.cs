@@ -81,8 +81,11 @@ public class Army : MonoBehaviour {
 					int cutAtk = lastedEffect.RoundATK - lastedAffectList[i].RoundATK;
 					// Clamped so the shown attack never drops below zero.
 					cutAtk = GetRealCutATK(cutAtk);
+					// The stored entry keeps what was really taken, so removing it later restores it.
+					int storedAtk = lastedAffectList[i].RoundATK + cutAtk;
 					
 					lastedAffectList[i] = new PKSkillLastedDetail().CopyFrom(lastedEffect);
+					lastedAffectList[i].RoundATK = storedAtk;
 					// roundHP 和 roundATK写在这里，是为了UI更新显示数字
 					ifNormal.RoundHP = cutHp;
 					ifNormal.RoundATK = cutAtk;

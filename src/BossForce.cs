@@ -140,25 +140,24 @@ public class BossForce : BaseForce
             aniArmy.PlayAni_Use_CutHP();
         }
 
-        // Any ATK that is not above zero, including 0, plays the debuff animation.
         if (detail.ATK > 0)
         {
             aniArmy.PlayAni_Use_Buff();
         }
-        else
+        else if (detail.ATK < 0)
         {
             aniArmy.PlayAni_Use_Debuff();
         }
         UpdateHP(skill.skillDetail.HP);
     }
 
-    /// <summary>
-    /// go_smokeRoot is used here without the null check that Awake and OnDisable use.
-    /// </summary>
     public override void OnDefeated()
     {
         StartCoroutine(PlayBossDieAni());
-        go_smokeRoot.Play();
+        if (go_smokeRoot != null)
+        {
+            go_smokeRoot.Play();
+        }
     }
 
     public IEnumerator PlayBossDieAni()

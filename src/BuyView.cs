@@ -9,12 +9,12 @@ public class BuyView : MonoBehaviour
     {
     }
 
-    /// <summary>
-    /// Throws when no clickHandler is attached.
-    /// </summary>
     void OnClick()
     {
-        clickHandler(this, new System.EventArgs());
+        if (clickHandler != null)
+        {
+            clickHandler(this, new System.EventArgs());
+        }
     }
     
     void Update()

@@ -68,6 +68,7 @@ public class CardBrowserMediator : ModuleMediator
         if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(0))
         {
             SendNotification("showSideToolBar", "card_browser");
+            SwitchMenu();
         }
         else
         {

@@ -40,11 +40,15 @@ public class CardMultiLayer : MonoBehaviour
 	{
 		set
 		{
-			// An unchanged id starts nothing. While the object is inactive the new id is not
-			// stored either, so OnEnable loads whatever id was kept before.
-			if (cardImgID_ != value && gameObject.activeInHierarchy)
+			// An unchanged id starts nothing. While the object is inactive the new id is only
+			// stored, and OnEnable loads it.
+			if (cardImgID_ != value)
 			{
 				cardImgID_ = value;
+				if (!gameObject.activeInHierarchy)
+				{
+					return;
+				}
 				
 				// Before start to download new res, release the previous.
 				ReleaseRes();

@@ -15,6 +15,10 @@ public class CardSimple : MonoBehaviour
         {
 			border.spriteName = BorderSpriteName.getSpriteByBorderType2(data.borderType);
         }
+		else
+		{
+			return;
+		}
         
 		// Always requests the 640x960 art, pooled under CARD_640, at the version held for this
 		// image id.

@@ -152,8 +152,9 @@ public class DeckColumnView : MonoBehaviour {
             if (amountMoved.x != 0f || amountMoved.y != 0f)
             {
                 amountMoved = transform.InverseTransformDirection(amountMoved);
-                // Only local y movement is kept. This applies whatever the column direction.
-                amountMoved.Scale(new Vector3(0f, 1f, 0f));
+                // Only movement across the column is kept, as in OnDrag: local y for a horizontal
+                // column, local x for a vertical one.
+                amountMoved.Scale(direction == Direction.Horizontal ? new Vector3(0f, 1f, 0f) : new Vector3(1f, 0f, 0f));
                 amountMoved = transform.TransformDirection(amountMoved);
             }
 

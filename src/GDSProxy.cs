@@ -536,8 +536,8 @@ public class GDSProxy : Proxy
 			//check VIP state
 			VIPState state = GetVipState(info);
 			if (state == VIPState.Active && data != null) {
-				if (info.VIPLV >= 0 && info.VIPLV < data.Length) {
-					result = data[info.VIPLV] > 0;
+				if (info.VIPLV > 0 && info.VIPLV - 1 < data.Length) {
+					result = data[info.VIPLV - 1] > 0;
 				}
 			}
 		}

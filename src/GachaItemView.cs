@@ -214,7 +214,7 @@ public class GachaItemView : MonoBehaviour
 		if (this.gameObject.activeInHierarchy)
 		{
 
-			adsPic.SetGachaRes("gacha_" + data.pic, true);
+			adsPic.SetGachaRes("gacha_" + pic, true);
 		}
 
 		// keepTimes is "autoFlag,count", e.g. "1,10"; a string without a comma makes index 1

@@ -188,6 +188,7 @@ public class GachaPanelMediator : ModuleMediator
                         if(data.gacha[i].gachaId == gachaResult.curGachaId)
                         {
                             data.gacha[i] = gachaResult.nextTier;
+                            data.gacha[i].addRate /= 10000f;
                             break;
                         }
                     }

@@ -54,12 +54,12 @@ public class ItemProxy : Proxy
 		if (vo.success)
 		{
 			UpdateItemsConfig(vo.items);
-			// Set to 1 only by OpenInventory, and never reset here, so once an inventory has been
-			// opened every later config load also reopens the inventory instead of sending
-			// getItemsConfigComplete.
+			// Set to 1 only by OpenInventory, and reset here, so only the load that it asked for
+			// opens the inventory; any other load sends getItemsConfigComplete.
 			switch(GetItemsConfigSince)
 			{
 			case 1:
+				GetItemsConfigSince = 0;
 				DoOpenInventory();
 				break;
 			default:

@@ -377,11 +377,12 @@ public class LoadingScene : MonoBehaviour
         string serverSelected = PlayerPrefs.GetString("serverSelected", "Dev");
 		
         // These OL keys are backed up, all PlayerPrefs are wiped, and then the keys are restored
-        // together with the chosen server. The app language that was read is not written back.
+        // together with the chosen server and the app language.
         KKPlayerPrefs.backUp(new string[]{"OL_App_Key", "OL_UDID", "OL_Tracking_ID"});
         PlayerPrefs.DeleteAll();
         KKPlayerPrefs.reStore();
         PlayerPrefs.SetString("serverSelected", serverSelected);
+        PlayerPrefs.SetString("app_language", langi);
     }
     
     private void OnBattleSimulatorActive(bool on)
@@ -427,9 +428,9 @@ public class LoadingScene : MonoBehaviour
         else
         {
             // After the scene loads, the bar eases toward targetPercent by a tenth of the gap plus
-            // 0.1 each frame. From 50 toward 100 it moves 5.1 on the first frame, so it closes in
-            // on the target even when the gap is small.
-            curPercent += (targetPercent - curPercent)*0.1f + 0.1f;
+            // 0.1 each frame, and stops at the target. From 50 toward 100 it moves 5.1 on the first
+            // frame, so it closes in on the target even when the gap is small.
+            curPercent = Mathf.Min(curPercent + (targetPercent - curPercent)*0.1f + 0.1f, targetPercent);
         }
         
         updateViewWithPercent(curPercent);

@@ -95,7 +95,7 @@ public class MergeProxy : Proxy
 				DeckItemVO heroVo = list[i];
 				// When bAll is false only cards of star 2 or lower are kept; index advances only
 				// when nothing is removed.
-				if( heroVo.star > 2)
+				if( heroVo != null && heroVo.star > 2)
 				{
 					list.Remove(heroVo);
 				}

@@ -36,7 +36,7 @@ public class PerspectiveLayer : MonoBehaviour {
 			GameObject child = gameObject.transform.GetChild(i).gameObject;
 			int n = num;
 			// Only children named "0" to "num-1" become layers; any other child leaves a null slot
-			// that UpdateLayers would dereference.
+			// that UpdateLayers skips.
 			if (Int32.TryParse(child.name, out n))
 			{
 				if (n < num)
@@ -96,6 +96,8 @@ public class PerspectiveLayer : MonoBehaviour {
 	void UpdateLayers()
 	{
 		for (int i = 0; i < layers.Length; i++) {
+			if (layers[i] == null)
+				continue;
 			Vector3 pos = Vector3.zero;
 			// layerScales has four entries, so more than four numbered children would index past
 			// its end.

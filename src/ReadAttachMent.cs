@@ -27,11 +27,11 @@ public class ReadAttachMent : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The body parameter is not used here; this only resets the label encoding, the delete button
-	/// and the scroll position.
+	/// Shows the body and resets the label encoding, the delete button and the scroll position.
 	/// </summary>
 	public void SetBody(string body) {
 		lb_body.supportEncoding = supportEncoding;
+		lb_body.text = body;
 		btn_delete.gameObject.SetActive(true);
 		dragPanel.ResetPosition();
 	}

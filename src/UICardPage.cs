@@ -813,10 +813,10 @@ public class UICardPage : MonoBehaviour
 
     public void SetMarkButtonsActive(bool bActive)
     {
+        this.isShowMarkButton = bActive;
+
         if (this.pageItems == null)
             return;
-
-        this.isShowMarkButton = bActive;
 
         foreach (var pageItem in this.pageItems)
         {

@@ -184,9 +184,7 @@ public class VersusAnimView : MonoBehaviour
             {
                 OTA_UITexture card = leftCombo[i * 4 + j];
                 card.gameObject.SetActive(false);
-                // For the icons, only selfCombos itself is null-checked, not the array holding it;
-                // a null array throws here.
-                if (self != null && self.selfCombos[i] != null && j < self.selfCombos[i].Length)
+                if (self != null && self.selfCombos != null && self.selfCombos[i] != null && j < self.selfCombos[i].Length)
                 {
                     card.SetComboIcon(self.selfCombos[i][j].skill.ToString());
                     card.gameObject.SetActive(true);
@@ -194,7 +192,7 @@ public class VersusAnimView : MonoBehaviour
 
                 card = rightCombo[i * 4 + j];
                 card.gameObject.SetActive(false);
-                if (rival != null && rival.selfCombos[i] != null && j < rival.selfCombos[i].Length)
+                if (rival != null && rival.selfCombos != null && rival.selfCombos[i] != null && j < rival.selfCombos[i].Length)
                 {
                     card.SetComboIcon(rival.selfCombos[i][j].skill.ToString());
                     card.gameObject.SetActive(true);
@@ -221,7 +219,7 @@ public class VersusAnimView : MonoBehaviour
         if (leftTimeSeconds <= 0)
         {
             leftTimeSeconds = 0;
-            CancelInvoke();
+            CancelInvoke("CountDownTime");
         }
        
 		leftTime.text = ABP.ComputeTimeString(leftTimeSeconds);

@@ -189,7 +189,11 @@ public class BattleTests
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
-		game.Notify("module_versus_anim", ArenaMatch(game, 2));
+		VersusVO match = ArenaMatch(game, 2);
+		match.self.selfCombos = null;
+		match.rival.selfCombos = null;
+		game.Notify("module_versus_anim", match);
+		Assert.Null(game.Find(Versus + "/leftTeam0"));
 
 		game.Notify("menu_option_enter_battle");
 		Assert.True(game.RunUntil(() => game.TopModule == "module_pvp_fighting", 5));
@@ -413,7 +417,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void BarFormatsItsTimesAndCountsRecoveredPointsButLeavesTheLastOneToTheServer()
+	public void BarFormatsItsTimesAndCountsRecoveredPointsUpToTheMax()
 	{
 		GameSession game = new GameSession();
 		game.SignIn();
@@ -427,7 +431,7 @@ public class BattleTests
 		game.Wait(5.5f);
 		Assert.Equal("23/30", bar.lb_ap.text);
 		Assert.Equal("00:01", bar.countdown_ap.text);
-		Assert.Equal("9/10", bar.lb_bp.text);
+		Assert.Equal("10/10", bar.lb_bp.text);
 		Assert.False(bar.countdown_bp_obj.activeSelf);
 
 		// The AP timer's redraw counts BP too, but no further than the max.

@@ -62,9 +62,10 @@ public class GachaTests
 	[Fact]
 	public void SummonScreenListsTheOffers()
 	{
-		GameSession game = OpenSummon();
+		GameSession game = OpenSummon(() => State["gacha"]["offers"][0]["pic"] = "");
 		game.Wait(2f);
 
+		Assert.Contains(Offers + "0005/adsPic  texture gacha_1", game.Screen());
 		Assert.Equal("Premium Summon", Text(game, Offers + "0005/name"));
 		Assert.Equal("30", Text(game, Offers + "0005/costAmount0"));
 		Assert.Equal(Color.white, game.Find(Offers + "0005/costAmount0").GetComponent<UILabel>().color);
@@ -135,6 +136,7 @@ public class GachaTests
 		Assert.Equal("X 2", Text(game, Dialog + "grid/rewardPrefab(Clone)#2/qnyLabel"));
 		Assert.Equal(10, State["cards"].AsArray().Count);
 		Assert.Equal("Tier 2/3", Text(game, Offers + "0009/tierLeft/tierLabel"));
+		Assert.Equal(1f, game.Find(Offers + "0009").GetComponent<GachaItemView>().data.addRate);
 		Assert.Matches("^(2d 00:00:00|1d 23:59:5.)$", Text(game, Offers + "0009/tierLeft/tierCountDown/label"));
 		Assert.Equal("6", (string)TierOffer()["gachaId"]);
 		Assert.True(game.Tap(Dialog + "closeButton"));

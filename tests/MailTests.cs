@@ -230,6 +230,16 @@ public class MailTests
 	}
 
 	[Fact]
+	public void AnAttachmentMailOpensWithItsBody()
+	{
+		OpenInbox();
+		MainContainer._instance.inboxPanelView.actionHandler.handleAction("ac_mail_read_attachment", new MailItemVO { mailId = 1, month = 202401, isInbox = true }, null);
+		game.Wait(0.5f);
+		Assert.Equal("module_read_attachment", game.TopModule);
+		Assert.Equal("login", Label("MainScene/RootPanel/readAttachMentPrefab(Clone)/lb_body"));
+	}
+
+	[Fact]
 	public void TheInboxButtonBadgeShowsTheUnreadCountNinePlusFromTenAndHidesAtZero()
 	{
 		game.SignIn();

@@ -291,6 +291,17 @@ public class PaymentTests
 		Assert.Equal("[460000]VIP time left: 1d 0h 0m", Label(Vip + "VIPLeftTime"));
 	}
 
+	[Fact]
+	public void AVipBonusIsReadFromTheEntryOfThePlayersLevel()
+	{
+		Player["VIPLV"] = 5;
+		Player["VIPEXPOfLV"] = 100;
+		Player["VIPLeftSecs"] = 86400L;
+		State["gds"]["context"]["VIPRaiseTotal"] = new JsonArray(0, 1, 1, 1, 1);
+		game.SignIn();
+		Assert.Equal("20/[FFFA51]30[-]", Label(Root + "homePanelPrefab(Clone)/aBP/lb_ap"));
+	}
+
 	static JsonObject Post(Dictionary<string, string> form)
 	{
 		using (HttpClient client = new HttpClient())

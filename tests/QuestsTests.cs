@@ -116,6 +116,14 @@ public class QuestsTests
 		Assert.Equal(120, Player("gems"));
 		Assert.Equal(2, Owned(1041));
 
+		// Pulled past its end, the list keeps its last row shown.
+		int errors = EngineHost.Exceptions.Count;
+		game.Find(Achievements).GetComponent<AchievementView>().ClipPanel.transform.localPosition = new Vector3(0, 1000, 0);
+		game.Frames(2);
+		Assert.Equal(errors, EngineHost.Exceptions.Count);
+		Assert.True(rows[3].gameObject.activeSelf);
+		Assert.False(rows[0].gameObject.activeSelf);
+
 		Assert.True(game.Tap(Achievements + "/TopBarPrefab(Clone)/GoHomeTrigger"));
 		game.Wait(0.5f);
 		Assert.Equal("module_home", game.TopModule);
