@@ -24,7 +24,7 @@ public class AniBackground : MonoBehaviour {
 		_instance = this;
 	}
 	
-	void OnDestory()
+	void OnDestroy()
 	{
 		_instance = null;
 	}
@@ -75,8 +75,9 @@ public class AniBackground : MonoBehaviour {
 		
 		if(bTrue)
 		{
-			// Hiding unloads the texture and drops the material, so each show builds both again.
+			// Hiding unloads the texture and destroys the material, so each show builds both again.
 			Shader s = Shader.Find("Unlit/Transparent Colored");
+			Destroy(bgRender.sharedMaterial);
 			bgRender.sharedMaterial = new Material(s);
 			bgRender.sharedMaterial.mainTexture = TextureManager.Instance.GetCityBgTexture();
 		}
@@ -89,6 +90,7 @@ public class AniBackground : MonoBehaviour {
 				bgRender.sharedMaterial.mainTexture = null;
 			}
 			
+			Destroy(bgRender.sharedMaterial);
 			bgRender.sharedMaterial = null;
 		}
 	}

@@ -435,6 +435,7 @@ public class CardBrowser : MonoBehaviour
 
         var position = animNode.transform.localPosition;
         position.z = -10;
+        animNode.transform.localPosition = position;
 
         StartCoroutine("Card_Stats_FTE");
     }

@@ -19,6 +19,7 @@ public class CardComboListItem : MonoBehaviour {
 		PrivetorUtilities.Utils.SetLabel(comboEffect, DataStr.getString("skill.effect." + combo.skill.ToString()));
 		Texture2D tex2 = TextureManager.Instance.GetCombo(combo.skill.ToString());
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
+		Destroy(comboIcon.material);
 		comboIcon.material = new Material(shader);
 		comboIcon.material.mainTexture = tex2;
 		comboIcon.pivot = UIWidget.Pivot.Center;

@@ -9,11 +9,13 @@ public class CardUtils:MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each call gives the texture a new material, so it is not shared with other widgets.
+	/// Each call gives the texture a new material, so it is not shared with other widgets, and
+	/// destroys the one it had before.
 	/// </summary>
 	private static void SetSharder(UITexture ut)
 	{
         Shader shader = Shader.Find("Unlit/Transparent Colored");
+		Destroy(ut.material);
 		ut.material = new Material(shader);
 	}
 	

@@ -36,6 +36,10 @@ public class DeckCheckBox : MonoBehaviour {
 			backgroundSprite.transform.localScale = normalScale;
 			
         }
+        else
+        {
+            show();
+        }
     }
 
     public void show()

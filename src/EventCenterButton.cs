@@ -85,7 +85,7 @@ public class EventCenterButton: MonoBehaviour {
 		startTime = Time.realtimeSinceStartup;
 		num = 1;
 		if(vo.EventItems == null){
-			
+			ClearEventsList();
 			return;
 		}
 		sumNum = vo.EventItems.Length;

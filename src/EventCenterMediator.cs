@@ -79,7 +79,9 @@ public class EventCenterMediator : GameModuleMediator
 			eventCenterPanel.gameObject.SetActive(true);
 			eventCenterPanel.SetContent(sVo,0);
 			
-			MainContainer.ShowScreenMask(true, false, false, null, null, 0.1f);
+			if(!ecVo.IngoreMask){
+				MainContainer.ShowScreenMask(true, false, false, null, null, 0.1f);
+			}
 			break;
 		}
 		case "close_event_center":

@@ -46,6 +46,7 @@ public class GameMessageProxy : Proxy
 	private void getSystemMessage_Complete(SystemMessageListVO vo)
 	{
 		this.mCachedMsg = vo;
+		this.lastVO = vo;
 		this.mCacheTimestamp = Utils.getUnixTime_UTC_NOW();
 		SendNotification("msg_sysmsg_reply", vo);
 	}

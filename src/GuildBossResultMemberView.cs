@@ -13,10 +13,12 @@ public class GuildBossResultMemberView : CommonListItem {
 	
 	public Color myColor = new Color(11.0f/255.0f,217.0f/255.0f,90.0f/255.0f) ;
 	public Color VIPColor = new Color(200.0f/255.0f,190.0f/255.0f,20.0f/255.0f) ;
+	private float nameX;
 
 	public void Awake()
 	{
 		listTable.onReposition = OnReposition;
+		nameX = name.transform.localPosition.x;
 	}
 	
 	public override void SetContent(System.Object data)
@@ -68,6 +70,9 @@ public class GuildBossResultMemberView : CommonListItem {
 			if(VIPIcon != null)
 			{
 				VIPIcon.gameObject.SetActive(false);
+				Vector3 pos = name.transform.localPosition;
+				pos.x = nameX;
+				name.transform.localPosition = pos;
 			}
 			// The medal background is set only for non-VIP rows, and only for groups 0 to 2.
 			switch(member.group)

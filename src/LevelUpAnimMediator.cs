@@ -64,11 +64,12 @@ public class LevelUpAnimMediator : ModuleMediator
         {
             case "module_level_up_anim":
                 {
-                    // Only a non-null PlayerInfo opens the screen; a null body is stored but
-                    // nothing is shown.
-                    info = notification.Body as PlayerInfo;
-                    if (info != null)
+                    // Only a non-null PlayerInfo is stored and opens the screen; a null body is
+                    // ignored.
+                    PlayerInfo body = notification.Body as PlayerInfo;
+                    if (body != null)
                     {
+                        info = body;
                         this.Push(true, true);
                         SoundHelper.PlaySFX("SFX/LevelUp", SoundCategory.UI);
                     }

@@ -35,7 +35,7 @@ public class LocalStorageProxy : PureMVC.Patterns.Proxy {
 		try {
 			
 			// Overwrites any existing file rather than appending.
-			StreamWriter outfile = new StreamWriter(filePath, false, System.Text.Encoding.Default);
+			using StreamWriter outfile = new StreamWriter(filePath, false, System.Text.Encoding.Default);
 			outfile.Write(fileContent);
 			outfile.Close();
 				

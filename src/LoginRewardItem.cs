@@ -38,7 +38,9 @@ public class LoginRewardItem : MonoBehaviour
 	{
 		// set check mask material
 		Shader shad = Shader.Find("Unlit/Transparent Colored");
-		// A fresh material is created on every call, so each tile's mask is tinted on its own.
+		// A fresh material is created on every call, so each tile's mask is tinted on its own;
+		// the one before is destroyed.
+		Destroy(getBonusCheckMask.material);
 		getBonusCheckMask.material = new Material(shad);
 		getBonusCheckMask.color = new Color (0.1f, 0.1f, 0.1f, 180.0f / 255.0f);
 	}

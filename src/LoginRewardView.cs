@@ -75,6 +75,7 @@ public class LoginRewardView : MonoBehaviour
 	{
 		foreach(LoginRewardItem item in rewardCardList)
 		{
+			Destroy(item.getBonusCheckMask.material);
 			Destroy(item.gameObject);
 		}
 		rewardCardList.Clear();
@@ -215,8 +216,9 @@ public class LoginRewardView : MonoBehaviour
 			else
 			{
 				VIPInfo.SetActive(true);
-				// The handler is added on every call, so repeated SetContent calls stack extra
-				// subscriptions.
+				// The handler is removed before it is added, so repeated SetContent calls keep one
+				// subscription.
+				VIPCountdown.updateHandler -= OnVIPCountdownBeat;
 				VIPCountdown.updateHandler += OnVIPCountdownBeat;
 				VIPCountdown.timeSecs = leftTimesInSecs;
 			}

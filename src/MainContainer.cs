@@ -1420,7 +1420,7 @@ public class MainContainer : MonoBehaviour, IActionHandler
     public void MapFocusIn()
     {
         MainContainer.DisableTouch(true);
-        if (mapLoading == null)
+        if (mapLoading == null && assetBundleLoader == null)
         {
             string name = "LoadingAnimation";
             string url = OTA_UITexture.GetMiscResURL(name);
@@ -1454,6 +1454,10 @@ public class MainContainer : MonoBehaviour, IActionHandler
             {
                 transition.FocusIn();
             }
+        }
+        else
+        {
+            assetBundleLoader = null;
         }
     }
 
@@ -1565,7 +1569,7 @@ public class MainContainer : MonoBehaviour, IActionHandler
     Queue<string> Logs;
     /// <summary>
     /// Does nothing unless the FPS debug display is on. Each entry is stamped with real time since
-    /// startup, and the oldest are dropped once the count passes MaxLogsNum. The whole label is
+    /// startup, and the oldest is dropped so no more than MaxLogsNum are kept. The whole label is
     /// rebuilt on every call.
     /// </summary>
     private void _AddLog(string log)
@@ -1578,7 +1582,7 @@ public class MainContainer : MonoBehaviour, IActionHandler
         {
             Logs = new Queue<string>();
         }
-        else if (Logs.Count > MaxLogsNum)
+        else if (Logs.Count >= MaxLogsNum)
         {
             Logs.Dequeue();
         }

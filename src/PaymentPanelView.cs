@@ -156,13 +156,12 @@ public class PaymentPanelView : MonoBehaviour
             paymentItem.onGemsItemClick = new PaymentItem.clickDelegate(this.OnItemClick);
             this.itemList.Add(paymentItem);
         }
-        // A requested focus wins; otherwise the first package is selected, which assumes the list
-        // is not empty.
+        // A requested focus wins; otherwise the first package is selected, if there is one.
         if (!string.IsNullOrEmpty(PaymentProxy.focusId))
         {
             SetFoucItem(PaymentProxy.focusId);    
         }
-        else
+        else if (this.itemList.Count > 0)
         {
             this.OnItemClick(this.itemList[0]);
         }
@@ -417,14 +416,14 @@ public class PaymentPanelView : MonoBehaviour
             }
             this.go_cardRoot.gameObject.transform.localPosition = new UnityEngine.Vector3(this.go_cardRoot.gameObject.transform.localPosition.x, layout3[0], this.go_cardRoot.gameObject.transform.localPosition.z);
         }
-        else if ( payoutData.card == null && payoutData.items == null )
+        else if ( payoutData.card == null && (payoutData.items == null || payoutData.items.Length == 0) )
         {
             if (this.midTip.gameObject != null)
             {
                 this.midTip.gameObject.transform.localPosition = new UnityEngine.Vector3(this.midTip.gameObject.transform.localPosition.x, -200, this.midTip.gameObject.transform.localPosition.z);
             }
         }
-        else if ( payoutData.card != null && payoutData.items == null )
+        else if ( payoutData.card != null && (payoutData.items == null || payoutData.items.Length == 0) )
         {
             this.go_cardRoot.gameObject.transform.localPosition = new UnityEngine.Vector3(this.go_cardRoot.gameObject.transform.localPosition.x, layout1[0], this.go_cardRoot.gameObject.transform.localPosition.z);
             if (bottomTip.gameObject != null)
