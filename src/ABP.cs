@@ -153,9 +153,12 @@ public class ABP : MonoBehaviour {
             	// fills the bar, and that point is shown.
             	if (PlayerInfoProxy.GetPlayerInfo().curAP + addAP + 1 >= PlayerInfoProxy.GetPlayerInfo().maxAP) {
                     countdown_ap_obj.SetActive(false);
-                    addAP++;
-            	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
-                            PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
+                    // Once at the max there is no new point, and the bar already shows it.
+                    if (PlayerInfoProxy.GetPlayerInfo().curAP + addAP < PlayerInfoProxy.GetPlayerInfo().maxAP) {
+                        addAP++;
+                	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
+                                PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
+                    }
                 }
                 else {
                     countdown_ap_obj.SetActive(true);
@@ -184,9 +187,12 @@ public class ABP : MonoBehaviour {
             else {
                 if (PlayerInfoProxy.GetPlayerInfo().curBP + addBP + 1 >= PlayerInfoProxy.GetPlayerInfo().maxBP) {
                     countdown_bp_obj.SetActive(false);
-                    addBP++;
-            	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
-                            PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
+                    // Once at the max there is no new point, and the bar already shows it.
+                    if (PlayerInfoProxy.GetPlayerInfo().curBP + addBP < PlayerInfoProxy.GetPlayerInfo().maxBP) {
+                        addBP++;
+                	    SetABP(PlayerInfoProxy.GetPlayerInfo().curAP + addAP, PlayerInfoProxy.GetPlayerInfo().curBP + addBP, 
+                                PlayerInfoProxy.GetPlayerInfo().maxAP, PlayerInfoProxy.GetPlayerInfo().maxBP);
+                    }
                 }
                 else {
                 	countdown_bp_obj.SetActive(true);
