@@ -313,28 +313,28 @@ public class ABP2 : MonoBehaviour
 			PlayerInfo playerInfo = PlayerInfoProxy.GetPlayerInfo();
 			if (playerInfo != null && playerInfo.VIPLV > 0)
 			{
-				float i = 0;
-				int j = 0;
-				float k = 0;
+				float increaseRate = 0;
+				int maxPoints = 0;
+				float speedPercent = 0;
 				if (bIsAP)
 				{
 					// VIP tables are indexed from 0, so level 1 reads entry 0; VIPLV is checked to
 					// be above 0 first.
-					i = GDSProxy.Instance.GetIncreasementAPByVIP(playerInfo.VIPLV - 1);
-					j = playerInfo.maxAP;
-					k = GDSProxy.Instance.GetAPRecoverSpeedByVIP(playerInfo.VIPLV - 1)*100f;
+					increaseRate = GDSProxy.Instance.GetIncreasementAPByVIP(playerInfo.VIPLV - 1);
+					maxPoints = playerInfo.maxAP;
+					speedPercent = GDSProxy.Instance.GetAPRecoverSpeedByVIP(playerInfo.VIPLV - 1)*100f;
 				}
 				else
 				{
-					i = GDSProxy.Instance.GetIncreasementBPByVIP(playerInfo.VIPLV - 1);
-					j = playerInfo.maxBP;
-					k = GDSProxy.Instance.GetBPRecoverSpeedByVIP(playerInfo.VIPLV - 1)*100f;
+					increaseRate = GDSProxy.Instance.GetIncreasementBPByVIP(playerInfo.VIPLV - 1);
+					maxPoints = playerInfo.maxBP;
+					speedPercent = GDSProxy.Instance.GetBPRecoverSpeedByVIP(playerInfo.VIPLV - 1)*100f;
 				}
 
 				string vipAdd = string.Empty;
-				// (j*i)/(1+i) gives the bonus part of a max that already includes it, e.g. max 60
-				// with i = 0.2 gives 10; k turns the speed ratio into a percent.
-				vipAdd=DataStr.getString("vip.staminaMana.text.tips", playerInfo.VIPLV, (j * i) / (1f + i), k);
+				// (maxPoints*increaseRate)/(1+increaseRate) is the bonus part of a max that includes it,
+				// e.g. max 60 at a rate of 0.2 gives 10; speedPercent is the speed ratio as a percent.
+				vipAdd=DataStr.getString("vip.staminaMana.text.tips", playerInfo.VIPLV, (maxPoints * increaseRate) / (1f + increaseRate), speedPercent);
 
 				// The bonus text is gold while VIP time remains and grey once it has run out.
 				if (playerInfo.VIPLeftSecs > 0)

@@ -44,8 +44,8 @@ public class AchievementMediator: GameModuleMediator
 				go.transform.localPosition = new Vector3(0,0,zInitValue);
 				go.transform.localScale = new Vector3(1, 1, 1);
 
-				AchievementView tbc =go.GetComponent<AchievementView>();
-				ViewComponent = tbc;
+				AchievementView view =go.GetComponent<AchievementView>();
+				ViewComponent = view;
 				bIsShowing = true;
 			}
 			return ViewComponent as AchievementView;

@@ -43,11 +43,11 @@ public class Army : MonoBehaviour {
 
 	void Awake() {
 		for (int i = 0; i < 4; i++) {
-			Soldier go = Instantiate (soldierPrefab) as Soldier;
-			go.transform.parent = soldierRoot.transform;
-			go.transform.localPosition = Vector3.zero;
-			go.transform.localScale = Vector3.one;
-			mSoldiers.Add(go);
+			Soldier soldier = Instantiate (soldierPrefab) as Soldier;
+			soldier.transform.parent = soldierRoot.transform;
+			soldier.transform.localPosition = Vector3.zero;
+			soldier.transform.localScale = Vector3.one;
+			mSoldiers.Add(soldier);
 		}
 
 		aniArmy = Instantiate (aniArmyPrefab) as AniArmy;
@@ -62,7 +62,7 @@ public class Army : MonoBehaviour {
 	{
 		// The returned copy carries the change the caller should show, not the stored effect: a
 		// delta on replace, zeros when ignored, the clamped ATK when new.
-		PKSkillLastedDetail ifNormal = new PKSkillLastedDetail().CopyFrom(lastedEffect);
+		PKSkillLastedDetail shownChange = new PKSkillLastedDetail().CopyFrom(lastedEffect);
 		bool bFind = false;
 		// The priority is written onto the caller's object, so a passed-in round detail keeps it
 		// afterwards.
@@ -87,14 +87,14 @@ public class Army : MonoBehaviour {
 					lastedAffectList[i] = new PKSkillLastedDetail().CopyFrom(lastedEffect);
 					lastedAffectList[i].RoundATK = storedAtk;
 					// roundHP 和 roundATK写在这里，是为了UI更新显示数字
-					ifNormal.RoundHP = cutHp;
-					ifNormal.RoundATK = cutAtk;
+					shownChange.RoundHP = cutHp;
+					shownChange.RoundATK = cutAtk;
 				}else{
 					// A lower-priority effect of an existing subtype is ignored, and zero rounds,
 					// HP and ATK tell the caller nothing changed.
-					ifNormal.lastRound = 0;
-					ifNormal.RoundHP = 0;
-					ifNormal.RoundATK = 0;
+					shownChange.lastRound = 0;
+					shownChange.RoundHP = 0;
+					shownChange.RoundATK = 0;
 				}
 				break;
 			}
@@ -106,10 +106,10 @@ public class Army : MonoBehaviour {
 			// was taken.
 			int cutAtk = GetRealCutATK(lastedEffect.RoundATK);
 			skillLasted.RoundATK = cutAtk;
-			ifNormal.RoundATK = cutAtk;
+			shownChange.RoundATK = cutAtk;
 			lastedAffectList.Add(skillLasted);
 		}
-		return ifNormal;
+		return shownChange;
 	}
 
 	public List<PKSkillLastedDetail> GetLastedAffectList()
@@ -122,25 +122,25 @@ public class Army : MonoBehaviour {
 	/// </summary>
 	public void Init(ArmyForce force) {
 		manager = force;
-		bool b = (manager.GetActor() == "self");
+		bool isSelf = (manager.GetActor() == "self");
 
 		// The own side spaces soldiers 66 apart at scale 0.5; the other side uses 74 and 0.57.
-		float gap = b ? 66f : 74f;
-		float scale = b ? 0.5f : 0.57f;
+		float gap = isSelf ? 66f : 74f;
+		float scale = isSelf ? 0.5f : 0.57f;
 
 		for (int i = 0; i < 4; i ++) {
 
 			Soldier soldier = mSoldiers[i];
 			// On the own side each later soldier sits 10 units nearer in z, so it draws in front
 			// of the previous one.
-			soldier.transform.localPosition = new Vector3(i * gap, 0, b ? -10 * i : -1);
+			soldier.transform.localPosition = new Vector3(i * gap, 0, isSelf ? -10 * i : -1);
 			soldier.transform.localScale = new Vector3(scale, scale, 1);
 		}
 
-		float offset = (b ? 100 : -120);
+		float offset = (isSelf ? 100 : -120);
 		aniArmy.transform.localPosition = new Vector3(0, offset, -150);
 
-		aniArmy.ani_combo.transform.localPosition = new Vector3(0, b ? 120 : -120, 0);
+		aniArmy.ani_combo.transform.localPosition = new Vector3(0, isSelf ? 120 : -120, 0);
 
 		lastedAffectList = new List<PKSkillLastedDetail> ();
 	}
@@ -204,10 +204,10 @@ public class Army : MonoBehaviour {
 	}
 
 	public void MoveSoldier(int id, bool quickMove = true) {
-		Soldier ldr = GetSoldierById(id);
-		if (ldr != null) {
-			ldr.HighLight(true);
-			ldr.Move(manager.GetActor(), quickMove);
+		Soldier soldier = GetSoldierById(id);
+		if (soldier != null) {
+			soldier.HighLight(true);
+			soldier.Move(manager.GetActor(), quickMove);
 		}
 	}
 
@@ -462,14 +462,14 @@ public class Army : MonoBehaviour {
 			}
 		}
 		
-		bool flag = true;
+		bool noAtkEffect = true;
 		// Walks backwards so RemoveAt does not skip entries.
 		for (int i = lastedAffectList.Count - 1; i > -1; i--) {
 			// Only ATK-changing effects are counted here; each counts one round per attack and is
 			// undone when it runs out.
 			if (lastedAffectList [i].RoundATK != 0)
 			{
-				flag = false;
+				noAtkEffect = false;
 				lastedAffectList[i].roundCounter ++;
 				if (lastedAffectList[i].roundCounter >= lastedAffectList[i].lastRound)
 				{
@@ -480,7 +480,7 @@ public class Army : MonoBehaviour {
 		}
 		// With no ATK effect left, the shown attack snaps back to the base ATK, clearing any
 		// drift.
-		if (flag) {
+		if (noAtkEffect) {
 			RestoreATK();
 		}
 	}

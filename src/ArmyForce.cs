@@ -339,10 +339,10 @@ public class ArmyForce : BaseForce {
 			float x = offsetTB[focusIndex, i] * (maxScale - 1) * armyWidth + (i - 1) * 320;
 			float y = 0f;
 			// The focused squad scales to 1.35 and the other two to 0.825.
-			float z = (i == focusIndex) ? maxScale : (3 - maxScale) / 2;
+			float scale = (i == focusIndex) ? maxScale : (3 - maxScale) / 2;
 			
 			TweenPosition.Begin(view.gameObject, mFocusDuration,new Vector3(x, y, -i));
-			TweenScale.Begin(view.gameObject, mFocusDuration, new Vector3(z, z, 1));
+			TweenScale.Begin(view.gameObject, mFocusDuration, new Vector3(scale, scale, 1));
 
 			armyViews[i].ShowMask(i != focusIndex);
 		}
@@ -354,12 +354,12 @@ public class ArmyForce : BaseForce {
 			
 			float x = (i - 1) * 320f;
 			float y = 0f;
-			float z = 1f;
+			float scale = 1f;
 			
 			TweenPosition.Begin(view.gameObject, mFocusLostDuration,
 			                    new Vector3(x, y, -i));
 			TweenScale.Begin(view.gameObject, mFocusLostDuration,
-			                 new Vector3(z, z, 1));
+			                 new Vector3(scale, scale, 1));
 			
 			armyViews[i].ShowMask();
 		}

@@ -141,9 +141,9 @@ public class CardBrowser : MonoBehaviour
 		// Each combo icon's parent gets a tween that slides it in from 1000 units to the right
 		// onto its layout position, so that position must be set before Awake runs.
 		foreach(OTA_UITexture tex in comboList) {
-			GameObject l = tex.gameObject.transform.parent.gameObject;
-			Vector3 end = l.transform.localPosition;
-			TweenPosition tweener = l.AddComponent<TweenPosition>();
+			GameObject iconRoot = tex.gameObject.transform.parent.gameObject;
+			Vector3 end = iconRoot.transform.localPosition;
+			TweenPosition tweener = iconRoot.AddComponent<TweenPosition>();
 			tweener.enabled = false;
 			tweener.from = end + new Vector3(1000,0,0);
 			tweener.to = end;
@@ -660,13 +660,13 @@ public class CardBrowser : MonoBehaviour
         }
 
 
-        Vector3 temp = MainContainer._instance.mCamera.WorldToScreenPoint(ttoplable.position);
-        Vector3 temp1 = MainContainer._instance.mCamera.WorldToScreenPoint(bbottomlable.position);
-        int _x_zero = (int)temp.x;
-        int _y_zero = (int)temp.y;
+        Vector3 topLeft = MainContainer._instance.mCamera.WorldToScreenPoint(ttoplable.position);
+        Vector3 bottomRight = MainContainer._instance.mCamera.WorldToScreenPoint(bbottomlable.position);
+        int _x_zero = (int)topLeft.x;
+        int _y_zero = (int)topLeft.y;
 
-        int _width_height_x = (int)(temp1.x - temp.x);
-        int _width_height_y = (int)(temp.y - temp1.y);
+        int _width_height_x = (int)(bottomRight.x - topLeft.x);
+        int _width_height_y = (int)(topLeft.y - bottomRight.y);
 
 
 
