@@ -131,7 +131,7 @@ public class AchievementView : MonoBehaviour {
 	
 	void Sort(ref AchievementVO vo)
 	{
-		System.Array.Sort(vo.items, (x, y) =>  {int result = compare(x, y); return result;});
+		System.Array.Sort(vo.items, (x, y) =>  {return compare(x, y);});
 	}
 	
 	/// <summary>
