@@ -8,9 +8,6 @@ using UnityEngine;
 /// </summary>
 public class AttachmentsListView : MonoBehaviour
 {
-    /// <summary>
-    /// AddItem2 also hard-codes 112 as the row spacing; both must change together.
-    /// </summary>
     private const int ITEM_HEIGHT = 112;     // the height of attachment item
 	
     public UIPanel ClipPanel;
@@ -361,7 +358,7 @@ public class AttachmentsListView : MonoBehaviour
         if (ItemsViewList.Count == 0) {
             child.transform.localPosition = Vector3.zero;
         } else {
-            child.transform.localPosition = new Vector3(0, ItemsViewList[ItemsViewList.Count-1].transform.localPosition.y - 112, 0);
+            child.transform.localPosition = new Vector3(0, ItemsViewList[ItemsViewList.Count-1].transform.localPosition.y - ITEM_HEIGHT, 0);
         }
 		child.transform.localScale = Vector3.one;
         AttachmentItemView agv = child.GetComponent<AttachmentItemView>();

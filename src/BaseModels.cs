@@ -60,7 +60,7 @@ public class BaseVO
 	/// </summary>
 	public bool isMaintainance {
 		get {
-			return code == 2002;
+			return code == ERR_CODE_2002;
 		}
 	}
 }
