@@ -39,7 +39,7 @@ public class CardComboListItem : MonoBehaviour {
 			cardFront.clickHandler += OnCardClick;
 			// The collider lets the card receive clicks for OnCardClick, and UIDragPanelContents
 			// lets a drag on the card scroll the enclosing panel.
-			BoxCollider boxCollider = cardFront.gameObject.AddComponent<BoxCollider>() as BoxCollider;
+			BoxCollider boxCollider = cardFront.gameObject.AddComponent<BoxCollider>();
 			boxCollider.size = new Vector3(126,126,1);
 			cardFront.gameObject.AddComponent<UIDragPanelContents>();
 			cardFront.go_starlist.SetActive(false);

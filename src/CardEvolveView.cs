@@ -600,9 +600,8 @@ public class CardEvolveView : MonoBehaviour
 		int maxLevel = owner.maxLevel;
 
 		string summary = DataStr.getString("common.level");
-		string tmp = summary;
 
-		summary = tmp + " " + owner.level + "/" + owner.maxLevel + "\n" + "+";
+		summary = summary + " " + owner.level + "/" + owner.maxLevel + "\n" + "+";
 
 		if (level >= maxLevel)
 		{

@@ -50,14 +50,14 @@ public class EventCenterButton: MonoBehaviour {
 				tp1.ResetToBegin();
 				// Each step moves both strips one item; grid2 starts sumNum items behind so one
 				// strip scrolls in as the other scrolls out.
-				tp1.from = new Vector3((float)(itemWidth)*(num-1) , 0, 0);
-				tp1.to = new Vector3((float)(itemWidth)*(num) , 0, 0);
+				tp1.from = new Vector3(itemWidth*(num-1) , 0, 0);
+				tp1.to = new Vector3(itemWidth*(num) , 0, 0);
 				tp1.Play(true);
 				num++;
 				curPos1 = itemWidth * (num);
 				tp2.ResetToBegin();
-				tp2.from = new Vector3((float)(itemWidth)*(num1-1), 0, 0);
-				tp2.to = new Vector3((float)(itemWidth)*(num1), 0, 0);
+				tp2.from = new Vector3(itemWidth*(num1-1), 0, 0);
+				tp2.to = new Vector3(itemWidth*(num1), 0, 0);
 				tp2.Play(true);
 				num1++;
 				

@@ -73,11 +73,10 @@ public class EventCenterMediator : GameModuleMediator
 			// Pushes the module onto the stack before showing the panel at the first event.
 			Push(false, true);
 			EventCenterVO ecVo = notification.Body as EventCenterVO;
-			EventCenterVO sVo = ecVo;
 			this.ecVo = ecVo;
 			_PushSelf();
 			eventCenterPanel.gameObject.SetActive(true);
-			eventCenterPanel.SetContent(sVo,0);
+			eventCenterPanel.SetContent(ecVo,0);
 			
 			if(!ecVo.IngoreMask){
 				MainContainer.ShowScreenMask(true, false, false, null, null, 0.1f);
@@ -99,12 +98,11 @@ public class EventCenterMediator : GameModuleMediator
 		{
 			Push(false, true);
 			EventCenterVO ecVo = notification.Body as EventCenterVO;
-			EventCenterVO sVo = ecVo;
 			this.ecVo = ecVo;
 			eventCenterPanel.gameObject.SetActive(true);
-			// Opens the panel focused on sVo.curId; a body that is not an EventCenterVO throws
+			// Opens the panel focused on ecVo.curId; a body that is not an EventCenterVO throws
 			// here.
-			eventCenterPanel.SetContent(sVo, sVo.curId);
+			eventCenterPanel.SetContent(ecVo, ecVo.curId);
 			
 			MainContainer.ShowScreenMask(true, false, false, null, null, 0.1f);
 			break;
