@@ -17,11 +17,11 @@ public class CardComboListItem : MonoBehaviour {
 		HDebug.Log("Combo is is " + combo.skill + "\n");
 		comboName.text = DataStr.getString("skill.name." + combo.skill.ToString());
 		PrivetorUtilities.Utils.SetLabel(comboEffect, DataStr.getString("skill.effect." + combo.skill.ToString()));
-		Texture2D tex2 = TextureManager.Instance.GetCombo(combo.skill.ToString());
+		Texture2D comboTexture = TextureManager.Instance.GetCombo(combo.skill.ToString());
 		Shader shader = Shader.Find("Unlit/Transparent Colored");
 		Destroy(comboIcon.material);
 		comboIcon.material = new Material(shader);
-		comboIcon.material.mainTexture = tex2;
+		comboIcon.material.mainTexture = comboTexture;
 		comboIcon.pivot = UIWidget.Pivot.Center;
 
 		// Cards from an earlier call are destroyed first, so reusing this item for another combo

@@ -492,7 +492,7 @@ public class CardEvolveView : MonoBehaviour
 		DeckItemVO newCard = new DeckItemVO();
 
 		float addition = 1.0f;
-		float skillAddition = 1.0f;
+		float sacrificeAddition = 1.0f;
 
 		//calc base card addtion
 		if (baseCard.level == baseCard.maxLevel)
@@ -505,12 +505,12 @@ public class CardEvolveView : MonoBehaviour
 
 		//calc sacrifice card addtion
 		if (sacrifice.level == sacrifice.maxLevel)
-			skillAddition = MAX_ADDITION_PERCENT;
+			sacrificeAddition = MAX_ADDITION_PERCENT;
 		else
-			skillAddition = NORMAL_ADDITION_PERCENT;
+			sacrificeAddition = NORMAL_ADDITION_PERCENT;
 
-		HP += skillAddition * sacrifice.HP;
-		ATK += skillAddition * sacrifice.ATK;
+		HP += sacrificeAddition * sacrifice.HP;
+		ATK += sacrificeAddition * sacrifice.ATK;
 
 		//calc skill addtion
 		GDS_CardVO cardData = GetGdsProxy().gds_GetNextEvolveCard(baseCard.id);
@@ -531,7 +531,7 @@ public class CardEvolveView : MonoBehaviour
 	//update card story event handler
 	public void OnStorageUpdate(object sender, SimpleEventArgs args)
 	{
-		UIImageButton UIButton = EvolveTrigger.GetComponent<UIImageButton>();
+		UIImageButton evolveButton = EvolveTrigger.GetComponent<UIImageButton>();
 		//update the base card
 		BaseCard.Preview(hero);
 
@@ -564,7 +564,7 @@ public class CardEvolveView : MonoBehaviour
 				PrivetorUtilities.Utils.SetLabel(lb_costGold, "-");
 				lb_costGold.color = new Color(1, 1, 1, 1);
 
-				UIButton.isEnabled = false;
+				evolveButton.isEnabled = false;
 			}
 			else
 			{
@@ -575,13 +575,13 @@ public class CardEvolveView : MonoBehaviour
 				{
 					lb_costGold.color = new Color(1, 0, 0, 1);
 
-					UIButton.isEnabled = false;
+					evolveButton.isEnabled = false;
 				}
 				else
 				{
 					lb_costGold.color = new Color(1, 1, 1, 1);
 
-					UIButton.isEnabled = true;
+					evolveButton.isEnabled = true;
 				}
 			}
 		}

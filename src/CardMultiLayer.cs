@@ -225,9 +225,9 @@ public class CardMultiLayer : MonoBehaviour
 			assetBundle_ = www.assetBundle;
 			
 			// Assume the 'cardX.unity3d' file just stored 1 asset. 
-			GameObject tex = assetBundle_.mainAsset as GameObject;
+			GameObject prefab = assetBundle_.mainAsset as GameObject;
 
-			cardObject_ = Instantiate(tex) as GameObject;
+			cardObject_ = Instantiate(prefab) as GameObject;
 			cardObject_.SetActive(true);
 			
 			// Keep position, rotation, scaling data

@@ -24,14 +24,14 @@ public class CouponReward : MonoBehaviour
         {
             return;
         }
-        foreach (QuestRewardNewVO var in rs)
+        foreach (QuestRewardNewVO reward in rs)
         {
             GameObject go = Instantiate(this.rewardPrefab) as GameObject;
             CommonReward cr = go.GetComponent<CommonReward>();
             cr.gameObject.transform.parent = grid.transform;
             cr.gameObject.transform.localScale = Vector3.one;
             cr.gameObject.transform.localPosition = new Vector3(0, 0, -10);
-            cr.SetContent(var);
+            cr.SetContent(reward);
         }
         // The grid is laid out again on the next update, after all children have been added.
         grid.repositionNow = true;

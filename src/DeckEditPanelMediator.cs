@@ -68,8 +68,8 @@ public class DeckEditPanelMediator : ModuleMediator {
 				string nameStr = objName.Substring(hintHead.Length);
 				string[] nameArr = nameStr.Split(new char[]{','});
 				foreach(string numStr in nameArr){
-					int num = int.Parse(numStr);
-					GameObject targetObj = innerView.picker.PingItem( num );
+					int itemIndex = int.Parse(numStr);
+					GameObject targetObj = innerView.picker.PingItem( itemIndex );
 					SendNotification( "fte_pong_hint_object_drag", targetObj );
 				}
 			}

@@ -24,10 +24,10 @@ public class EventCenterButton: MonoBehaviour {
 	float startTime = -1;
 	float sumTime = 5;
 	float showTime = -1;
-	int num = 1;
-	int num1 = 1;
-	int sumNum;
-	int sumNum1;
+	int step1 = 1;
+	int step2 = 1;
+	int itemCount1;
+	int itemCount2;
 	bool beginCounting;
 	bool stop1 = true;
 	bool stop2 = false;
@@ -48,26 +48,26 @@ public class EventCenterButton: MonoBehaviour {
 			if(showTime > sumTime){
 				startTime = Time.realtimeSinceStartup;
 				tp1.ResetToBegin();
-				// Each step moves both strips one item; grid2 starts sumNum items behind so one
+				// Each step moves both strips one item; grid2 starts itemCount1 items behind so one
 				// strip scrolls in as the other scrolls out.
-				tp1.from = new Vector3(itemWidth*(num-1) , 0, 0);
-				tp1.to = new Vector3(itemWidth*(num) , 0, 0);
+				tp1.from = new Vector3(itemWidth*(step1-1) , 0, 0);
+				tp1.to = new Vector3(itemWidth*(step1) , 0, 0);
 				tp1.Play(true);
-				num++;
-				curPos1 = itemWidth * (num);
+				step1++;
+				curPos1 = itemWidth * (step1);
 				tp2.ResetToBegin();
-				tp2.from = new Vector3(itemWidth*(num1-1), 0, 0);
-				tp2.to = new Vector3(itemWidth*(num1), 0, 0);
+				tp2.from = new Vector3(itemWidth*(step2-1), 0, 0);
+				tp2.to = new Vector3(itemWidth*(step2), 0, 0);
 				tp2.Play(true);
-				num1++;
+				step2++;
 				
-				// Past its last item a strip jumps behind the other one, e.g. with 3 items num
+				// Past its last item a strip jumps behind the other one, e.g. with 3 items step1
 				// goes 4 to -2, so the two strips take turns.
-				if(num > sumNum){
-					num = 1 - sumNum1;
+				if(step1 > itemCount1){
+					step1 = 1 - itemCount2;
 				}
-				if (num1 > sumNum1){
-					num1 = 1 - sumNum;
+				if (step2 > itemCount2){
+					step2 = 1 - itemCount1;
 				}
 			}
 		}
@@ -83,16 +83,16 @@ public class EventCenterButton: MonoBehaviour {
 		beginCounting = true;
 		updateTime = Time.realtimeSinceStartup;
 		startTime = Time.realtimeSinceStartup;
-		num = 1;
+		step1 = 1;
 		if(vo.EventItems == null){
 			ClearEventsList();
 			return;
 		}
-		sumNum = vo.EventItems.Length;
+		itemCount1 = vo.EventItems.Length;
 
 		// grid2 starts one full strip width behind grid.
-		num1 = 1 - (vo.EventItems.Length);
-		sumNum1 = vo.EventItems.Length;
+		step2 = 1 - (vo.EventItems.Length);
+		itemCount2 = vo.EventItems.Length;
 		ClearEventsList();	
 		foreach (EventItemInfo e in vo.EventItems)
 		{
@@ -120,7 +120,7 @@ public class EventCenterButton: MonoBehaviour {
 		grid2.Reposition();
 
 		// With zero or one event there is nothing to rotate.
-		if(sumNum<2){
+		if(itemCount1<2){
 			beginCounting = false;
 		}else{
 			beginCounting = true;
