@@ -65,7 +65,7 @@ public class CardBrowserMediator : ModuleMediator
     public override void OnModuleSwitchedIn()
     {
         MainContainer.SetBackground("Bg/bg_deck");
-        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(0))
+        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
         {
             SendNotification("showSideToolBar", "card_browser");
             SwitchMenu();
@@ -374,7 +374,7 @@ public class CardBrowserMediator : ModuleMediator
                     return;
                 }
 
-                bool bfte = FTEProxy.IsStageComplete(0);
+                bool bfte = FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage);
 
                 if (bfte)
                 {

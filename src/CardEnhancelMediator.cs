@@ -48,7 +48,7 @@ public class CardEnhancelMediator : ModuleMediator
 		SendNotification("fte_command_msg", "fte_command_merge");
 
 		// check if stage one completed
-		if(!FTEMediator.bIsInFTEScreen && FTEProxy.IsStageComplete(0))
+		if(!FTEMediator.bIsInFTEScreen && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 		{
 	    	// The currency enhance tutorial starts only once stage 0 is done and no tutorial
 	    	// screen is open.

@@ -101,7 +101,7 @@ public class DailyQuestMediator : GameModuleMediator
                 dailyQuestVO = notification.Body as DailyQuestVO;
                 // The screen is shown only with a successful reply that has at least one mission,
                 // outside the tutorial stage, and once tutorial stage 0 is complete.
-                if (canShow && FTEProxy.IsStageComplete(0) && !FTEProxy.IsInFTEStage() && dailyQuestVO != null && dailyQuestVO.success && dailyQuestVO.m_mission != null && dailyQuestVO.m_mission.Length >= 1)
+                if (canShow && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage) && !FTEProxy.IsInFTEStage() && dailyQuestVO != null && dailyQuestVO.success && dailyQuestVO.m_mission != null && dailyQuestVO.m_mission.Length >= 1)
                 {
                     dailyQuestView.SetContent(dailyQuestVO);
                     Push(true, true);
@@ -198,14 +198,14 @@ public class DailyQuestMediator : GameModuleMediator
                     {
                         confirmation = new ConfirmationVO(DataStr.getString("dailyQuest.refresh.confirm"),
                             string.Empty,
-                            3,
+                            ConfirmationVO.BUTTON_OK_CANCEL,
                             RefreshConfirmCallback,
                             true);
                     } else
                     {
                         confirmation = new ConfirmationVO(DataStr.getString("dailyQuest.refresh.runout"),
                             string.Empty,
-                            3,
+                            ConfirmationVO.BUTTON_OK_CANCEL,
                             RefreshRunOutConfirmCallback,
                             true);
 
@@ -218,7 +218,7 @@ public class DailyQuestMediator : GameModuleMediator
                 {
                     ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("dailyQuest.main.refreshError"),
                             string.Empty,
-                            1,
+                            ConfirmationVO.BUTTON_OK,
                             null,
                             true);
                     SendNotification("showConfirmation", confirmation);

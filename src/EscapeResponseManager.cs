@@ -134,7 +134,7 @@ public class EscapeResponseManager : MonoBehaviour
                 {
                     string confirmText = DataStr.getString("common.restartGame");
 					ConfirmationVO confirmVO = new ConfirmationVO(confirmText, "Tip",
-						3, delegate (bool yes) {
+						ConfirmationVO.BUTTON_OK_CANCEL, delegate (bool yes) {
 							if (yes)
 							{
 								Application.Quit ();
