@@ -234,7 +234,7 @@ public class GachaItemView : MonoBehaviour
 		// total shown, and slot [1] holds the shortfall against the player's stock.
 		for(int i = 0; i < keepTimes; i++)
 		{
-			bool bInsufficientCost = false;
+			bool passAffordable = false;
 
 			for(int j = 0; j < data.cost.Length; j++)
 			{
@@ -250,10 +250,9 @@ public class GachaItemView : MonoBehaviour
 
 				int costWithHistory = costs[gachaCost.costType][0] + costCount;
 
-				// Despite its name, bInsufficientCost is true when this pass was affordable.
 				if(costWithHistory <= resourceCount)
 				{
-					bInsufficientCost = true;
+					passAffordable = true;
 					costs[gachaCost.costType][0] += costCount;
 					costSum += 1;
 					break;
@@ -285,7 +284,7 @@ public class GachaItemView : MonoBehaviour
 			}
 
 			// With auto-keep, the first pass that cannot be paid ends the pricing.
-			if(!bInsufficientCost && autoKeep)
+			if(!passAffordable && autoKeep)
 			{
 				break;
 			}

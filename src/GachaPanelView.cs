@@ -147,22 +147,22 @@ public class GachaPanelView : MonoBehaviour
 		int totalGachaItem = 0;
 		totalGachaItem =  vo.gacha != null ? vo.gacha.Length : 0;
 
-		int i0 = 0;
+		int index = 0;
 		
 		// Offer views are pooled and never destroyed. Existing ones are reused in order, and new
 		// ones are created only when the list grows.
-		for(i0 = 0; i0 < totalGachaItem; i0++)
+		for(index = 0; index < totalGachaItem; index++)
 		{
 			GachaItemView gachaItem = null;
-			if(i0 < gachaItemList.Count){
-				gachaItem = gachaItemList[i0];
+			if(index < gachaItemList.Count){
+				gachaItem = gachaItemList[index];
 			}else{
 				gachaItem = Instantiate(gachaItemPrefab) as GachaItemView;
 				gachaItemList.Add(gachaItem);
 				gachaItem.transform.parent = itemTable.gameObject.transform;
 				// The "D4" padding keeps name order matching list order up to index 9994; for
 				// example index 7 gives "0012".
-				gachaItem.gameObject.name = (i0+5).ToString("D4");
+				gachaItem.gameObject.name = (index+5).ToString("D4");
 				gachaItem.transform.localPosition = new Vector3(0f, 0f, 0f);
 				gachaItem.transform.localScale = new Vector3(1f, 1f, 1f);
 
@@ -173,16 +173,16 @@ public class GachaPanelView : MonoBehaviour
 			}
 
 
-			GachaItemVO gvo = vo.gacha[i0];
+			GachaItemVO gvo = vo.gacha[index];
 			gachaItem.gameObject.SetActive(true);
 			gachaItem.SetContent(gvo);
 		}
 		
 		// Pooled views beyond the current offer count are hidden rather than destroyed, so they
 		// can be reused later.
-		while(i0 < gachaItemList.Count)
+		while(index < gachaItemList.Count)
 		{
-			gachaItemList[i0++].gameObject.SetActive(false);
+			gachaItemList[index++].gameObject.SetActive(false);
 		}
 
 		fpCount.text = vo.playerInfo.friendPoint.ToString();

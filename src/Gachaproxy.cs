@@ -92,10 +92,10 @@ public class GachaProxy : Proxy
 		SendNotification("doGachaOk", vo);
 	}
 
-	GachaItemVO gacha1;
+	GachaItemVO targetGacha;
 	public void GetTargetGacha(GachaItemVO gacha)
 	{
-		gacha1 = gacha;
+		targetGacha = gacha;
 		Dictionary<string,string> dict = new Dictionary<string, string>();
 		dict.Add("action", "GachaService.getTargetGacha");
 		dict.Add("gachaId", gacha.gachaId);
@@ -105,7 +105,7 @@ public class GachaProxy : Proxy
 
 	private void GetTargetGachaComplteHandler(TargetGachaVO vo)
 	{
-		vo.fixData(gacha1.gachaId, gacha1.addRate, gacha1.targetCardVO == null ? String.Empty : gacha1.targetCardVO.id.ToString(), gacha1.stars);
+		vo.fixData(targetGacha.gachaId, targetGacha.addRate, targetGacha.targetCardVO == null ? String.Empty : targetGacha.targetCardVO.id.ToString(), targetGacha.stars);
 		SendNotification("moudle_target_gacha_ret", vo);
 	}
 }

@@ -188,8 +188,8 @@ public class GuildBossMediator : GameModuleMediator {
 			this.Pop(true);
 			break;
 		case "LevelUpProcess":
-			PlayerInfoProxy playerInfoProxy01 = ApplicationFacade.Instance.RetrieveProxy( "PlayerInfoProxy" ) as PlayerInfoProxy;
-			playerInfoProxy01.LevelUpEventProcess();
+			PlayerInfoProxy playerInfoProxy = ApplicationFacade.Instance.RetrieveProxy( "PlayerInfoProxy" ) as PlayerInfoProxy;
+			playerInfoProxy.LevelUpEventProcess();
 			break;
 		case "ViewStatus":
 			GuildBossProxy proxy = Facade.RetrieveProxy( "GuildBossProxy" ) as GuildBossProxy;

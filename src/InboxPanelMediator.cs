@@ -76,22 +76,22 @@ public class InboxPanelMediator : GameModuleMediator
                 if(selectedIndex == 5)
                 {
                     innerProxy.Init();
-                    AttachmentsVO data6 = notification.Body as AttachmentsVO;
-                    MainContainer._instance.StartCoroutine(innerView.UpdateAttachment(data6));
+                    AttachmentsVO attachments = notification.Body as AttachmentsVO;
+                    MainContainer._instance.StartCoroutine(innerView.UpdateAttachment(attachments));
 
                     innerView.unreadAttachment = innerProxy.unreadAttachment;
                     innerView.UpdateUnreadAttachment();
-                    int msgNum5 = data6.NewMsgNum;
-                    innerView.unreadMessage = msgNum5;
+                    int msgNum = attachments.NewMsgNum;
+                    innerView.unreadMessage = msgNum;
                     innerView.UpdateUnreadMessage();
-                    int notifNum5 = data6.NewNotifNum;
-                    innerView.unreadNotices = notifNum5;
+                    int notifNum = attachments.NewNotifNum;
+                    innerView.unreadNotices = notifNum;
                     innerView.UpdateUnreadNotices();
 
                     // The badge total sums messages, notices and attachments; each tab's reply
                     // must refresh all three or the total goes stale.
-                    int unread5 = msgNum5+notifNum5+innerView.unreadAttachment;
-                    SendNotification("command_update_inbox_unread", unread5);
+                    int unread = msgNum+notifNum+innerView.unreadAttachment;
+                    SendNotification("command_update_inbox_unread", unread);
                     
                     doAttachmentFte();
                 }
@@ -101,14 +101,14 @@ public class InboxPanelMediator : GameModuleMediator
                 if(selectedIndex == 4)
                 {
                     innerProxy.Init();
-                    GetNotificatonVO data4 = notification.Body as GetNotificatonVO;
-                    MainContainer._instance.StartCoroutine(innerView.UpdateNotification(data4));
+                    GetNotificatonVO notices = notification.Body as GetNotificatonVO;
+                    MainContainer._instance.StartCoroutine(innerView.UpdateNotification(notices));
                     innerView.unreadNotices = innerProxy.unreadNotices;
                     innerView.UpdateUnreadNotices();
                     // Only the notice count changes here; message and attachment counts are kept
                     // from earlier replies.
-                    int unread4 = innerView.unreadMessage+innerView.unreadNotices+innerView.unreadAttachment;
-                    SendNotification("command_update_inbox_unread", unread4);
+                    int unread = innerView.unreadMessage+innerView.unreadNotices+innerView.unreadAttachment;
+                    SendNotification("command_update_inbox_unread", unread);
                   
                 }
             break;
@@ -226,17 +226,17 @@ public class InboxPanelMediator : GameModuleMediator
             
             case "ac_notification_read":
                 SendNotification("moduld_read_notification", data);
-                NotificationItemVO mailItem = data as NotificationItemVO;
+                NotificationItemVO notice = data as NotificationItemVO;
                 // Marks or fetches this notice by its nid; 0 is the value sent when opening the
                 // notice tab.
-                innerProxy.GetNotifications(mailItem.nid);
+                innerProxy.GetNotifications(notice.nid);
                 break;
             
                 
             case "ac_mail_read_attachment":
                 SendNotification("module_read_attachment", data);
-                MailItemVO data2 = data as MailItemVO;
-                innerProxy.GetAttach(data2.mailId,data2.month);
+                MailItemVO mail = data as MailItemVO;
+                innerProxy.GetAttach(mail.mailId,mail.month);
             break;
                 
 // block/unblock
@@ -246,10 +246,10 @@ public class InboxPanelMediator : GameModuleMediator
                 break;
                 
             case "ac_mail_unblock_one":
-                BlackListItemVO data3 = data as BlackListItemVO;
+                BlackListItemVO blackListItem = data as BlackListItemVO;
                 // A single sender is wrapped in a list because UnBlock takes many ids.
                 var temList = new List<int>();
-                temList.Add(data3.uid);
+                temList.Add(blackListItem.uid);
                 innerProxy.UnBlock(temList);
                 break;
                 

@@ -200,12 +200,12 @@ public class InboxPanelView : MonoBehaviour {
 		yield return 5;
 		int i = 0;
 		if (vo != null && vo.mails != null) {
-			foreach (MailItemVO noti in vo.mails) {
+			foreach (MailItemVO mail in vo.mails) {
 				InboxMsgItem view = (InboxMsgItem)GameObject.Instantiate(msgItemPrefab);
 				view.transform.parent = mRoot.transform;
 				view.transform.localPosition = new Vector3(0, -80 * i, 0);
 				view.transform.localScale = Vector3.one;
-				view.SetAttachment(noti);
+				view.SetAttachment(mail);
 				i++;
 			}
 			if (i<=0) {

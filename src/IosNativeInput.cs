@@ -228,7 +228,7 @@ public class IosNativeInput: MonoBehaviour {
 	{
 		UIWidget[] widgets = child.GetComponentsInChildren<UIWidget>();
 		Bounds b = new Bounds(Vector3.zero,Vector3.zero);
-		bool matrix = true;
+		bool isFirst = true;
 		for (int i = 0, c = widgets.Length; i < c; ++i)
 		{
 			UIWidget w = widgets[i];
@@ -246,9 +246,9 @@ public class IosNativeInput: MonoBehaviour {
 			v.y = Screen.height - v.y;
 			
 			// The first corner seeds the bounds, so the origin is not wrongly included.
-			if (matrix)
+			if (isFirst)
 			{
-				matrix = false;
+				isFirst = false;
 				b = new Bounds(v, Vector3.zero);
 			}
 			else b.Encapsulate(v);

@@ -343,14 +343,14 @@ public class LoadingScene : MonoBehaviour
                 dic.TryGetValue("tip", out obj);
                 if (obj != null)
                 {
-                    Dictionary<string, object> dic1 = (Dictionary<string, object>)obj;
-                    int length = dic1.Count;
+                    Dictionary<string, object> tips = (Dictionary<string, object>)obj;
+                    int length = tips.Count;
                     // Random.Range with int arguments excludes the maximum, so the index is in
                     // 0..Count-1. The tip keys are looked up as the decimal strings "0", "1" and
                     // so on.
                     int index = UnityEngine.Random.Range(0, length);
                     object tipStr;
-                    dic1.TryGetValue(index.ToString(), out tipStr);
+                    tips.TryGetValue(index.ToString(), out tipStr);
                     // If the chosen key is missing, tipStr is null and this throws. The catch
                     // below then deletes the cached file, so any read or parse failure removes the
                     // tip file and the tip stays empty.
@@ -373,7 +373,7 @@ public class LoadingScene : MonoBehaviour
     private void onClear()
     {
         HDebug.Log("Do clear playerprefs\n");
-        string langi = PlayerPrefs.GetString("app_language", string.Empty);
+        string language = PlayerPrefs.GetString("app_language", string.Empty);
         string serverSelected = PlayerPrefs.GetString("serverSelected", "Dev");
 		
         // These OL keys are backed up, all PlayerPrefs are wiped, and then the keys are restored
@@ -382,7 +382,7 @@ public class LoadingScene : MonoBehaviour
         PlayerPrefs.DeleteAll();
         KKPlayerPrefs.reStore();
         PlayerPrefs.SetString("serverSelected", serverSelected);
-        PlayerPrefs.SetString("app_language", langi);
+        PlayerPrefs.SetString("app_language", language);
     }
     
     private void OnBattleSimulatorActive(bool on)
