@@ -380,14 +380,14 @@ public class GDSProxy : Proxy
 	
 	public float GetIncreasementBPByVIP(int VIPLV){
 		if(VIPLV >= 0 && gdsVO.VIPBPIncreasement != null && VIPLV < gdsVO.VIPBPIncreasement.Length){
-			return (float)gdsVO.VIPBPIncreasement[VIPLV] / 10000;
+			return gdsVO.VIPBPIncreasement[VIPLV] / 10000;
 		}
 		return 0f;
 	}
 	
 	public float GetIncreasementAPByVIP(int VIPLV){
 		if(VIPLV >= 0 && gdsVO.VIPAPIncreasement != null && VIPLV < gdsVO.VIPAPIncreasement.Length){
-			return (float)gdsVO.VIPAPIncreasement[VIPLV] / 10000;
+			return gdsVO.VIPAPIncreasement[VIPLV] / 10000;
 		}
 		return 0f;
 	}

@@ -145,8 +145,7 @@ public class GachaPanelMediator : ModuleMediator
         {
             case "getGachaOk":
 
-                GachaListVO temp = notification.Body as GachaListVO;
-                data = temp;
+                data = notification.Body as GachaListVO;
                 // Server rates come scaled by 10000; dividing here means each received list is
                 // converted exactly once, e.g. 15000 becomes 1.5.
                 foreach(GachaItemVO vo in data.gacha)
@@ -251,8 +250,7 @@ public class GachaPanelMediator : ModuleMediator
             case "getCachaEvent":
                 if(gachaPanelView.gachaRecentView != null)
                 {
-                    GachaEventsVO temp2 = notification.Body as GachaEventsVO;
-                    eventData = temp2;
+                    eventData = notification.Body as GachaEventsVO;
                     gachaPanelView.gachaRecentView.gameObject.SetActive(true);
                     gachaPanelView.gachaRecentView.SetContent(eventData);
                 }

@@ -187,7 +187,7 @@ public class GachaPanelView : MonoBehaviour
 
 		fpCount.text = vo.playerInfo.friendPoint.ToString();
 		
-		ItemProxy ip = ((ApplicationFacade)ApplicationFacade.Instance).RetrieveProxy("ItemProxy") as ItemProxy;
+		ItemProxy ip = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
 		
 		// Item id 4 is the ticket item; if the player has none, the label shows "0".
 		ItemVO tickets = ip.FindItem(4);
@@ -241,7 +241,7 @@ public class GachaPanelView : MonoBehaviour
 	
 	public void OnHomeClick()
 	{
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("menu_option_go_home");
+		ApplicationFacade.Instance.SendNotification("menu_option_go_home");
 	}
 
 	public GameObject clicked1;

@@ -35,14 +35,14 @@ public class GachaSummary : MonoBehaviour
 	
 	private void vipRetry(GameObject g)
 	{
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("gachaVipRetry",focusData);
+		ApplicationFacade.Instance.SendNotification("gachaVipRetry",focusData);
 	}
 	
 	public void OnHomeClick()
 	{
-		GachaProxy gp = ((ApplicationFacade)ApplicationFacade.Instance).RetrieveProxy("GachaProxy") as GachaProxy;
+		GachaProxy gp = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
 		gp.isMultiSummary = false;
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("menu_option_go_home");
+		ApplicationFacade.Instance.SendNotification("menu_option_go_home");
 	}
 
 	/// <summary>
@@ -123,7 +123,7 @@ public class GachaSummary : MonoBehaviour
 	
 	private void UpdateRetryStat()
 	{
-		GachaProxy gp = ((ApplicationFacade)ApplicationFacade.Instance).RetrieveProxy("GachaProxy") as GachaProxy;
+		GachaProxy gp = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
 
 		// The retry panel appears only for a multi-draw summary that allows retry, once FTE stage
 		// 0 is complete. The button is enabled only while VIP time remains.
@@ -147,12 +147,12 @@ public class GachaSummary : MonoBehaviour
 
 	private void ShowCardDetail(GameObject obj)
 	{
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("showCardBrowser", focusData);
+		ApplicationFacade.Instance.SendNotification("showCardBrowser", focusData);
 	}
 	
 	private void OnDoubleClickCard(GameObject obj)
 	{
 		DeckItemVO cardVO = UIEventListener.Get(obj).parameter as DeckItemVO;
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("showCardBrowser", cardVO);
+		ApplicationFacade.Instance.SendNotification("showCardBrowser", cardVO);
 	}
 }

@@ -50,7 +50,7 @@ public class GachaSummaryMediator : ModuleMediator
 		{
 		case "module_gacha_summary":
 			GachaResultVO vo = notification.Body as GachaResultVO;
-			ModuleStackProxy stackProxy = ((ApplicationFacade)ApplicationFacade.Instance).RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
+			ModuleStackProxy stackProxy = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
 			// When a summary is already on top it is popped first, so consecutive draws replace it
 			// instead of stacking summaries.
 			string topName = stackProxy.PeekModule();
@@ -65,7 +65,7 @@ public class GachaSummaryMediator : ModuleMediator
 				SendNotification("module_get_new_card",vo.drop.cardList);
 			break;
 		case "module_pop_stack_multi_gacha":
-			GachaProxy gp = ((ApplicationFacade)ApplicationFacade.Instance).RetrieveProxy("GachaProxy") as GachaProxy;
+			GachaProxy gp = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
 			// The multi-summary flag is cleared before the stack is popped, which keeps the retry
 			// panel hidden on a later single-draw summary.
 			gp.isMultiSummary = false;

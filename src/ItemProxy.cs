@@ -467,13 +467,12 @@ public class ItemProxy : Proxy
 			{
 				if ((value.userItems != null))
 				{
-					List<UserItem> temp = value.userItems;
-					for (int i = 0; i < temp.Count; i++)
+					for (int i = 0; i < value.userItems.Count; i++)
 					{
-						ItemVO finder = FindItem(temp[i].itemId);
+						ItemVO finder = FindItem(value.userItems[i].itemId);
 						if (finder != null)
 						{
-							finder.itemCount = temp[i].itemCount;
+							finder.itemCount = value.userItems[i].itemCount;
 						}
 					}
 				}
