@@ -118,7 +118,7 @@ public class GDSProxy : Proxy
 		int max_level 		  = gds_GetCard(rslt.id.ToString()).MaxLevel;
 		float vipEXPRatio 	  = 0f;
 		
-		if(VIPLV > 0 && ApplicationVO.IsFeatureOn(105)){
+		if(VIPLV > 0 && ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP)){
 			GDSProxy gdsProxy = ApplicationFacade.Instance.RetrieveProxy(GDSProxy.NAME) as GDSProxy;
 			//cfg is zero based, VIPLV is non-zero based
 			vipEXPRatio = gdsProxy.GetAdditionalEnhanceEXPByVIP(VIPLV-1);

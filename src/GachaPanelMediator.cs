@@ -283,7 +283,7 @@ public class GachaPanelMediator : ModuleMediator
                     string dropName = DataStr.getString("card.name." + drop.id);
                     string text = string.Format(DataStr.getString("vip.gacha.text.popUpText"), dropName);
                     string tips = string.Format(DataStr.getString("vip.gacha.btn.popUpTips"), gachaResult.gachaRetryCount, gachaResult.gachaRetryMaxCount);
-                    ConfirmationVO vo = new ConfirmationVO(text, null, tips, 3, (ok) => {
+                    ConfirmationVO vo = new ConfirmationVO(text, null, tips, ConfirmationVO.BUTTON_OK_CANCEL, (ok) => {
                         if (ok)
                         {
                             gp.DoGachaVipRetry(drop, targetid);

@@ -190,7 +190,7 @@ public class GachaPanelView : MonoBehaviour
 		ItemProxy ip = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
 		
 		// Item id 4 is the ticket item; if the player has none, the label shows "0".
-		ItemVO tickets = ip.FindItem(4);
+		ItemVO tickets = ip.FindItem((int)ItemID.SUMMON_GEM);
 		
 		string ticketCountStr = (tickets == null) ? "0" : tickets.itemCount.ToString();
 		ticketsCount.text = ticketCountStr;
@@ -251,13 +251,13 @@ public class GachaPanelView : MonoBehaviour
 	public void OnClick1(GameObject obj)
 	{
 		ConfirmationVO vo = new ConfirmationVO(DataStr.getString("chrome.charm.confirmation"),string.Empty,
-		                                       1);
+		                                       ConfirmationVO.BUTTON_OK);
 		ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
 	}
 	public void OnClick2(GameObject obj)
 	{
 		ConfirmationVO vo = new ConfirmationVO(DataStr.getString("chrome.rune.confirmation"),string.Empty,
-		                                       1);
+		                                       ConfirmationVO.BUTTON_OK);
 		ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
 	}
 	public void OnClick3(GameObject obj)
@@ -265,8 +265,8 @@ public class GachaPanelView : MonoBehaviour
 		StringBuilder msg = new StringBuilder();
 		msg.Append(DataStr.getString("chrome.card.confirmation"));
 
-		// The VIP deck-size line is appended only while feature 105 is on and both proxies exist.
-		if(ApplicationVO.IsFeatureOn(105))
+		// The VIP deck-size line is appended only while the VIP feature is on and both proxies exist.
+		if(ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP))
 		{
 			//Add the description of vip more deck count here.
 			if(	PlayerInfoProxy.Instance() != null
@@ -277,7 +277,7 @@ public class GachaPanelView : MonoBehaviour
 			}
 		}
 		ConfirmationVO vo = new ConfirmationVO(msg.ToString(), string.Empty, string.Empty,
-		                                       1);
+		                                       ConfirmationVO.BUTTON_OK);
 
 		ApplicationFacade.Instance.SendNotification("showConfirmation", vo);
 	}

@@ -125,9 +125,9 @@ public class GachaSummary : MonoBehaviour
 	{
 		GachaProxy gp = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
 
-		// The retry panel appears only for a multi-draw summary that allows retry, once FTE stage
-		// 0 is complete. The button is enabled only while VIP time remains.
-		if(gp.gachaCanRetry && gp.isMultiSummary && FTEProxy.IsStageComplete(0))
+		// The retry panel appears only for a multi-draw summary that allows retry, once the FTE
+		// story stage is complete. The button is enabled only while VIP time remains.
+		if(gp.gachaCanRetry && gp.isMultiSummary && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 		{
 			vipRetryPanel.SetActive(true);
 			vipRetryCount.text = string.Format(DataStr.getString("vip.gacha.text.times"), gp.gachaRetryCount);

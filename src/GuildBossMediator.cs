@@ -148,7 +148,7 @@ public class GuildBossMediator : GameModuleMediator {
 				// only a tip is shown.
 				if ( PlayerInfoProxy.GetPlayerInfo().maxBP < PlayerInfoProxy.GetPlayerInfo().totalCost ){
 					string text = DataStr.getString("deck.saveTip.exceed") ;
-					ConfirmationVO confirm = new ConfirmationVO(text, "Tip", 1, delegate(bool yes) {
+					ConfirmationVO confirm = new ConfirmationVO(text, "Tip", ConfirmationVO.BUTTON_OK, delegate(bool yes) {
 					}, false);
 					SendNotification("showConfirmation", confirm);
 				} else {

@@ -59,7 +59,7 @@ public class InboxPanelMediator : GameModuleMediator
     
     void doAttachmentFte()
     {
-        bool bfte = FTEProxy.IsStageComplete(0);
+        bool bfte = FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage);
         if(bfte == true)
             SendNotification("fte_command_msg", "fte_command_frist_attachment");      
     }
