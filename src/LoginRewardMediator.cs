@@ -52,10 +52,10 @@ public class LoginRewardMediator : GameModuleMediator
 
 		case "manul_show_login_reward":
 			// Manual display skips the todayGot check and assumes the body is a NewLoginRewardVO.
-			NewLoginRewardVO adBars = notification.Body as NewLoginRewardVO;
+			NewLoginRewardVO reply = notification.Body as NewLoginRewardVO;
 
 			Push(false, true);
-			loginRewardView.SetContent(adBars.newLoginReward);
+			loginRewardView.SetContent(reply.newLoginReward);
 
 			break;
 

@@ -1555,11 +1555,11 @@ public class MainContainer : MonoBehaviour, IActionHandler
     public void ShowGoogleQuestToast(string msg)
     {
         // Each call makes a new toast under RootPanel. This class keeps no reference to it.
-        GoogleQuestToast prefab = Instantiate(toastPrefab) as GoogleQuestToast;
-        prefab.transform.parent = RootPanel.transform;
-        prefab.transform.localPosition = Vector3.zero;
-        prefab.transform.localScale = Vector3.one;
-        prefab.SetContent(msg);
+        GoogleQuestToast toast = Instantiate(toastPrefab) as GoogleQuestToast;
+        toast.transform.parent = RootPanel.transform;
+        toast.transform.localPosition = Vector3.zero;
+        toast.transform.localScale = Vector3.one;
+        toast.SetContent(msg);
         HDebug.Log("ShowGoogleQuestToast");
     }
 #endregion

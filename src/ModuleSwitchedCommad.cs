@@ -91,33 +91,33 @@ public class ModuleSwitchedCommad : SimpleCommand
 	/// </summary>
 	public override void Execute(INotification notification)
 	{
-		string str = notification.Body as string;
-		string empty = string.Empty;
+		string moduleName = notification.Body as string;
+		string menuName = string.Empty;
 		// ContainsKey throws on a null key, so the body must be a non-null string.
-		if (ModuleSwitchedCommad.menuMap.ContainsKey(str))
+		if (ModuleSwitchedCommad.menuMap.ContainsKey(moduleName))
 		{
-			empty = ModuleSwitchedCommad.menuMap[str];
+			menuName = ModuleSwitchedCommad.menuMap[moduleName];
 		}
-		if (!ModuleSwitchedCommad.abpMap.ContainsKey(str))
+		if (!ModuleSwitchedCommad.abpMap.ContainsKey(moduleName))
 		{
 			MainContainer.ActiveApBp(false);
 		}
-		else if (ModuleSwitchedCommad.abpMap[str] == 1)
+		else if (ModuleSwitchedCommad.abpMap[moduleName] == 1)
 		{
 			MainContainer.ActiveApBp(true);
 		}
-		else if (ModuleSwitchedCommad.abpMap[str] == 0)
+		else if (ModuleSwitchedCommad.abpMap[moduleName] == 0)
 		{
 			MainContainer.ActiveApBp(false);
 		}
-		HDebug.Log(string.Concat(new string[] { "moduleName = ", str, " and menuName =", empty, "\n" }), new object[0]);
-		if (!string.IsNullOrEmpty(empty))
+		HDebug.Log(string.Concat(new string[] { "moduleName = ", moduleName, " and menuName =", menuName, "\n" }), new object[0]);
+		if (!string.IsNullOrEmpty(menuName))
 		{
-			base.SendNotification("showSideToolBar", empty);
+			base.SendNotification("showSideToolBar", menuName);
 		}
 		// Confirm dialogs and item prompts send nothing, so the chat state of the screen
 		// underneath carries over.
-		switch (str)
+		switch (moduleName)
 		{
 			case "module_confirm_dialog":
 			case "module_use_item_prompt":
@@ -131,7 +131,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 				base.SendNotification("show_chat", false);
 				break;
 		}
-		switch (str)
+		switch (moduleName)
 		{
 			case "module_home":
 			case "module_offertool":
@@ -141,7 +141,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 				base.SendNotification("notification_apply_offertool", false);
 				break;
 		}
-		switch (str)
+		switch (moduleName)
 		{
 			case "module_begginer_offer":
 			case "module_offertool":
@@ -153,7 +153,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 				base.SendNotification("notification_get_interstitial_ads_stat", true);
 				break;
 		}
-		switch (str)
+		switch (moduleName)
 		{
 			case "module_home":
 				base.SendNotification("notification_daily_quest_show_stat", true);
@@ -162,7 +162,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 				base.SendNotification("notification_daily_quest_show_stat", false);
 				break;
 		}
-		switch (str)
+		switch (moduleName)
 		{
 			case "module_home":
 			case "module_vip":

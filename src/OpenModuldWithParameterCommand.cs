@@ -35,12 +35,12 @@ public class OpenModuldWithParameterCommand : SimpleCommand
 				break;
 			case "open_minigame":
 				MiniGameProxy miniGameProxy = ApplicationFacade.Instance.RetrieveProxy("MiniGameProxy") as MiniGameProxy;
-				string text = openModuleWithParameterVO.parameter;
+				string miniGameParameter = openModuleWithParameterVO.parameter;
 				string search = "MiniGame_";
 				// The parameter must read "MiniGame_<int>". int.Parse throws if anything
 				// non-numeric remains after the prefix is stripped.
-				string replace = text.Replace(search, string.Empty);
-				MiniGameProxy.miniGameID = int.Parse(replace);
+				string miniGameIdText = miniGameParameter.Replace(search, string.Empty);
+				MiniGameProxy.miniGameID = int.Parse(miniGameIdText);
 				miniGameProxy.GetMiniGame();
 				break;
 			case "module_pvp":
@@ -48,10 +48,10 @@ public class OpenModuldWithParameterCommand : SimpleCommand
 				// way, and the side bar command then shows the lock tip.
 				if (!PlayerInfoProxy.Instance().data.arenaLocked)
 				{
-					string text2 = openModuleWithParameterVO.parameter;
+					string arenaParameter = openModuleWithParameterVO.parameter;
 					string search2 = "Arena_";
-					string replace2 = text2.Replace(search2, string.Empty);
-					PVPProxy.eventBigArenaId = int.Parse(replace2);
+					string arenaIdText = arenaParameter.Replace(search2, string.Empty);
+					PVPProxy.eventBigArenaId = int.Parse(arenaIdText);
 				}
 				ApplicationFacade.Instance.SendNotification("sideBarClick", openModuleWithParameterVO.moduleKey);
 				break;

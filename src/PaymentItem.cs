@@ -58,14 +58,14 @@ public class PaymentItem : MonoBehaviour
 		Utils.SetLabel(this.cost, string.Empty);
 		// The icon name is the last dot-separated segment of the product id, so "a.b.gems100"
 		// loads "Payment/gems100"; an id with no dot keeps the previous icon.
-		string[] array = payout.itunes_productid.Split(new char[]
+		string[] idParts = payout.itunes_productid.Split(new char[]
 		{
 			'.'
 		});
-		if (array.Length > 1)
+		if (idParts.Length > 1)
 		{
-			string text2 = array[array.Length - 1];
-			Utils.SetTexture(this.gemsIcon, "Payment/" + text2, false, false);
+			string iconName = idParts[idParts.Length - 1];
+			Utils.SetTexture(this.gemsIcon, "Payment/" + iconName, false, false);
 		}
 		// The special badge is only ever switched on here, so a reused row keeps it from an
 		// earlier payout.

@@ -257,12 +257,12 @@ public class PaymentPanelView : MonoBehaviour
     public void UpdateRightPanel(PaymentItem item)
     {
         PayoutVO.Payout payoutData = item.payoutData;
-        string[] array = payoutData.itunes_productid.Split(new char[]
+        string[] idParts = payoutData.itunes_productid.Split(new char[]
 		{
 			'.'
 		});
         // Split always returns at least one element, so this never returns.
-        if (array.Length < 1)
+        if (idParts.Length < 1)
         {
             return;
         }
@@ -341,25 +341,25 @@ public class PaymentPanelView : MonoBehaviour
         ClearRewards();
         if (payoutData.items != null && payoutData.items.Length > 0)
         {
-            foreach (RewardBaseVO item2 in payoutData.items)
+            foreach (RewardBaseVO reward in payoutData.items)
             {
-                if (item2 != null)
+                if (reward != null)
                 {
                     ItemObj itemObj = UnityEngine.Object.Instantiate(this.itemObjPrefab) as ItemObj;
                     itemObj.gameObject.transform.parent = this.grid.gameObject.transform;
                     itemObj.gameObject.transform.localPosition = new UnityEngine.Vector3(0f, 0f, 0f);
                     itemObj.gameObject.transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
-                    item2.fixData();
-                    itemObj.SetContent(item2);
+                    reward.fixData();
+                    itemObj.SetContent(reward);
                     this.itemObjList.Add(itemObj);
                 }
             }
-            int num = payoutData.items.Length;
+            int itemCount = payoutData.items.Length;
             // Counts of one to four pick a centred offset; other counts fall back to the first
             // entry.
-            if (num > 0 && num <= 4)
+            if (itemCount > 0 && itemCount <= 4)
             {
-                grid.gameObject.transform.localPosition = new UnityEngine.Vector3(rewardCenter[num], grid.gameObject.transform.localPosition.y, grid.gameObject.transform.localPosition.z);
+                grid.gameObject.transform.localPosition = new UnityEngine.Vector3(rewardCenter[itemCount], grid.gameObject.transform.localPosition.y, grid.gameObject.transform.localPosition.z);
             }
             else
             {

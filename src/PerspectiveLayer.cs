@@ -26,20 +26,20 @@ public class PerspectiveLayer : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		int num = gameObject.transform.GetChildCount();
-		if ( num > 0)
+		int childCount = gameObject.transform.GetChildCount();
+		if ( childCount > 0)
 		{
-			layers = new LayerData[num];
+			layers = new LayerData[childCount];
 		}
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < childCount; i++)
 		{
 			GameObject child = gameObject.transform.GetChild(i).gameObject;
-			int n = num;
-			// Only children named "0" to "num-1" become layers; any other child leaves a null slot
+			int n = childCount;
+			// Only children named "0" to "childCount-1" become layers; any other child leaves a null slot
 			// that UpdateLayers skips.
 			if (Int32.TryParse(child.name, out n))
 			{
-				if (n < num)
+				if (n < childCount)
 				{
 					layers[n] = new LayerData();
 					layers[n].obj = child;

@@ -13,18 +13,18 @@ public class PushModuleStackCommand : SimpleCommand
 		// then the flag passed to PushModuleWithBottom. bool.Parse accepts only "True" or "False",
 		// in any case.
 		string[] body = notification.Body as string[];
-		string text = body[0];
-		bool flag = bool.Parse(body[1]);
-		bool flag1 = bool.Parse(body[2]);
-		HDebug.Log("bbbbbbbbbbbbbbbbb module name:" + text, new object[0]);
+		string moduleName = body[0];
+		bool useBottom = bool.Parse(body[1]);
+		bool needBottom = bool.Parse(body[2]);
+		HDebug.Log("bbbbbbbbbbbbbbbbb module name:" + moduleName, new object[0]);
 		ModuleStackProxy moduleStackProxy = Facade.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
-		if (!flag)
+		if (!useBottom)
 		{
-			moduleStackProxy.PushModule(text);
+			moduleStackProxy.PushModule(moduleName);
 		}
 		else
 		{
-			moduleStackProxy.PushModuleWithBottom(text, flag1);
+			moduleStackProxy.PushModuleWithBottom(moduleName, needBottom);
 		}
 	}
 }

@@ -94,9 +94,9 @@ public class ReadAttachMent : MonoBehaviour {
 		
 		grid.Reposition();
 		
-		foreach (EventRewardItem gobj in eventRewardItemList){
-			if (gobj!=null && gobj.gameObject != null)
-				DestroyImmediate(gobj.gameObject);
+		foreach (EventRewardItem rewardItem in eventRewardItemList){
+			if (rewardItem!=null && rewardItem.gameObject != null)
+				DestroyImmediate(rewardItem.gameObject);
 		}
 		
 		eventRewardItemList.Clear();

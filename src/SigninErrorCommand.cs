@@ -26,10 +26,10 @@ public class SigninErrorCommand : SimpleCommand
 		}
 		else
 		{
-			int num = body.code;
+			int code = body.code;
 			// These four codes get a generic error result. Every other failure code sends the
 			// player to relogin.
-			if (num == 2001 || num == 2002 || num == 3001 || num == 3002)
+			if (code == 2001 || code == 2002 || code == 3001 || code == 3002)
 				SendNotification("result_error", body);
 			else
 				SendNotification("module_kabamid_relogin");
