@@ -149,7 +149,7 @@ public class MainMediator : GameModuleMediator, IActionHandler
 		case "server_time_loaded"://basic info from server : curStaus
 			// Only the first server time moves out of PRE_INIT, so later time loads do not sign in
 			// again.
-			if((int)curStaus == (int)PRE_STATUS.PRE_INIT)
+			if(curStaus == PRE_STATUS.PRE_INIT)
 			{
 				curStaus = PRE_STATUS.PRE_SIGN_OK;
 				

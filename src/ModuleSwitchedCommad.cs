@@ -110,7 +110,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 		{
 			MainContainer.ActiveApBp(false);
 		}
-		HDebug.Log(string.Concat(new string[] { "moduleName = ", moduleName, " and menuName =", menuName, "\n" }), new object[0]);
+		HDebug.Log(string.Concat(new string[] { "moduleName = ", moduleName, " and menuName =", menuName, "\n" }));
 		if (!string.IsNullOrEmpty(menuName))
 		{
 			base.SendNotification("showSideToolBar", menuName);

@@ -13,7 +13,7 @@ public class PopModuleIgnoreCommand : SimpleCommand
 
 	public override void Execute(INotification notification)
 	{
-		HDebug.Log("pop with ignore list", new object[0]);
+		HDebug.Log("pop with ignore list");
 		ModulePopVO body = notification.Body as ModulePopVO;
 		ModuleStackProxy moduleStackProxy = Facade.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
 		moduleStackProxy.PopModule(body.ignores, body.showNext);

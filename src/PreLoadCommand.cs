@@ -13,6 +13,6 @@ public class PreLoadCommand : SimpleCommand
 	public override void Execute(INotification notification)
 	{
 		base.Execute(notification);
-		HDebug.Log("PreLoadCommand be executing !!\n", new object[0]);
+		HDebug.Log("PreLoadCommand be executing !!\n");
 	}
 }

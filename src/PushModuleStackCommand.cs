@@ -16,7 +16,7 @@ public class PushModuleStackCommand : SimpleCommand
 		string moduleName = body[0];
 		bool useBottom = bool.Parse(body[1]);
 		bool needBottom = bool.Parse(body[2]);
-		HDebug.Log("bbbbbbbbbbbbbbbbb module name:" + moduleName, new object[0]);
+		HDebug.Log("bbbbbbbbbbbbbbbbb module name:" + moduleName);
 		ModuleStackProxy moduleStackProxy = Facade.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
 		if (!useBottom)
 		{

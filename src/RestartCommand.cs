@@ -32,6 +32,6 @@ public class RestartCommand : SimpleCommand
 		EventCenterProxy.showEventList = true;
 		DataStr.bUpdateKeyList = false;
 		base.SendNotification("clearModuleStack");
-		HDebug.Log("RestartCommand is executed\n", new object[0]);
+		HDebug.Log("RestartCommand is executed\n");
 	}
 }

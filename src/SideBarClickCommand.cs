@@ -148,7 +148,7 @@ public class SideBarClickCommand : SimpleCommand
 						SendNotification("module_vip");
 						break;
 					default:
-						HDebug.Log("send the moduleName " + moduleName + "\n", new object[0]);
+						HDebug.Log("send the moduleName " + moduleName + "\n");
 						SendNotification(moduleName);
 						break;
 				}

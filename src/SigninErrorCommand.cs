@@ -9,7 +9,7 @@ public class SigninErrorCommand : SimpleCommand
 
 	public override void Execute(INotification notification)
 	{
-		HDebug.Log("to deal with the signin failure response....\n", new object[0]);
+		HDebug.Log("to deal with the signin failure response....\n");
 		BaseVO body = notification.Body as BaseVO;
 		// A sign-in error that arrives with success set means the account needs setup. With no
 		// positive track upgrade it goes to pre-sign-up, otherwise to game tracking.

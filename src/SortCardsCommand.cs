@@ -11,9 +11,8 @@ public class SortCardsCommand : SimpleCommand
 	{
 		// Toggles every SortSelector under MainContainer, including inactive ones excluded by
 		// default.
-		SortSelector[] componentsInChildren = MainContainer._instance.GetComponentsInChildren<SortSelector>();
-		SortSelector[] sortSelectorArray = componentsInChildren;
-		for (int i = 0; i < (int)sortSelectorArray.Length; i++)
+		SortSelector[] sortSelectorArray = MainContainer._instance.GetComponentsInChildren<SortSelector>();
+		for (int i = 0; i < sortSelectorArray.Length; i++)
 		{
 			SortSelector sortSelector = sortSelectorArray[i];
 			sortSelector.Toggle();
