@@ -94,7 +94,7 @@ public class LoginRewardView : MonoBehaviour
 			// 9 seconds after that.
 			StartCoroutine(ShowDetailScreen());			
 
-			if (ApplicationVO.IsFeatureOn (105))
+			if (ApplicationVO.IsFeatureOn (ApplicationVO.FEATURE_VIP))
 			{
 				VIPLVIcon.gameObject.SetActive(true);
 				PlayerInfo pInfo = PlayerInfoProxy.GetPlayerInfo();
@@ -207,7 +207,7 @@ public class LoginRewardView : MonoBehaviour
 	//vip info
 	private void SetVIPCountdown(int leftTimesInSecs)
 	{
-		if(ApplicationVO.IsFeatureOn(105))
+		if(ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP))
 		{
 			if(leftTimesInSecs < 0)
 			{

@@ -252,7 +252,7 @@ public class MainMediator : GameModuleMediator, IActionHandler
 		
 		if(tip != null)
 		{
-			ConfirmationVO vo = new ConfirmationVO(tip, string.Empty, 1, 
+			ConfirmationVO vo = new ConfirmationVO(tip, string.Empty, ConfirmationVO.BUTTON_OK, 
 			                                       confirmRestartGame);
 			SendNotification("showConfirmation", vo);
 		}
@@ -348,7 +348,7 @@ public class MainMediator : GameModuleMediator, IActionHandler
 
 					ConfirmationVO vo = new ConfirmationVO(DataStr.getString("game.maintainance", 
 										Utils.ts2HMS(maintainanceRemain)), 
-					                       null, 0);
+					                       null, ConfirmationVO.BUTTON_NONE);
 					SendNotification("showConfirmation",vo);
 				}
 				break;

@@ -167,7 +167,7 @@ public class PaymentPanelView : MonoBehaviour
         }
         this.table.repositionNow = true;
         this.dragPanel.ResetPosition();
-        if (ApplicationVO.IsFeatureOn(105))
+        if (ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP))
         {
             VIPInfo.gameObject.SetActive(true);
             PlayerInfo playerInfo = PlayerInfoProxy.GetPlayerInfo();

@@ -16,7 +16,7 @@ public class PlayerInfoButtonResponsor : MonoBehaviour
 	
 	void OnPlayerInfoButtonClick()
 	{
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
 		// Throws NullReferenceException when no listener has subscribed to the static event.
 		PlayerInfoHandler(this, new System.EventArgs());
 	}

@@ -72,7 +72,7 @@ public class SideBarClickCommand : SimpleCommand
 				{
 					string str = DataStr.getString("pvp.locked.tip");
 					// The callback ignores the answer, so the dialog only informs the player.
-					ConfirmationVO confirmationVO = new ConfirmationVO(str, "Failed", 1, (bool ok) =>
+					ConfirmationVO confirmationVO = new ConfirmationVO(str, "Failed", ConfirmationVO.BUTTON_OK, (bool ok) =>
 					{
 						return;
 					}, false);

@@ -12,7 +12,7 @@ public static class SoundHelper
 	private static bool muted;
 	private static bool bgPaused;
 
-	public static void PlayBG(string name, bool loop = true, int category = 0)
+	public static void PlayBG(string name, bool loop = true, int category = SoundCategory.DEFAULT)
 	{
 		name = AudioEventTranslate.Translate(name);
 		if (name == lastBG && !bgPaused)
