@@ -170,7 +170,7 @@ public class ModuleStackProxy : Proxy
 	/// <summary>
 	/// Show or hide module.
 	/// </summary>
-	/// <param name='bShow'>
+	/// <param name='show'>
 	/// if set to <c>true</c> then show the module otherwise, hide the module.
 	/// </param>
 	/// <param name='indexFromTop'>

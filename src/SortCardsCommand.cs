@@ -9,7 +9,7 @@ public class SortCardsCommand : SimpleCommand
 
 	public override void Execute(INotification notification)
 	{
-		// Toggles every SortSelector under MainContainer, including inactive ones excluded by
+		// Toggles every active SortSelector under MainContainer; inactive ones are left out by
 		// default.
 		SortSelector[] sortSelectorArray = MainContainer._instance.GetComponentsInChildren<SortSelector>();
 		for (int i = 0; i < sortSelectorArray.Length; i++)
