@@ -84,10 +84,10 @@ public class TargetGachaMediator : GameModuleMediator
 		// A clear sends a null target but keeps the screen open. The view uses this when a stored
 		// target card is no longer in the deck.
 		case TargetGachaView.TG_CLEAR:
-			TargetGachaMarkedVO dataVO1 = new TargetGachaMarkedVO();
-			dataVO1.gachaId = tgvo.gachaID;
-			dataVO1.targetCardVO = null;
-			SendNotification( "notification_confirm_target_gacha_card",dataVO1);
+			TargetGachaMarkedVO clearVO = new TargetGachaMarkedVO();
+			clearVO.gachaId = tgvo.gachaID;
+			clearVO.targetCardVO = null;
+			SendNotification( "notification_confirm_target_gacha_card",clearVO);
 			break;
 		case TargetGachaView.TG_CLOSE:
 			ClearMarkedCard();

@@ -141,10 +141,10 @@ public class TargetGachaView : MonoBehaviour
 		}
 		// The absolute value sets how many stars are shown, and the sign picks which description
 		// appears. For example, -3 shows three stars with the second description.
-		int stars = System.Math.Abs(ret.stars);
+		int starCount = System.Math.Abs(ret.stars);
 		for(int i = 0 ; i < this.stars.Length ; i++)
 		{
-			this.stars[i].gameObject.SetActive(i < stars);
+			this.stars[i].gameObject.SetActive(i < starCount);
 		}
 		
 		if(ret.stars > 0)

@@ -37,16 +37,16 @@ public class TestDeckProxyCommand : SimpleCommand
 	private void DumpClientCombos(List<ComboItemVO> comboList)
 	{
 		HDebug.Log("================= client =====================\n", new object[0]);
-		foreach (ComboItemVO current in comboList)
+		foreach (ComboItemVO combo in comboList)
 		{
 			string str = "[";
-			foreach (int num in current.cards)
+			foreach (int cardId in combo.cards)
 			{
 				object obj = str;
-				str = string.Concat(obj, num.ToString(), ",");
+				str = string.Concat(obj, cardId.ToString(), ",");
 			}
 			str = string.Concat(str, "]");
-			HDebug.Log(string.Concat(new object[] { "client caculate:     skill id = ", current.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
+			HDebug.Log(string.Concat(new object[] { "client caculate:     skill id = ", combo.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
 		}
 	}
 
@@ -61,9 +61,9 @@ public class TestDeckProxyCommand : SimpleCommand
 			int[] numArray = debugComboItemVO.cards;
 			for (int j = 0; j < (int)numArray.Length; j++)
 			{
-				int num = numArray[j];
+				int cardId = numArray[j];
 				object obj = str;
-				str = string.Concat(obj, num.ToString(), ",");
+				str = string.Concat(obj, cardId.ToString(), ",");
 			}
 			str = string.Concat(str, "]");
 			HDebug.Log(string.Concat(new object[] { "server response:   skill id = ", debugComboItemVO.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
@@ -80,20 +80,20 @@ public class TestDeckProxyCommand : SimpleCommand
 			// The indexer overwrites rather than throws, so duplicate ids are tolerated.
 			this.cardMap[deckItemVO.gid] = deckItemVO;
 		}
-		int num = vo.deck.Length;
-		for (int j = 0; j < num; j++)
+		int deckLength = vo.deck.Length;
+		for (int j = 0; j < deckLength; j++)
 		{
-			int num1 = vo.deck[j];
-			DeckItemVO deckItemVO1 = null;
+			int gid = vo.deck[j];
+			DeckItemVO card = null;
 			// An unknown deck id adds null. The list still keeps the slot so team positions stay
 			// aligned.
-			this.cardMap.TryGetValue(num1, out deckItemVO1);
-			this.deck.Add(deckItemVO1);
+			this.cardMap.TryGetValue(gid, out card);
+			this.deck.Add(card);
 			// The first 12 deck slots form three teams of 4. For example, slot 5 goes to team 1
 			// (5/4). Slots from 12 onward count only toward the global deck.
 			if (j < 12)
 			{
-				this.teams[j / 4].Add(deckItemVO1);
+				this.teams[j / 4].Add(card);
 			}
 		}
 	}

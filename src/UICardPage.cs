@@ -988,15 +988,15 @@ public class UICardPage : MonoBehaviour
     /// </summary>
     public int GetMarkedCardsNum()
     {
-        var callback = 0;
+        var count = 0;
         foreach (var item in pageItems)
         {
             if (item.IsMarked)
             {
-                callback++;
+                count++;
             }
         }
-        return callback;
+        return count;
     }
 
 

@@ -300,10 +300,10 @@ public class UIClicker : MonoBehaviour
             Vector3 min = currentCamera.WorldToScreenPoint(boxCollider.bounds.min);
             Vector3 max = currentCamera.WorldToScreenPoint(boxCollider.bounds.max);
             var currBoundsInWorldCoord = new Bounds();
-            Vector3 vector2 = new Vector3(mOffset.x, mOffset.y, 0);
+            Vector3 offset = new Vector3(mOffset.x, mOffset.y, 0);
 
-            min += vector2;
-            max += vector2;
+            min += offset;
+            max += offset;
 
             min.Set(min.x, min.y, 0);
             max.Set(max.x, max.y, 0);

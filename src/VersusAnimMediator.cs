@@ -128,11 +128,11 @@ public class VersusAnimMediator : ModuleMediator
                 // Rival fights charge by costType: 1 pays with item 3 and can buy the shortfall, 2
                 // pays gold, 3 pays gems, 4 is free, and any other value is an item id.
                 if (data_.rival != null) {
-                    VersusProxy proxy3 = ApplicationFacade.Instance.RetrieveProxy("VersusProxy") as VersusProxy;
-                    ArenaRivalItemVO rival = proxy3.rival;
+                    VersusProxy versusProxy = ApplicationFacade.Instance.RetrieveProxy("VersusProxy") as VersusProxy;
+                    ArenaRivalItemVO rival = versusProxy.rival;
                     if (rival.costType == 1) {
-                        ItemProxy proxy4 = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-                        int itemCount = proxy4.GetItemCount(3);
+                        ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
+                        int itemCount = itemProxy.GetItemCount(3);
                         if (rival.costValue > itemCount) {
                             // The prompt asks only for the shortfall, for example costValue 5 with
                             // 2 held asks for 3.
@@ -150,21 +150,21 @@ public class VersusAnimMediator : ModuleMediator
                             this.StartBattleAni();
                         }
                     } else if (rival.costType == 3) {
-                        PlayerInfoProxy proxy5 = ApplicationFacade.Instance.RetrieveProxy("PlayerInfoProxy") as PlayerInfoProxy;
-                        int resourceByName = proxy5.GetResourceByName("gems");
-                        if (rival.costValue > resourceByName) {
-                            PaymentProxy proxy6 = ApplicationFacade.Instance.RetrieveProxy("PaymentProxy") as PaymentProxy;
+                        PlayerInfoProxy playerInfoProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerInfoProxy") as PlayerInfoProxy;
+                        int gems = playerInfoProxy.GetResourceByName("gems");
+                        if (rival.costValue > gems) {
+                            PaymentProxy paymentProxy = ApplicationFacade.Instance.RetrieveProxy("PaymentProxy") as PaymentProxy;
                             // When gems run short the payment flow opens, and the fight is not
                             // started.
-                            proxy6.Payouts();
+                            paymentProxy.Payouts();
                             return;
                         } else {
                             this.StartBattleAni();
                         }
                     } else if (rival.costType == 2) {
-                        PlayerInfoProxy proxy7 = ApplicationFacade.Instance.RetrieveProxy("PlayerInfoProxy") as PlayerInfoProxy;
-                        int num3 = proxy7.GetResourceByName("gold");
-                        if (rival.costValue > num3) {
+                        PlayerInfoProxy playerInfoProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerInfoProxy") as PlayerInfoProxy;
+                        int gold = playerInfoProxy.GetResourceByName("gold");
+                        if (rival.costValue > gold) {
                             ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("playerInfo.gold.confirmation"), string.Empty, 1, null, false);
                             ApplicationFacade.Instance.SendNotification("showConfirmation", confirmation);
                             return;
@@ -175,12 +175,12 @@ public class VersusAnimMediator : ModuleMediator
                         this.StartBattleAni();
                     } else {
                         int costType = rival.costType;
-                        ItemProxy proxy8 = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
-                        int num5 = proxy8.GetItemCount(costType);
-                        string str = DataStr.getString("item.name." + costType);
-                        if (rival.costValue > num5) {
-                            ConfirmationVO vo3 = new ConfirmationVO(DataStr.getString("error.10152", new object[] { str }), string.Empty, 1, null, false);
-                            ApplicationFacade.Instance.SendNotification("showConfirmation", vo3);
+                        ItemProxy itemProxy = ApplicationFacade.Instance.RetrieveProxy("ItemProxy") as ItemProxy;
+                        int itemCount = itemProxy.GetItemCount(costType);
+                        string itemName = DataStr.getString("item.name." + costType);
+                        if (rival.costValue > itemCount) {
+                            ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("error.10152", new object[] { itemName }), string.Empty, 1, null, false);
+                            ApplicationFacade.Instance.SendNotification("showConfirmation", confirmation);
                             return;
                         } else {
                             this.StartBattleAni();
@@ -335,35 +335,35 @@ public class VersusAnimMediator : ModuleMediator
                 else if (data_.robotBoss != null)
                 {
                     VersusSideVO robotBoss = data_.robotBoss;
-                    BossProxy proxy2 = this.Facade.RetrieveProxy("BossProxy") as BossProxy;
-                    proxy2.BattleRobot(robotBoss.battleId, robotBoss.finder, "quest");
+                    BossProxy bossProxy = this.Facade.RetrieveProxy("BossProxy") as BossProxy;
+                    bossProxy.BattleRobot(robotBoss.battleId, robotBoss.finder, "quest");
                 }
                 else if (data_.rivalGuild != null)
                 {
                     VersusSideVO rivalGuild = data_.rivalGuild;
-                    GuildProxy proxy3 = this.Facade.RetrieveProxy("GuildProxy") as GuildProxy;
-                    proxy3.memberPK(rivalGuild.uid);
+                    GuildProxy guildProxy = this.Facade.RetrieveProxy("GuildProxy") as GuildProxy;
+                    guildProxy.memberPK(rivalGuild.uid);
                 }
                 else if (data_.rivalCastle != null)
                 {
-                    CastleSiegeProxy proxy4 = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
-                    proxy4.encounterBattle();
+                    CastleSiegeProxy siegeProxy = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
+                    siegeProxy.encounterBattle();
                 }
                 else if(data_.rivalCastleNpc != null)
                 {
-                    CastleSiegeProxy proxy5 = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
-                    proxy5.castleNpcEncounter();
+                    CastleSiegeProxy siegeProxy = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
+                    siegeProxy.castleNpcEncounter();
                 }
                 else if (data_.rivalCastleGarrisons != null)
                 {
                     VersusSideVO rivalGarrison = data_.rivalCastleGarrisons;
-                    CastleSiegeProxy proxy6 = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
-                    proxy6.castleGarrisonEncounter(rivalGarrison.uid);
+                    CastleSiegeProxy siegeProxy = this.Facade.RetrieveProxy("CastleSiegeProxy") as CastleSiegeProxy;
+                    siegeProxy.castleGarrisonEncounter(rivalGarrison.uid);
                 }
                 else
                 {
-                    PVPProxy proxy7 = this.Facade.RetrieveProxy("PVPProxy") as PVPProxy;
-                    proxy7.battleWithUser(data_.rival.uid);
+                    PVPProxy pvpProxy = this.Facade.RetrieveProxy("PVPProxy") as PVPProxy;
+                    pvpProxy.battleWithUser(data_.rival.uid);
                 }
                 break;
 				
