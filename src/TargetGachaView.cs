@@ -39,7 +39,7 @@ public class TargetGachaView : MonoBehaviour
 		{
 			DeckItemVO d = go.GetComponent<Card>().mData;
 			
-			((ApplicationFacade)ApplicationFacade.Instance).SendNotification("showCardBrowser", d);		
+			ApplicationFacade.Instance.SendNotification("showCardBrowser", d);		
 		}
 	}
 	
@@ -193,6 +193,6 @@ public class TargetGachaView : MonoBehaviour
 		{
 			actionHandler.handleAction(TG_CLOSE,null,null);
 		}
-		((ApplicationFacade)ApplicationFacade.Instance).SendNotification("menu_option_go_home");
+		ApplicationFacade.Instance.SendNotification("menu_option_go_home");
 	}
 }

@@ -36,37 +36,33 @@ public class TestDeckProxyCommand : SimpleCommand
 	/// </summary>
 	private void DumpClientCombos(List<ComboItemVO> comboList)
 	{
-		HDebug.Log("================= client =====================\n", new object[0]);
+		HDebug.Log("================= client =====================\n");
 		foreach (ComboItemVO combo in comboList)
 		{
 			string str = "[";
 			foreach (int cardId in combo.cards)
 			{
-				object obj = str;
-				str = string.Concat(obj, cardId.ToString(), ",");
+				str = string.Concat(str, cardId.ToString(), ",");
 			}
 			str = string.Concat(str, "]");
-			HDebug.Log(string.Concat(new object[] { "client caculate:     skill id = ", combo.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
+			HDebug.Log(string.Concat(new object[] { "client caculate:     skill id = ", combo.skill, "      cards = ", str, "\n" }));
 		}
 	}
 
 	private void DumpServerCombos(DebugComboItemVO[] serverCombos)
 	{
-		HDebug.Log("================= server =====================\n", new object[0]);
-		DebugComboItemVO[] debugComboItemVOArray = serverCombos;
-		for (int i = 0; i < (int)debugComboItemVOArray.Length; i++)
+		HDebug.Log("================= server =====================\n");
+		for (int i = 0; i < serverCombos.Length; i++)
 		{
-			DebugComboItemVO debugComboItemVO = debugComboItemVOArray[i];
+			DebugComboItemVO debugComboItemVO = serverCombos[i];
 			string str = "[";
-			int[] numArray = debugComboItemVO.cards;
-			for (int j = 0; j < (int)numArray.Length; j++)
+			for (int j = 0; j < debugComboItemVO.cards.Length; j++)
 			{
-				int cardId = numArray[j];
-				object obj = str;
-				str = string.Concat(obj, cardId.ToString(), ",");
+				int cardId = debugComboItemVO.cards[j];
+				str = string.Concat(str, cardId.ToString(), ",");
 			}
 			str = string.Concat(str, "]");
-			HDebug.Log(string.Concat(new object[] { "server response:   skill id = ", debugComboItemVO.skill, "      cards = ", str.ToString(), "\n" }), new object[0]);
+			HDebug.Log(string.Concat(new object[] { "server response:   skill id = ", debugComboItemVO.skill, "      cards = ", str, "\n" }));
 		}
 	}
 
@@ -100,7 +96,7 @@ public class TestDeckProxyCommand : SimpleCommand
 
 	private void TestGlobal()
 	{
-		HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test GLOBAL below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n", new object[0]);
+		HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test GLOBAL below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n");
 		DeckProxy deckProxy = Facade.RetrieveProxy("DeckProxy") as DeckProxy;
 		List<ComboItemVO> comboItemVOs = deckProxy.CaculateCombos(this.deck);
 		this.DumpClientCombos(comboItemVOs);
@@ -112,11 +108,11 @@ public class TestDeckProxyCommand : SimpleCommand
 		DeckProxy deckProxy = Facade.RetrieveProxy("DeckProxy") as DeckProxy;
 		for (int i = 0; i < 3; i++)
 		{
-			HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test TEAM below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n", new object[0]);
+			HDebug.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx  test TEAM below  xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx\n");
 			List<ComboItemVO> comboItemVOs = deckProxy.CaculateCombos(this.teams[i]);
 			this.DumpClientCombos(comboItemVOs);
 			// The server may send fewer team combo arrays than there are teams, or none at all.
-			if (this.data.teamCombo != null && i < (int)this.data.teamCombo.Length)
+			if (this.data.teamCombo != null && i < this.data.teamCombo.Length)
 			{
 				this.DumpServerCombos(this.data.teamCombo[i]);
 			}

@@ -1023,7 +1023,7 @@ public class UICardPage : MonoBehaviour
             {
                 // Goes to the card's page first, so SetCurPageContent binds its widget before
                 // PingItem searches the widgets.
-                this.curPage = (int)i / (this.coloumn * this.row) + 1;
+                this.curPage = i / (this.coloumn * this.row) + 1;
                 return this.PingItem(cardID);
             }
         }
