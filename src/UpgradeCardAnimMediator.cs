@@ -39,7 +39,7 @@ public class UpgradeCardAnimMediator : ModuleMediator
 		// Music is paused for the effect and resumed in OnModuleSwitchedOut. onClose stops the
 		// effect in case the click comes before it ends.
 		SoundHelper.PauseBG();
-		SoundHelper.PlaySFX("SFX/EvolveAnim", 1);
+		SoundHelper.PlaySFX("SFX/EvolveAnim", SoundCategory.UI);
 	}
 	
 	public override void OnModuleSwitchedOut()

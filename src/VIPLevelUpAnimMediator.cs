@@ -64,7 +64,7 @@ public class VIPLevelUpAnimMediator : ModuleMediator
 		case "module_vip_level_up_anim":
 			// The show request is ignored until a stat notification has set canShow to true, and
 			// also while stage 0 of the tutorial is unfinished or any tutorial stage is running.
-			if (canShow && FTEProxy.IsStageComplete(0) && !FTEProxy.IsInFTEStage())
+			if (canShow && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage) && !FTEProxy.IsInFTEStage())
 			{
 				ModuleStackProxy proxy = ApplicationFacade.Instance.RetrieveProxy("ModuleStackProxy") as ModuleStackProxy;
 				string moduleName = proxy.PeekModule();
@@ -75,7 +75,7 @@ public class VIPLevelUpAnimMediator : ModuleMediator
 					VIPMediator.needRefresh = true;
 				}
 				Push(true, true);
-				SoundHelper.PlaySFX("SFX/LevelUp", 1);
+				SoundHelper.PlaySFX("SFX/LevelUp", SoundCategory.UI);
 				// The proxy is told the level-up was shown before the event goes out, so the same
 				// level-up does not play twice.
 				PlayerInfoProxy.Instance().VIPLevelUpOK();

@@ -130,7 +130,7 @@ public class VIPMediator : ModuleMediator
 			}
 			
 			// The VIP tutorial step starts only once tutorial stage 0 is complete.
-			if (FTEProxy.IsStageComplete(0))
+			if (FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 			{
 				SendNotification("fte_command_msg", "fte_command_vip_start");
 			}
@@ -146,7 +146,7 @@ public class VIPMediator : ModuleMediator
 		{
 			// The gift tab is updated only after the player confirms the success dialog, and only
 			// if the tab exists.
-			ConfirmationVO vo = new ConfirmationVO(DataStr.getString("vip.gift.receiveSuccess"), string.Empty, 1, 
+			ConfirmationVO vo = new ConfirmationVO(DataStr.getString("vip.gift.receiveSuccess"), string.Empty, ConfirmationVO.BUTTON_OK, 
 				delegate(bool yes) {
 				if (yes)
 				{
@@ -164,7 +164,7 @@ public class VIPMediator : ModuleMediator
 		{
 			// The reply body is captured now so the dialog callback can pass it on later.
 			VIPGiftPacksVO replyVO = notification.Body as VIPGiftPacksVO;
-			ConfirmationVO vo = new ConfirmationVO(DataStr.getString("vip.gift.receiveSuccess"), string.Empty, 1, 
+			ConfirmationVO vo = new ConfirmationVO(DataStr.getString("vip.gift.receiveSuccess"), string.Empty, ConfirmationVO.BUTTON_OK, 
 			delegate(bool yes) {
 				if (yes)
 				{

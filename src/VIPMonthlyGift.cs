@@ -159,7 +159,7 @@ public class VIPMonthlyGift : MonoBehaviour
 		// The button is disabled at once so a second tap cannot send a second claim before the
 		// reply arrives.
 		ClaimTrigger.isEnabled = false;
-		SoundHelper.PlaySFX("SFX/VIP/Claim", 1);
+		SoundHelper.PlaySFX("SFX/VIP/Claim", SoundCategory.UI);
 	}
 	
 	public void OnClaimed(VIPGiftPacksVO newContent)
@@ -231,7 +231,7 @@ public class VIPMonthlyGift : MonoBehaviour
 			EndTime.gameObject.SetActive(false);
 		}
 		
-		SoundHelper.PlaySFX("SFX/VIP/PaperBurn", 1);
+		SoundHelper.PlaySFX("SFX/VIP/PaperBurn", SoundCategory.UI);
 	}
 	
 	IEnumerator PlayMonthCardEffect()

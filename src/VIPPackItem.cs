@@ -28,7 +28,7 @@ public class VIPPackItem : MonoBehaviour
 
 	private void OnBuyClicked(GameObject go)
 	{
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
 		VIPProxy vipProxy = ApplicationFacade.Instance.RetrieveProxy("VIPProxy") as VIPProxy;
 		vipProxy.BuyVIPPack(pack.itemId);
 	}

@@ -82,7 +82,7 @@ public class VIPWeeklyGift : MonoBehaviour
 		vipProxy.ClaimVIPWeeklyGifts();
 		// Disabled at once so a second tap cannot send a second claim before the reply.
 		ClaimTrigger.isEnabled = false;
-		SoundHelper.PlaySFX("SFX/VIP/Claim", 1);
+		SoundHelper.PlaySFX("SFX/VIP/Claim", SoundCategory.UI);
 	}
 
 	public void OnClaimed()

@@ -165,7 +165,7 @@ public class VersusAnimMediator : ModuleMediator
                         PlayerInfoProxy playerInfoProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerInfoProxy") as PlayerInfoProxy;
                         int gold = playerInfoProxy.GetResourceByName("gold");
                         if (rival.costValue > gold) {
-                            ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("playerInfo.gold.confirmation"), string.Empty, 1, null, false);
+                            ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("playerInfo.gold.confirmation"), string.Empty, ConfirmationVO.BUTTON_OK, null, false);
                             ApplicationFacade.Instance.SendNotification("showConfirmation", confirmation);
                             return;
                         } else {
@@ -179,7 +179,7 @@ public class VersusAnimMediator : ModuleMediator
                         int itemCount = itemProxy.GetItemCount(costType);
                         string itemName = DataStr.getString("item.name." + costType);
                         if (rival.costValue > itemCount) {
-                            ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("error.10152", new object[] { itemName }), string.Empty, 1, null, false);
+                            ConfirmationVO confirmation = new ConfirmationVO(DataStr.getString("error.10152", new object[] { itemName }), string.Empty, ConfirmationVO.BUTTON_OK, null, false);
                             ApplicationFacade.Instance.SendNotification("showConfirmation", confirmation);
                             return;
                         } else {
@@ -202,7 +202,7 @@ public class VersusAnimMediator : ModuleMediator
 				
             case "module_versus_stack":
                 SoundHelper.PlayDefaultBG();
-                SoundHelper.PlaySFX("UI/Button/Battle/Retreat", 1);
+                SoundHelper.PlaySFX("UI/Button/Battle/Retreat", SoundCategory.UI);
                 BIProxy retreatProxy = ApplicationFacade.Instance.RetrieveProxy("BIProxy") as BIProxy;
                 retreatProxy.recordBattleRetreatEvent();
                 // A castle retreat goes through the castle flow instead of a plain pop, because
@@ -282,15 +282,15 @@ public class VersusAnimMediator : ModuleMediator
         {
             string confirmString = DataStr.getString("deck.saveTip.exceed");
 
-            ConfirmationVO notification = new ConfirmationVO(confirmString, "Tip", 1, delegate(bool yes)
+            ConfirmationVO notification = new ConfirmationVO(confirmString, "Tip", ConfirmationVO.BUTTON_OK, delegate(bool yes)
             {
             }, false);
             this.SendNotification("showConfirmation", notification);
         }
         else
         {
-            // The prompt offers one of item 1; the fight starts only if the player confirms.
-            UseItemConfirmationVO data = new UseItemConfirmationVO(string.Empty, 1, 1, true, delegate(bool yes)
+            // The prompt offers one BP item; the fight starts only if the player confirms.
+            UseItemConfirmationVO data = new UseItemConfirmationVO(string.Empty, UserProperty.AssetType.STAT_BP, 1, true, delegate(bool yes)
             {
                 if (yes)
                 {

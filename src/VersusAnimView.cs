@@ -251,7 +251,7 @@ public class VersusAnimView : MonoBehaviour
         vsSprite.SetActive(true);
         // The sound plays 0.4 s into the leave animation, and "enter" fires 1.5 s after it starts.
         yield return new WaitForSeconds(0.4f);
-		SoundHelper.PlaySFX("UI/Button/Battle", 1);
+		SoundHelper.PlaySFX("UI/Button/Battle", SoundCategory.UI);
         yield return new WaitForSeconds(1.1f);
 
         if (onEvent != null)
