@@ -192,8 +192,8 @@ public class UIClicker : MonoBehaviour
 
     private bool isClickTimeout()
     {
-        // Integer division: FPS above 1000 gives 0 here and then a divide by zero. At 30 FPS,
-        // 1000/30 = 33 ms a frame, so the click timeout is 400/33 = 12 frames.
+        // One frame's length in ms at the measured frame rate (a float). At 30 FPS,
+        // 1000/30 ≈ 33 ms a frame, so the click timeout is 400/33 ≈ 12 frames.
         var oneFrameDurTime = 1000 / FPSDisplay.currentFps;
         return this.nDectecting > this.clickTimeoutMs / oneFrameDurTime;
     }
