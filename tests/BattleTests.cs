@@ -15,7 +15,7 @@ public class BattleTests
 	const string Dialog = Root + "confirmDialogPrefab(Clone)";
 	const string Bar = Root + "homePanelPrefab(Clone)/aBP";
 
-	/// <summary>Keeps the notifications of the given names, for those that no screen of the first commit shows.</summary>
+	/// <summary>Keeps the notifications of the given names, so a test can read what they carry.</summary>
 	class Heard : Mediator
 	{
 		readonly string[] names;

@@ -274,7 +274,7 @@ public class PaymentTests
 		Assert.True(Shown(Root + "settingViewPrefab(Clone)"));
 	}
 
-	// The rules the jobs rest on.
+	// The rules the store, VIP and rating screens rest on.
 
 	[Fact]
 	public void TheVipTimeLeftTurnsRedUnderADay()

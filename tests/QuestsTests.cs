@@ -20,7 +20,7 @@ public class QuestsTests
 
 	GameSession game;
 
-	/// <summary>Hears the notifications that no screen of the game handles yet.</summary>
+	/// <summary>Keeps the notifications of the given names, so a test can read what they carry.</summary>
 	class Heard : Mediator
 	{
 		readonly string[] names;
