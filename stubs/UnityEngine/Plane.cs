@@ -14,14 +14,14 @@ namespace UnityEngine
 
         public bool Raycast(Ray ray, out float enter)
         {
-            float a = Vector3.Dot(ray.direction, normal);
-            float num = -Vector3.Dot(ray.origin, normal) - distance;
-            if (Mathf.Approximately(a, 0f))
+            float facing = Vector3.Dot(ray.direction, normal);
+            float toPlane = -Vector3.Dot(ray.origin, normal) - distance;
+            if (Mathf.Approximately(facing, 0f))
             {
                 enter = 0f;
                 return false;
             }
-            enter = num / a;
+            enter = toPlane / facing;
             return enter > 0f;
         }
     }
