@@ -242,7 +242,7 @@ public class ABP : MonoBehaviour {
 			}
 		}
 		// The tap sound plays on both branches, but not when player info is missing.
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
     }
     
     /// <summary>
@@ -273,7 +273,7 @@ public class ABP : MonoBehaviour {
 				ABP2.ShowConfirmation(false);
 			}
 		}
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
     }
     
 	public void OnClickAP(GameObject obj) {

@@ -370,7 +370,7 @@ public class ABP2 : MonoBehaviour
 		{
 			ShowConfirmation(true);
 		}
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
 	}
 	
 	public void OnClickBP(GameObject obj) 
@@ -389,6 +389,6 @@ public class ABP2 : MonoBehaviour
 		{
 			ShowConfirmation(false);
 		}
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
 	}
 }

@@ -169,7 +169,7 @@ public class CardBrowser : MonoBehaviour
 		}
         // When the lock side bar is shown, the view shifts left and shrinks to 85% so the bar
         // fits.
-        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(0))
+        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
         {
             ScreenAdapter screen = this.gameObject.GetComponent<ScreenAdapter>();
 
@@ -304,7 +304,7 @@ public class CardBrowser : MonoBehaviour
 
             // Retry is offered only for the card from the most recent single draw, and only after
             // tutorial stage 0. The button is enabled only while the VIP time left is above zero.
-            if (gp.gachaCanRetry && gp.isSingleGacha && gp.lastGachaId == vo.id && FTEProxy.IsStageComplete(0))
+            if (gp.gachaCanRetry && gp.isSingleGacha && gp.lastGachaId == vo.id && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
             {
                 vipRetryPanel.SetActive(true);
 
@@ -348,7 +348,7 @@ public class CardBrowser : MonoBehaviour
 		}
         lockStatusSprite.enabled = false;
 
-        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(0))
+        if (CardBrowserMediator.canToogleLockCard && FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
         {
             RefreshLockButton();
         }
@@ -542,7 +542,7 @@ public class CardBrowser : MonoBehaviour
     /// </summary>
     public void OnClick()
     {
-		if(!CardBrowserMediator.canToogleLockCard || !FTEProxy.IsStageComplete(0))
+		if(!CardBrowserMediator.canToogleLockCard || !FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 		{
 	        if (cancelAble)
 	        {
@@ -696,7 +696,7 @@ public class CardBrowser : MonoBehaviour
     {
 		yield return new WaitForSeconds(0.3f);
 
-        if (FTEProxy.IsStageComplete(0) && !FTEProxy.IsStageComplete(6) && (comboCount != 0) && eventHandler != null)
+        if (FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage) && !FTEProxy.IsStageComplete(6) && (comboCount != 0) && eventHandler != null)
         {
             eventHandler("card_stats_fte", null);
 

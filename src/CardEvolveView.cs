@@ -109,11 +109,11 @@ public class CardEvolveView : MonoBehaviour
 			TopBar.transform.localScale = Vector3.one;
 			TopBar.transform.localPosition = Vector3.zero;
 			// Tapping the card count on the top bar opens a confirmation text; the VIP line is
-			// added only when feature 105 is on and both proxies exist.
+			// added only when the VIP feature is on and both proxies exist.
 			TopBar.SetClickResponse(EStatusComponentID.ESC_CardNum, delegate(EStatusComponentID id)
 			{
 				StringBuilder sb = new StringBuilder(DataStr.getString("chrome.card.confirmation"));
-				if ((ApplicationVO.IsFeatureOn(105)) && (PlayerInfoProxy.Instance() != null) && (GDSProxy.Instance != null))
+				if ((ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP)) && (PlayerInfoProxy.Instance() != null) && (GDSProxy.Instance != null))
 				{
 					sb.Append("\n");
 					sb.Append(GDSProxy.Instance.GetVIPMoreDeckString(PlayerInfoProxy.GetPlayerInfo().VIPLV));

@@ -59,7 +59,7 @@ public class CardMergeResultView : MonoBehaviour
 		// Fill fraction of exp over EXP, e.g. 30 / 120 gives 0.25. EXP must be non-zero.
 		expBar.sliderValue = (float)newCard.exp / (float)newCard.EXP;
 
-		if (ApplicationVO.IsFeatureOn(105))
+		if (ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP))
 		{
 			VIPInfo.SetActive(true);
 

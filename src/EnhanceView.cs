@@ -75,7 +75,7 @@ public class EnhanceView : MonoBehaviour
 	public void SetContent()
 	{
 		Init();
-		VIPTips.text = ApplicationVO.IsFeatureOn(105) ? MergeProxy.getVipEnhanceTip(PlayerInfoProxy.GetPlayerInfo().VIPLV) : string.Empty;
+		VIPTips.text = ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP) ? MergeProxy.getVipEnhanceTip(PlayerInfoProxy.GetPlayerInfo().VIPLV) : string.Empty;
 		_SetCardList();
 		OnStorageUpdate(null, null);
 	}

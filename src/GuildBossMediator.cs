@@ -153,7 +153,7 @@ public class GuildBossMediator : GameModuleMediator {
 					SendNotification("showConfirmation", confirm);
 				} else {
 					UseItemConfirmationVO confirmation = new UseItemConfirmationVO( string.Empty,
-							                        1,
+							                        UserProperty.AssetType.STAT_BP,
 													1,
 													true,
 													new ConfirmCallback(delegate(bool yes) {

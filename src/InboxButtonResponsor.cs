@@ -26,7 +26,7 @@ public class InboxButtonResponsor : MonoBehaviour
 
 	void OnInboxButtonClick()
 	{
-		SoundHelper.PlaySFX("UI/Button/Tap", 1);
+		SoundHelper.PlaySFX("UI/Button/Tap", SoundCategory.UI);
 		// Throws NullReferenceException when no listener has subscribed to the static event.
 		InboxClickHandler(this, new EventArgs());
 	}

@@ -207,7 +207,7 @@ public class LoginRewardView : MonoBehaviour
 	//vip info
 	private void SetVIPCountdown(int leftTimesInSecs)
 	{
-		if(ApplicationVO.IsFeatureOn(ApplicationVO.FEATURE_VIP))
+		if(ApplicationVO.IsFeatureOn(105))
 		{
 			if(leftTimesInSecs < 0)
 			{

@@ -175,7 +175,7 @@ public class ModuleSwitchedCommad : SimpleCommand
 		// This runs after the switch and overrides it: chat stays hidden until player data is
 		// loaded and FTE stage 0 is complete.
 		PlayerInfoProxy playerInfoProxy = PlayerInfoProxy.Instance();
-		if (playerInfoProxy == null || playerInfoProxy.data == null || !FTEProxy.IsStageComplete(0))
+		if (playerInfoProxy == null || playerInfoProxy.data == null || !FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 		{
 			base.SendNotification("show_chat", false);
 		}

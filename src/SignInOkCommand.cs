@@ -14,7 +14,7 @@ public class SignInOkCommand : SimpleCommand
 		UserVO body = notification.Body as UserVO;
 		// The FTE is incomplete. A non-zero FTEStatus resumes at faction choice, while 0 starts
 		// the story board and records the player's name.
-		if (!FTEProxy.IsStageComplete(0))
+		if (!FTEProxy.IsStageComplete(FTEProxy.FTEStage.StoryStage))
 		{
 			PlayerPrefsProxy playerPrefsProxy = ApplicationFacade.Instance.RetrieveProxy("PlayerPrefsProxy") as PlayerPrefsProxy;
 			if (playerPrefsProxy.FTEStatus != 0)
