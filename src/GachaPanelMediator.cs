@@ -83,9 +83,9 @@ public class GachaPanelMediator : ModuleMediator
                 gachaPanelView.SetContent(data, data.resetPosition);
             }
 
-            GachaProxy gameData = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
+            GachaProxy gachaProxy = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
 
-            QuestRewardNewVO[] rewards = gameData.extraRewards;
+            QuestRewardNewVO[] rewards = gachaProxy.extraRewards;
 
             // Pending extra rewards are shown once and cleared from the proxy. The app-rating
             // check is then deferred until that popup closes through checkAppIRater.
@@ -93,7 +93,7 @@ public class GachaPanelMediator : ModuleMediator
             {
                 havePopedExtraRewards = true;
                 shouldCheckAppRater = false;
-                gameData.extraRewards = null;
+                gachaProxy.extraRewards = null;
                 gachaPanelView.showExtraRewards(rewards, checkAppIRater);
             }
 
@@ -175,8 +175,8 @@ public class GachaPanelMediator : ModuleMediator
 
                 if (gachaResult.rewardItems != null)
                 {
-                    GachaProxy gameData = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
-                    gameData.extraRewards = gachaResult.rewardItems;
+                    GachaProxy proxy = ApplicationFacade.Instance.RetrieveProxy("GachaProxy") as GachaProxy;
+                    proxy.extraRewards = gachaResult.rewardItems;
                 }
                 // A finished tier is replaced in place by its next tier, so its slot in the list
                 // keeps its position.
