@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -14,29 +12,6 @@ public class BattleTests
 	const string Versus = Root + "versusAnimPrefab(Clone)";
 	const string Dialog = Root + "confirmDialogPrefab(Clone)";
 	const string Bar = Root + "homePanelPrefab(Clone)/aBP";
-
-	/// <summary>Keeps the notifications of the given names, so a test can read what they carry.</summary>
-	class Heard : Mediator
-	{
-		readonly string[] names;
-		public readonly List<INotification> Got = new List<INotification>();
-
-		public Heard(params string[] names) : base("Heard")
-		{
-			this.names = names;
-			ApplicationFacade.Instance.RegisterMediator(this);
-		}
-
-		public override IList<string> ListNotificationInterests()
-		{
-			return names;
-		}
-
-		public override void HandleNotification(INotification notification)
-		{
-			Got.Add(notification);
-		}
-	}
 
 	static JsonNode State(string key)
 	{

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using Server;
 using UnityEngine;
 using Xunit;
@@ -19,35 +17,6 @@ public class QuestsTests
 	const string Events = Root + "eventCenterPrefab(Clone)";
 
 	GameSession game;
-
-	/// <summary>Keeps the notifications of the given names, so a test can read what they carry.</summary>
-	class Heard : Mediator
-	{
-		readonly string[] names;
-		public readonly List<INotification> All = new List<INotification>();
-
-		public Heard(params string[] names) : base("Heard" + Guid.NewGuid())
-		{
-			this.names = names;
-			ApplicationFacade.Instance.RegisterMediator(this);
-		}
-
-		public override IList<string> ListNotificationInterests()
-		{
-			return names;
-		}
-
-		public override void HandleNotification(INotification notification)
-		{
-			All.Add(notification);
-		}
-
-		public BaseVO Last(string name)
-		{
-			INotification n = All.LastOrDefault(x => x.Name == name);
-			return n == null ? null : n.Body as BaseVO;
-		}
-	}
 
 	static JsonNode Quests(string part)
 	{
@@ -325,7 +294,7 @@ public class QuestsTests
 		messages.getSystemMessage();
 		game.Frames(2);
 		Assert.Equal(1, Posts("MessageService.getMsg"));
-		Assert.Equal(2, heard.All.Count);
+		Assert.Equal(2, heard.Got.Count);
 		Assert.Same(first, heard.Last("msg_sysmsg_reply"));
 	}
 
